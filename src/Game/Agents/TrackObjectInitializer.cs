@@ -1,0 +1,23 @@
+using Game.Configs;
+using Game.Environment.ShootingManagement;
+using UnityEngine;
+
+namespace Game.Agents
+{
+    /// <summary>
+    /// Configures objects placed directly in a scene; it needs a TrackObject and a child
+    /// WeaponsSystem.
+    /// </summary>
+    public class TrackObjectInitializer : MonoBehaviour
+    {
+        public TrackObjectConfig agentConfig;
+
+        private void Awake()
+        {
+            var agent = GetComponent<TrackObject>();
+            agent.SetConfig(agentConfig);
+            // Gives the weapons the agent's team so that hits are resolved per team.
+            GetComponentInChildren<WeaponsSystem>().TeamId = agent.TeamId;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using Core;
+using Core.Application;
+using Game.Items.Api;
+using Game.Items.Upgrades;
+using FenteRa.Api;
+using HUB.Scripts.Buttons;
+using HUB.Scripts.Widgets.SpriteTexts;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace HUB.Scripts.Panels
+{
+    /// <summary>
+    /// Shown for a tier not yet owned: a buy button with its price, or a message about why it
+    /// cannot be bought.
+    /// </summary>
+    public class LockedTierView : MonoBehaviour
+    {
+        [SerializeField] private UpgradeButton buyTierButton;
+        [SerializeField] private CurrencyTextWithSprite priceLabel;
+        [SerializeField] private TextMeshProUGUI lockedItemInfoLabel;
+        
+        public void Set(TierUpgradeConfig tierItem, UnityAction onBoughtCallback = null)
+        {
+            TierItem tier = tierItem.CurrentLevelItem;
+            // Either the buy button or the info label is shown, never both.
+            bool canBuy = tier.CanUpgrade();
+            buyTierButton.gameObject.SetActive(canBuy);
+            lockedItemInfoLabel.gameObject.SetActive(!canBuy);
+
+            if (canBuy)
+            {
+                buyTierButton.SetUp(tierItem);
+                // A handler is added on every Set call and never removed, so repeated calls stack
+                // callbacks.
+                buyTierButton.OnUpgradeSuccess += cfg =>
+                {
+                    onBoughtCallback?.Invoke();
+                };
+                
+                // The currency icon comes from the upgrade price's currency id, and the amount
+                // comes from the same price.
+                priceLabel.SetCurrencySpriteType(App.Economy.GetCurrencyTypeById(tierItem.GetUpgradePrice().id));
+                priceLabel.SetTextValue(tierItem.GetUpgradePrice().amount);
+            }
+            else if (tier.levelToUpgrade > MApi.Leveling.GetCurrentLevel())
+            {
+                lockedItemInfoLabel.text = string.Format("Reach Level <color=yellow> {0} </color> to Unlock", tier.levelToUpgrade);
+            }
+            else
+            {
+                lockedItemInfoLabel.text = "";
+            }
+        }
+    }
+}
