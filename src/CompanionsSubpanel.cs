@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Game.Entities.Config;
 using Game.Lootboxes;
 using Game.Lootboxes.Rewards;
 using JetBrains.Annotations;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Scripts.Common.Utils.Extensions;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -179,7 +178,7 @@ public class UIAnimSequence : MonoBehaviour, IPointerClickHandler {
             for (int i = 0; i < Steps.Count; i++) {
                 var step = Steps[i];
 
-                if (i > 0 && step.Flow == StepFlowType.End)
+                if (i > 0 && step.Flow == FlowTypes.End)
                 {
                     var taggedStepEnd = 0f;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Marlin.UI;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -648,6 +647,7 @@ public class UIAnimSequenceStep
             switch (Flow)
             {
                 case FlowTypes.Append:
+                case FlowTypes.End:
                     sequence.Append(tween);
                     break;
                 case FlowTypes.Join:

@@ -25,12 +25,15 @@ public class UIVisualEffectsManager
     public void SpawnFloatingTextEffect(string id, string textValue, Vector3 startingPosition, Action callback = null)
     {
         FlyingText flyingText;
-        // For an unknown id, no effect plays and the callback is never invoked.
+        // For an unknown id, no effect plays and the callback runs at once, so what it credits is
+        // not lost.
         if (flyingTexts.TryGetValue(id, out flyingText))
         {
             flyingText.SetText(textValue);
             flyingText.FlyFrom(startingPosition, callback);
         }
+        else
+            callback?.Invoke();
     }
 
     public void SpawnBonusCurrencyEffect(string id, int value, Vector3 startingPosition, Action callback = null)

@@ -4,6 +4,8 @@ using FenteRa.Api;
 using SELNOMEX.Analytics.API;
 using SELNOMEX.AnalyticsHBI.Implementation;
 using Shared;
+using Ads = Shared.Ads;
+using CurrencyTranslation = Shared.CurrencyTranslation;
 
 namespace Core
 {

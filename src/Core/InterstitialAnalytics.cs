@@ -18,16 +18,16 @@ namespace Core
 
         private void OnInterstitialStart()
         {
-            Analytics.VideoStarted(InterstitialAds.GetAdProviderName(), Analytics.VideoType.Interstitial);
+            Analytics.VideoStarted(InterstitialAds.GetAdProviderName(), Analytics.VideoType.Interstitial, default);
         }
 
         private void OnInterstitialAnalyticsFinished(bool isCompleted)
         {
             // An ad that ends without completing is reported as skipped.
             if (isCompleted)
-                Analytics.VideoFinished(InterstitialAds.GetAdProviderName(), Analytics.VideoType.Interstitial);
+                Analytics.VideoFinished(InterstitialAds.GetAdProviderName(), Analytics.VideoType.Interstitial, default);
             else
-                Analytics.VideoSkipped(InterstitialAds.GetAdProviderName(), Analytics.VideoType.Interstitial);
+                Analytics.VideoSkipped(InterstitialAds.GetAdProviderName(), Analytics.VideoType.Interstitial, default);
         }
         
         private void OnDisable()

@@ -1,5 +1,6 @@
 using Core.SceneManagement;
 using Core.Sound;
+using Game.Companions;
 using Game.Configs;
 using Game.Items.Upgrades;
 using Game.PlayerProfile;
@@ -8,7 +9,6 @@ using Game.Utils;
 using Game.Worlds;
 using FenteRa.Api;
 using SELNOMEX.Audio.API;
-using SELNOMEX.UI.Banners.API;
 using SELNOMEX.Utils.Extensions;
 using Shared.CurrencyTranslation;
 using Shared.Energy;

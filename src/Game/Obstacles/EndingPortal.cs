@@ -4,7 +4,6 @@ using Game.Movement;
 using Game.Movement.Implementation;
 using Game.Obstacles.Indicators;
 using Game.Obstacles.Commands;
-using Game.Particles;
 using Game.Configs;
 using Game.Utils.Commands;
 using Game.Worlds.Portals;

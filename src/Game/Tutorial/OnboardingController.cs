@@ -6,8 +6,6 @@ using Core.Application;
 using DG.Tweening;
 using Game.Tutorial.OnboardingConditions;
 using Game.Utils;
-using SELNOMEX.Tracking.API;
-using SELNOMEX.Utils.Language.LocalizationTool;
 using Sirenix.OdinInspector;
 using SRF;
 using TypeReferences;

@@ -1,6 +1,6 @@
 using System;
 using Core.Application;
-using Core.Analytics;
+using static Core.Analytics;
 using FenteRa.Api;
 using Game.Utils;
 using UnityEngine;
@@ -64,6 +64,7 @@ namespace Shared.Energy
         public EnergyController()
         {
             cfg = MApi.Utils.GetConfig<EnergyConfig>();
+            energyType = App.Economy.GetCurrencyTypeById(cfg.EnergyCurrencyID);
             // Catches up, at construction, on the time passed since the last renew.
             AddIdleTimeEnergy();
         }

@@ -3,6 +3,7 @@ using FenteRa.Data.Api;
 using FenteRa.Leveling.Api;
 using FenteRa.Leveling.Implementation.Configs;
 using FenteRa.Leveling.Implementation.Signals;
+using System;
 using JetBrains.Annotations;
 using UnityEngine;
 using Zenject;
@@ -10,7 +11,7 @@ using Zenject;
 namespace FenteRa.Leveling.Implementation
 {
     [UsedImplicitly]
-    public class LevelingModel
+    public class LevelingModel : ILevelingModel
     {
         private const string LEVEL_DATA_PATH = "LevelData";
 
@@ -22,11 +23,14 @@ namespace FenteRa.Leveling.Implementation
         private readonly LevelingData levelData;
         private readonly PlayerLevelingConfig config;
         private readonly IConfigService configService;
+
+        public event Action<int> OnLevelUp;
+        public event Action<float> OnExperienceChanged;
         
         /// <summary>
         /// Equality, not &gt;=, so a saved level above the configured maximum never counts as max.
         /// </summary>
-        public bool IsMaxLevel => levelData.level.Equals(config.GetMaxLevel());
+        public bool IsMaxLevel() => levelData.level.Equals(config.GetMaxLevel());
 
         public LevelingModel(IDataService dataService, IConfigService configService)
         {
@@ -69,7 +73,7 @@ namespace FenteRa.Leveling.Implementation
         /// 100, 250: 120 gives 1, and -5 gives -1. Experience at or above every threshold falls
         /// through to 0, not the max level.
         /// </summary>
-        public int GetLevelForExperience(float expirence)
+        public int GetLevelForExpirence(float expirence)
         {
             for (int i = 0; i < config.GetMaxLevel()+1; i++)
             {
@@ -79,6 +83,21 @@ namespace FenteRa.Leveling.Implementation
             }
             return 0;
         }
+
+        /// <summary>
+        /// Share of the way from the current level's threshold to the next one, 1 at max level.
+        /// </summary>
+        public float GetPlayerLevelingProgress() => GetPlayerLevelingProgress(levelData.experience);
+
+        public float GetPlayerLevelingProgress(float experience)
+        {
+            if (IsMaxLevel())
+                return 1f;
+            var current = GetExperienceThresholdForCurrentLevel();
+            return Mathf.Clamp01((experience - current) / (GetExperienceThresholdForNextLevel() - current));
+        }
+
+        public bool TryGetLevelingRewardData(int level, out LevelingRewardData rewardData) => config.TryGetRewardForLevelUp(level, out rewardData);
 
         public float GetExperienceToReachNextLevel()
         {
@@ -134,6 +153,7 @@ namespace FenteRa.Leveling.Implementation
             {
                 levelData.level++;
                 signalBus?.Fire(new OnLevelUpSignal(levelData.level));
+                OnLevelUp?.Invoke(levelData.level);
                 TryClaimReward(levelData.level);
             }
         }
@@ -158,6 +178,7 @@ namespace FenteRa.Leveling.Implementation
             // Fired after any level-up signals, so listeners see the new level before the new
             // experience. Nothing here saves; callers must call Save.
             signalBus?.Fire(new OnExperienceChangedSignal(levelData.experience));
+            OnExperienceChanged?.Invoke(levelData.experience);
         }
 
         private void UpdateLevelBasedOnExperience()

@@ -23,11 +23,11 @@ namespace Game.Core.Commands
             // Waits for the ending portal to be in place and for all pickups and enemy shots to be
             // gone.
             yield return new WaitUntil(CanMoveToPortal);
-            GameplayCore.ObjectManager.PlayerAgent.GetComponent<PlayerWeaponsSystem>().IsShootingEnabled = false;
             GameplayCore.EffectsController.TextInfos.ShowInfo(STAGE_COMPLETED, TextInfoType.Possitive);
             GameplayCore.PlayerInput.IsEnabled = false;
-            if (GameplayCore.ObjectManager.PlayerAgent.IsAlive)
+            if (GameplayCore.ObjectManager.PlayerAgent != null && GameplayCore.ObjectManager.PlayerAgent.IsAlive)
             {
+                GameplayCore.ObjectManager.PlayerAgent.GetComponent<PlayerWeaponsSystem>().IsShootingEnabled = false;
                 // The fly-out is skipped if the player already died; the player moves 10 units
                 // above the portal.
                 GameplayCore.ObjectManager.PlayerAgent.transform

@@ -1,12 +1,8 @@
 using Core;
 using Game.Core;
 using Game.Core.Commands;
-using Game.Services.TeardownService;
 using Game.UI.Configs;
 using SELNOMEX.Audio.API;
-using SELNOMEX.Utils.Behaviours;
-using SELNOMEX.Utils.Protocols;
-using SELNOMEX.Utils.Runtime.Currency;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,21 +1,15 @@
 using Core;
 using Core.Application;
 using Game.Core;
-using Game.Services.TeardownService;
 using Game.UI.Configs;
 using Game.Utils;
 using FenteRa.Leveling.Api;
 using FenteRa.Leveling.Implementation.Signals;
-using FenteRa.Utils.Runtime;
 using SELNOMEX.Audio.API;
 using SELNOMEX.Utils;
-using SELNOMEX.Utils.Behaviours;
 using SELNOMEX.Utils.Configs.API;
-using SELNOMEX.Utils.Protocols;
-using SELNOMEX.Utils.Runtime.Currency;
-using SELNOMEX.Utils.Runtime.Extensions;
 
-using Shared;
+using CurrencyTranslation = Shared.CurrencyTranslation;
 using Shared.Ads;
 using Shared.UI;
 using Shared.WindowSystem.Popups;
@@ -198,7 +192,7 @@ namespace Game.UI.Panels
                 txtExpirence.text = $"{totalExp}/{currentMaxExp}";
                 txtExpirence.gameObject.SetActive(!isMaxLevel);
 
-                levelRewardShowed = false;
+                levelRewardShowed = true;
                 progressTweenPlaying = true;
 
                 // At max level the coroutine ends here without adding experience or enabling
@@ -273,7 +267,8 @@ namespace Game.UI.Panels
                 MApi.Leveling.AddExperience(Mathf.Clamp(expGained, 0, currentMaxExp));
 
                 // Waits until the level reward popup has been closed, which is reported by the
-                // OnLevelReward callback. The & is a non-short-circuit AND, so both sides are
+                // OnLevelReward callback; a level without a reward queues no popup and is not
+                // waited for. The & is a non-short-circuit AND, so both sides are
                 // always evaluated.
                 while (!levelRewardShowed & levelIncreased)
                 {
@@ -306,6 +301,7 @@ namespace Game.UI.Panels
 
         private void OnLevelReward(OnLevelingRewardClaimedSignal signal)
         {
+            levelRewardShowed = false;
             Singleton<PopUpsManager>.Instance.ShowLevelUpRewardPopup(
                 new List<LevelingRewardData> { signal.levelingReward }, rewardPopupTitle,
                 () => { levelRewardShowed = true; });

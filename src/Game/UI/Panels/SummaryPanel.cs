@@ -1,14 +1,11 @@
 using Core;
 using Core.Application;
-using Core.Runtime.Events;
 using Game.Core.Commands;
 using Game.Utils;
 using Game.Utils.Commands;
 using Game.Core;
 using SELNOMEX.Utils;
-using SELNOMEX.Utils.Behaviours;
 using SELNOMEX.Utils.Configs.API;
-using SELNOMEX.Utils.Protocols;
 using Shared.WindowSystem.Popups;
 using System.Collections.Generic;
 using SELNOMEX.Utils.Extensions;

@@ -5,6 +5,7 @@ using UnityEngine.Analytics;
 
 namespace SELNOMEX.AnalyticsUnity.Implementation
 {
+    using Analytics = UnityEngine.Analytics.Analytics;
     public class UnityAnalyticsService : IAnalyticsService
     {
         public const int PARAMETERS_CAP = 10;

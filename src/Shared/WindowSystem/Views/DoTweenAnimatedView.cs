@@ -59,7 +59,7 @@ namespace Shared.WindowSystem.Views
             yield return new WaitForSeconds(animationTime);
             
             OnHidden?.Invoke();
-            base.Show();
+            gameObject.SetActive(false);
         }
 
         private void Awake()

@@ -4,7 +4,6 @@ using FenteRa.Api;
 using FenteRa.Currencies;
 using Sirenix.OdinInspector;
 using Shared.WindowSystem.Popups;
-using Shared.WindowSystem.Popups.Signals;
 using UnityEngine;
 using Zenject;
 using static Core.Analytics;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Game.Utils.MinMaxRange;
+using static Game.Utils.MinMaxRange;
 using FenteRa.Api;
 using FenteRa.Currencies;
 using FenteRa.Shop.Data;

@@ -1,6 +1,5 @@
 using FenteRa.Upgrades.Api;
 using HUB.Scripts.Buttons;
-using HUB.Scripts.Managers;
 using Shared.CurrencyTranslation;
 using Shared.Helpers.IconManager;
 using TMPro;

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace SELNOMEX.Purchases.Implementation.Data
 {
     [System.Serializable]
-    public class ProductShopInfo
+    public class ProductShopInfo : SELNOMEX.Purchases.API.Data.IProductInfo
     {
         [SerializeField] private string productId;
         /// <summary>

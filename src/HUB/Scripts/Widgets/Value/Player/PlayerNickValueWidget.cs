@@ -1,5 +1,4 @@
 using Core.Application;
-using Core.PlayerData;
 using FenteRa.Api;
 
 namespace HUB.Scripts.Widgets.Value.Player

@@ -1,0 +1,9 @@
+/// <summary>
+/// The transform channel a shake, punch or reset acts on.
+/// </summary>
+public enum ControlTypes
+{
+    Position,
+    Rotation,
+    Scale
+}

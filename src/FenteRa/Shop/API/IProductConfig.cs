@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using FenteRa.Shop.Data;
+
+namespace FenteRa.Shop.API
+{
+    public interface IProductConfig
+    {
+        IEnumerable<InAppProduct> GetAllProducts();
+    }
+}

@@ -1,0 +1,6 @@
+namespace FenteRa.Shop.Signals
+{
+    public struct OnRestoreFailureSignal
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.Linq;
+using FenteRa.Api;
+using Game.Companions.Config;
+using UnityEngine;
+
+namespace Game.Companions
+{
+    /// <summary>
+    /// The companions the player owns (at least one card), refreshed at the start of each run.
+    /// </summary>
+    public class CompanionsModel
+    {
+        public List<CompanionItemConfig> UnlockedCompanions { get; private set; }
+
+        public CompanionsModel()
+        {
+            RefreshUnlockedCompanions();
+        }
+
+        public void RefreshUnlockedCompanions()
+        {
+            UnlockedCompanions = MApi.Upgrades.GetConfigs<CompanionItemConfig>().Where(x => x.Amount > 0).ToList();
+        }
+
+        /// <summary>
+        /// A random owned companion, or null when the player owns none.
+        /// </summary>
+        public CompanionItemConfig GetGameplayAvailableCompanion() =>
+            UnlockedCompanions.Count == 0 ? null : UnlockedCompanions[Random.Range(0, UnlockedCompanions.Count)];
+    }
+}

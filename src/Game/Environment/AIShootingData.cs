@@ -1,0 +1,8 @@
+namespace Game.Environment
+{
+    [System.Serializable]
+    public class AIShootingData
+    {
+        public GunData gunData;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Game.Environment.GunManagement
+{
+    public enum GunPointType
+    {
+        Main,
+        SideLeft,
+        SideRight
+    }
+}

@@ -1,0 +1,8 @@
+namespace Game.Input.Api
+{
+    public enum TouchState
+    {
+        Notpressed,
+        Pressed
+    }
+}

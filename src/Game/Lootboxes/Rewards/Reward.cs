@@ -1,0 +1,9 @@
+namespace Game.Lootboxes.Rewards
+{
+    /// <summary>
+    /// What opening a lootbox gave.
+    /// </summary>
+    public abstract class Reward
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Game.ObjectManagement.Api
+{
+    public interface ICollector
+    {
+        void Despawn(GameObject objToCollect);
+    }
+}

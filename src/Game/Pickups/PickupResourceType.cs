@@ -1,0 +1,12 @@
+namespace Game.Pickups
+{
+    public enum PickupResourceType
+    {
+        Health,
+        Experience,
+        HardCurrency,
+        SoftCurrency,
+        Boost,
+        Companion
+    }
+}

@@ -1,0 +1,7 @@
+namespace Game.TimeCounting.Api
+{
+    public interface ITimeCounter
+    {
+        float ScaledTimeFromStartup { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Game.Utils.Commands
+{
+    public interface ICommand
+    {
+        void Execute();
+    }
+}

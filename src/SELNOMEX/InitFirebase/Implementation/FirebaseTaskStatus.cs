@@ -1,0 +1,10 @@
+namespace SELNOMEX.InitFirebase.Implementation
+{
+    public enum FirebaseTaskStatus
+    {
+        Unknown,
+        Running,
+        Completed,
+        Cancelled
+    }
+}

@@ -1,0 +1,8 @@
+namespace SELNOMEX.Purchases.API.Data
+{
+    public enum IAPProductType
+    {
+        Consumable,
+        NonConsumable
+    }
+}

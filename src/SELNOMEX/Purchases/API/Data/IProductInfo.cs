@@ -1,0 +1,8 @@
+namespace SELNOMEX.Purchases.API.Data
+{
+    public interface IProductInfo
+    {
+        string ProductId { get; }
+        int PriceInCents { get; }
+    }
+}
