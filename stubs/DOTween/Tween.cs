@@ -86,7 +86,8 @@ namespace DG.Tweening
                 fromLoop = toLoop;
             }
             Render(Mirror(fromLoop, fromPos), Mirror(toLoop, toPos), toLoop, mode);
-            if (!active) return;
+            // A callback may have killed or moved this tween.
+            if (!active || elapsed != to) return;
             if (mode != UpdateMode.IgnoreOnUpdate) onUpdate?.Invoke();
             if (to < FullDuration)
             {
@@ -97,7 +98,7 @@ namespace DG.Tweening
             isComplete = true;
             isPlaying = false;
             onComplete?.Invoke();
-            if (autoKill && isComplete && sequenceParent == null) Kill(false);
+            if (autoKill && isComplete && sequenceParent == null) KillTween(false);
         }
 
         private (int loop, float position) Split(float t)
@@ -110,16 +111,16 @@ namespace DG.Tweening
 
         private float Mirror(int loop, float position) => loopType == LoopType.Yoyo && loop % 2 == 1 ? duration - position : position;
 
-        internal void Kill(bool complete)
+        internal void KillTween(bool complete)
         {
             if (!active || sequenceParent != null) return;
-            if (complete) Complete(true);
+            if (complete) CompleteTween(true);
             Deactivate();
         }
 
         internal virtual void Deactivate() => active = false;
 
-        internal void Complete(bool withCallbacks)
+        internal void CompleteTween(bool withCallbacks)
         {
             if (!active || sequenceParent != null || loops < 0) return;
             elapsedDelay = delay;
@@ -127,7 +128,7 @@ namespace DG.Tweening
             Goto(FullDuration, withCallbacks ? UpdateMode.GotoWithCallbacks : UpdateMode.Goto);
         }
 
-        internal void Restart(bool includeDelay, float changeDelayTo)
+        internal void RestartTween(bool includeDelay, float changeDelayTo)
         {
             if (!active || sequenceParent != null) return;
             if (changeDelayTo >= 0) delay = changeDelayTo;
@@ -168,7 +169,7 @@ namespace DG.Tweening
             duration = Math.Max(duration, at + tween.FullDuration);
         }
 
-        internal void InsertCallback(float at, TweenCallback callback)
+        internal void AddCallback(float at, TweenCallback callback)
         {
             items.Add((at, null, callback));
             duration = Math.Max(duration, at);
@@ -216,7 +217,7 @@ namespace DG.Tweening
             {
                 Tweens.Clear();
                 var go = new GameObject("[DOTween]");
-                Object.DontDestroyOnLoad(go);
+                UnityEngine.Object.DontDestroyOnLoad(go);
                 ticker = go.AddComponent<DOTweenComponent>();
             }
             Tweens.Add(tween);

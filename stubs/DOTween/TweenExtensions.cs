@@ -88,7 +88,7 @@ namespace DG.Tweening
 
         public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)
         {
-            s.InsertCallback(atPosition, callback);
+            s.AddCallback(atPosition, callback);
             return s;
         }
 
@@ -97,12 +97,12 @@ namespace DG.Tweening
 
     public static partial class TweenExtensions
     {
-        public static void Kill(this Tween t, bool complete = false) => t.Kill(complete);
+        public static void Kill(this Tween t, bool complete = false) => t.KillTween(complete);
 
-        public static void Complete(this Tween t) => t.Complete(false);
+        public static void Complete(this Tween t) => t.CompleteTween(false);
 
         // withCallbacks: also fire the sequence callbacks passed over; OnComplete fires either way.
-        public static void Complete(this Tween t, bool withCallbacks) => t.Complete(withCallbacks);
+        public static void Complete(this Tween t, bool withCallbacks) => t.CompleteTween(withCallbacks);
 
         public static T Pause<T>(this T t) where T : Tween
         {
@@ -122,7 +122,7 @@ namespace DG.Tweening
             t.Play();
         }
 
-        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1) => t.Restart(includeDelay, changeDelayTo);
+        public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1) => t.RestartTween(includeDelay, changeDelayTo);
 
         public static bool IsPlaying(this Tween t) => t.active && t.isPlaying;
 

@@ -3,7 +3,6 @@ using Core.Application;
 using Core.Sound;
 using Game.Boosts;
 using Game.Core;
-using Game.Movement.Api;
 using Game.Movement.Implementation;
 using Game.Utils;
 using Game.Utils.Commands;

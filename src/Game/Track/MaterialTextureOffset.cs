@@ -1,4 +1,4 @@
-using Game.Core.GameplayCore;
+using static Game.Core.GameplayCore;
 using UnityEngine;
 
 namespace Game.Track

@@ -169,7 +169,7 @@ namespace Game.Tutorial
 
             // The popup body is hidden when there is no dialog or its text is empty, while the
             // popup itself stays enabled.
-            hint.movableContent.gameObject.SetActive(data != null && !data.text.IsNullOrEmpty());
+            hint.movableContent.gameObject.SetActive(data != null && !string.IsNullOrEmpty(data.text));
         }
 
         private void EnablePopup(bool isEnabled) => hint.gameObject.SetActive(isEnabled);

@@ -16,11 +16,11 @@ namespace Game.Utils
         /// Rounds to the nearest multiple of step, e.g. Round(12.6f, 1) gives 13 and Round(26f, 5)
         /// gives 25.
         /// </summary>
-        public static int Round(float value, int step)
+        public static int Round(this float value, int step)
         {
             return Mathf.RoundToInt(value / step) * step;
         }
 
-        public static int RoundToNearest(float value, int step) => Round(value, step);
+        public static int RoundToNearest(this float value, int step) => Round(value, step);
     }
 }

@@ -5,11 +5,11 @@
 //   EngineLoop.RunFrames(n, dt), SendApplicationPause(bool), SendApplicationFocus(bool),
 //   SendApplicationQuit() (OnApplicationQuit, then every object destroyed and PlayerPrefs saved),
 //   Reset() for tests (every object destroyed at once, Time/input/screen/scene/quit flag back to start, PlayerPrefs re-read),
-//   QuitRequested (set by Application.Quit).
+//   QuitRequested (set by Application.Quit), RunInitializeOnLoadMethods(assembly, loadType) for the host's start.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -48,6 +48,14 @@ namespace UnityEngine
             foreach (var action in endOfFrame) action();
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             Input.EndFrame();
+        }
+
+        /// Runs the [RuntimeInitializeOnLoadMethod] static methods of an assembly, as Unity does around the first scene load.
+        public static void RunInitializeOnLoadMethods(Assembly assembly, RuntimeInitializeLoadType loadType)
+        {
+            foreach (var type in assembly.GetTypes())
+                foreach (var m in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()?.loadType == loadType) m.Invoke(null, null);
         }
 
         public static void SendApplicationPause(bool paused) => SendToAll("OnApplicationPause", false, paused);
@@ -193,7 +201,9 @@ namespace UnityEngine
             switch (obj)
             {
                 case GameObject go:
-                    if (go.activeInHierarchy) go.HierarchyActivationChanged(false);
+                    bool wasActive = go.activeInHierarchy;
+                    go.m_ActiveSelf = false;
+                    if (wasActive) go.HierarchyActivationChanged(false);
                     go.transform.m_Parent?.m_Children.Remove(go.transform);
                     go.transform.m_Parent = null;
                     DestroyTree(go);
@@ -221,7 +231,7 @@ namespace UnityEngine
 
         static void DestroyTree(GameObject go)
         {
-            foreach (var c in go.m_Components)
+            foreach (var c in go.m_Components.ToArray())
                 if (c is Behaviour b && b.m_Awoken) Messages.Send(b, "OnDestroy");
             foreach (var child in go.transform.m_Children.ToArray()) DestroyTree(child.gameObject);
             foreach (var c in go.m_Components) c.m_Destroyed = true;

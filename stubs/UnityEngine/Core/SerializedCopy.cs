@@ -22,7 +22,7 @@ namespace UnityEngine
             var list = new List<FieldInfo>();
             for (var k = t; k != null && !s_EngineBases.Contains(k); k = k.BaseType)
                 foreach (var f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField)) || k.Assembly == typeof(Object).Assembly) && !f.IsInitOnly && !f.IsNotSerialized && IsSerializableType(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField)) || k.Assembly == typeof(Object).Assembly) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && IsSerializableType(f.FieldType))
                         list.Add(f);
             return list.ToArray();
         });
@@ -37,7 +37,7 @@ namespace UnityEngine
         static bool IsElementType(Type t) =>
             t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) ||
             t.Assembly != typeof(object).Assembly && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t)
-                && (t.IsSerializable || IsEngineData(t));
+                && (t.IsDefined(typeof(SerializableAttribute), false) || IsEngineData(t));
 
         /// Engine value types and data classes (Vector3, Color, AnimationCurve, UnityEvent...) are serialized whether or not their stand-ins say [Serializable].
         static bool IsEngineData(Type t) => t.Assembly == typeof(Object).Assembly && t.Namespace != null && t.Namespace.StartsWith("UnityEngine")

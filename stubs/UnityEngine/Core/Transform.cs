@@ -89,7 +89,7 @@ namespace UnityEngine
             m_LocalPosition = t.m_LocalPosition;
             m_LocalRotation = t.m_LocalRotation;
             m_LocalScale = t.m_LocalScale;
-            (this as RectTransform)?.CopyRect((RectTransform)t);
+            (this as RectTransform)?.CopyRect(t as RectTransform);
         }
         internal void TakeOver(Transform old)
         {

@@ -33,11 +33,5 @@ namespace UnityEngine.EventSystems
     public partial class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-
-        public int pointerId;
-        public Vector2 position;
-        public Vector2 delta;
-        public Vector2 pressPosition;
-        public int clickCount;
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for UnityEngine.AnimationCurve and Keyframe: keys evaluated with Hermite interpolation by their tangents, clamped outside.
 using System;
+using Newtonsoft.Json;
 
 namespace UnityEngine
 {
@@ -22,7 +23,7 @@ namespace UnityEngine
         }
     }
 
-    [Serializable]
+    [Serializable, JsonObject(MemberSerialization.Fields)]
     public partial class AnimationCurve
     {
         public Keyframe[] keys = Array.Empty<Keyframe>();
@@ -38,7 +39,7 @@ namespace UnityEngine
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             var tangent = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, tangent, tangent), new Keyframe(timeEnd, valueEnd, tangent, tangent));
         }
 
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>

@@ -9,13 +9,14 @@ namespace UnityEngine
         public static float value => (float)rng.NextDouble();
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive > minInclusive ? rng.Next(minInclusive, maxExclusive) : minInclusive;
+
         public static Vector2 insideUnitCircle
         {
             get
             {
-                var a = Range(0f, 2f * Mathf.PI);
-                var r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
+                var angle = Range(0f, 2f * Mathf.PI);
+                var radius = Mathf.Sqrt(value);
+                return new Vector2(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius);
             }
         }
     }

@@ -29,15 +29,11 @@ namespace UnityEngine
             playEnd = clip != null && clip.length > 0f ? Time.unscaledTime + clip.length / Mathf.Abs(pitch) : float.PositiveInfinity;
         }
 
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null) return;
             oneShotEnd = Mathf.Max(oneShotEnd, Time.unscaledTime + clip.length / Mathf.Abs(pitch));
         }
-
-        public void Pause() => playing = false;
 
         public void Stop()
         {

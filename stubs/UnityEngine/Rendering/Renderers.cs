@@ -1,27 +1,15 @@
 // Stands in for UnityEngine.Renderer, SpriteRenderer, Canvas and CanvasGroup: data holders, nothing is drawn.
 namespace UnityEngine
 {
-    public partial class Renderer : Component
-    {
-        public bool enabled = true;
-        public Material sharedMaterial;
-        public int sortingOrder;
-
-        public Material material
-        {
-            get => sharedMaterial;
-            set => sharedMaterial = value;
-        }
-    }
+    public partial class Renderer : Component { }
 
     public partial class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public partial class Canvas : Behaviour
     {
         public bool overrideSorting;
@@ -32,6 +20,5 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }

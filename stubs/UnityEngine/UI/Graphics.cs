@@ -3,12 +3,15 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public abstract partial class Graphic : UIBehaviour
     {
         private static Material defaultGraphicMaterial;
 
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private Material m_Material;
+
+        public RectTransform rectTransform => (RectTransform)transform;
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
 

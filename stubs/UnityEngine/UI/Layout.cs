@@ -3,11 +3,13 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+    [RequireComponent(typeof(RectTransform))]
     public partial class ScrollRect : UIBehaviour
     {
         public RectTransform content;
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public abstract partial class LayoutGroup : UIBehaviour { }
 
     public abstract partial class HorizontalOrVerticalLayoutGroup : LayoutGroup { }

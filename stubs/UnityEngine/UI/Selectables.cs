@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.UI Selectable, Button, Toggle and Slider: hold their state and fire their events as Unity's do; a pointer click presses a Button or flips a Toggle.
+// Stands in for UnityEngine.UI Selectable, Button, Toggle and Slider: hold their state and fire their events as Unity's do.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -10,25 +10,18 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Interactable = true;
 
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-
-        protected bool IsPressable() => isActiveAndEnabled && m_Interactable;
     }
 
-    public partial class Button : Selectable, IPointerClickHandler
+    public partial class Button : Selectable
     {
         [Serializable] public partial class ButtonClickedEvent : UnityEvent { }
 
         [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsPressable()) m_OnClick.Invoke();
-        }
     }
 
-    public partial class Toggle : Selectable, IPointerClickHandler
+    public partial class Toggle : Selectable
     {
         [Serializable] public partial class ToggleEvent : UnityEvent<bool> { }
 
@@ -49,11 +42,6 @@ namespace UnityEngine.UI
         }
 
         public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsPressable()) isOn = !isOn;
-        }
     }
 
     public partial class Slider : Selectable
@@ -62,27 +50,22 @@ namespace UnityEngine.UI
 
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
-        [SerializeField] private bool m_WholeNumbers;
         [SerializeField] private float m_Value;
 
         public SliderEvent onValueChanged = new SliderEvent();
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value, true); } }
+        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
 
-        /// <summary>Clamped to minValue..maxValue (rounded when wholeNumbers); a changed value fires onValueChanged.</summary>
-        public virtual float value { get => m_Value; set => Set(value, true); }
+        /// <summary>Clamped to minValue..maxValue; a changed value fires onValueChanged.</summary>
+        public virtual float value { get => m_Value; set => Set(value); }
 
-        public void SetValueWithoutNotify(float input) => Set(input, false);
-
-        private void Set(float input, bool sendCallback)
+        private void Set(float input)
         {
             var v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers) v = Mathf.Round(v);
             if (m_Value == v) return;
             m_Value = v;
-            if (sendCallback) onValueChanged.Invoke(v);
+            onValueChanged.Invoke(v);
         }
     }
 }

@@ -3,7 +3,6 @@ using Game.Boosts;
 using Game.Configs;
 using Game.Core;
 using Game.Movement;
-using Game.Movement.Api;
 using UnityEngine;
 using UnityEngine.Events;
 

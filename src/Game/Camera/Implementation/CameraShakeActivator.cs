@@ -1,4 +1,3 @@
-using Game.Camera.Api;
 using Game.Core;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
-using Core.Application.UI.Panels;
 using Game.Core.Managers;
 using Game.Utils.Commands;
 using SELNOMEX.Utils;
-using SELNOMEX.Utils.Runtime.UISystem.Core;
 using System.Collections;
 using UnityEngine;
 

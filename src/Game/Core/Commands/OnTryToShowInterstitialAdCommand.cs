@@ -19,14 +19,7 @@ namespace Game.Core.Commands
 
         public void Execute()
         {
-            var callback = onComplete;
-            if (InterstitialAds.IsAdReady)
-            {
-                InterstitialAds.Show(_ => callback?.Invoke());
-                return;
-            }
-
-            callback?.Invoke();
+            InterstitialAds.ShowAd(onComplete);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Game.Core.Managers
                     continue;
                 }
 
-                if (enemy.TeamId != Team.Player)
+                if (enemy.TeamId != Team.Friend)
                 {
                     enemy.Kill();
                 }
@@ -72,7 +72,7 @@ namespace Game.Core.Managers
                     continue;
                 }
                 
-                if (projectile.TeamId != Team.Player)
+                if (projectile.TeamId != Team.Friend)
                 {
                     projectile.Kill();
                 }

@@ -7,7 +7,6 @@ using Game.Pickups;
 using Game.Shooting.Projectile;
 using System.Collections.Generic;
 using System.Linq;
-using Game.Shooting.Spawn;
 using UnityEngine;
 
 namespace Game.Core.Managers

@@ -21,6 +21,6 @@ namespace Game.Items.Upgrades
         /// </summary>
         public TierUpgradeConfig GetCorrespondingTierUpgrade(IUpgradeConfig config) =>
             tiers.FirstOrDefault(tier => tier.GetItems().Any(item =>
-                item.damageItem == config || item.sideDamageItem == config || item.armorItem == config));
+                new IUpgradeConfig[] { item.damageItem, item.sideDamageItem, item.armorItem }.Contains(config)));
     }
 }

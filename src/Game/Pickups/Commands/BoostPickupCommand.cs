@@ -1,5 +1,4 @@
 using Game.Boosts;
-using Game.Particles;
 using Game.Utils.Commands;
 using Game.Core;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SELNOMEX.Utils.Scripts.API;
 using Sirenix.OdinInspector;
 using Shared.WindowSystem.Views;
 using UnityEngine;

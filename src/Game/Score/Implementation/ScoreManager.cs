@@ -5,7 +5,7 @@ using Game.Core;
 using Game.Score.Config;
 using Game.SpawnManagement;
 using Game.Utils;
-using HUB.Scripts.Widgets.Value;
+using ScoreValue = HUB.Scripts.Widgets.Value.ScoreValue;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -52,7 +52,7 @@ namespace HUB.Scripts.Panels
 
             // Treats the page in view on close as chosen, so an unlocked tier becomes the selected
             // tier.
-            OnPageChanged(scrollSnap._currentPage);
+            OnPageChanged(scrollSnap.CurrentPage);
         }
 
         private void RefreshUpgradeWidgets()

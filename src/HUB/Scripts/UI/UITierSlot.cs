@@ -17,7 +17,7 @@ namespace HUB.Scripts.UI
 
         public void SetPositioning(TierIconPreset preset)
         {
-            RectTransform t = icon.rectTransform;
+            RectTransform t = icon.transform as RectTransform;
             t.anchoredPosition = preset.positioning;
             t.sizeDelta = preset.size;
         }

@@ -11,7 +11,8 @@ using UnityEngine.Purchasing;
 namespace SELNOMEX.Purchases.API
 {
     /// <summary>
-    /// In-app purchases through the app store, for the products listed in PurchasesConfig.
+    /// In-app purchases through the app store, for the products listed in PurchasesConfig (none
+    /// without one).
     /// </summary>
     public static class HPurchases
     {
@@ -30,7 +31,7 @@ namespace SELNOMEX.Purchases.API
         [PublicAPI]
         public static void Init()
         {
-            catalogue = HConfigs.GetConfig<PurchasesConfig>().Products;
+            catalogue = HConfigs.HasConfig<PurchasesConfig>() ? HConfigs.GetConfig<PurchasesConfig>().Products : new List<ProductShopInfo>();
             storeProducts = null;
             UnityPurchasing.Initialize(
                 catalogue.Select(x => new Product(x.ProductId, x.PriceInCents / 100m)),

@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Core;
+using Core.Application;
+using FenteRa.Api;
+using FenteRa.Currencies;
+using FenteRa.Gameplay;
+using FenteRa.Installers;
+using FenteRa.Leveling.Implementation.Configs;
+using FenteRa.SaveSystem;
+using FenteRa.Shop.Signals;
+using Game.Shop.Config;
+using SELNOMEX.Analytics.API;
+using SELNOMEX.AnalyticsHBI.Implementation;
+using SELNOMEX.Audio.API;
+using SELNOMEX.Purchases.API.Data;
+using SELNOMEX.Purchases.Implementation;
+using SELNOMEX.RemoteConfigs.API;
+using SELNOMEX.Save.API;
+using SELNOMEX.Utils.Configs.API;
+using Shared.CurrencyTranslation;
+using Shared.Energy;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+using Zenject;
+
+/// <summary>
+/// The SDK jobs: remote config, analytics routing, saving, buying and audio, through the game's
+/// code as the boot scene joins it.
+/// </summary>
+public class SdkTests : IDisposable
+{
+    public SdkTests()
+    {
+        SdkTestHelpers.ResetWorld();
+        foreach (var field in typeof(App).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+            field.SetValue(null, null);
+        MApi.Init(null);
+        HAudio.Sound.SetMute(false);
+        HAudio.Music.SetMute(false);
+    }
+
+    public void Dispose() => UnityPurchasing.SetPurchasesSucceedForTests(false);
+
+    private static T Asset<T>(string json) where T : ScriptableObject
+    {
+        var asset = ScriptableObject.CreateInstance<T>();
+        JsonUtility.FromJsonOverwrite(json.Replace('\'', '"'), asset);
+        return asset;
+    }
+
+    /// <summary>
+    /// The boot scene: the configs registered, then the ProjectContext running MetaInstaller.
+    /// </summary>
+    private static DiContainer Boot(params AbstractConfig[] extraConfigs)
+    {
+        HConfigs.AddConfigs(new List<AbstractConfig>
+        {
+            Asset<CurrencyConfig>("{'currencyTemplates':[{'id':'coins','amount':100},{'id':'gems','amount':5},{'id':'fuel','amount':5}]}"),
+            Asset<CurrencyTranslationConfig>("{'currencies':[{'type':0,'id':'coins'},{'type':1,'id':'gems'},{'type':2,'id':'fuel'}]}"),
+            Asset<ContinueConfig>("{'continueData':{'continueCurrencyId':'gems','continueCostList':[1]}}"),
+            Asset<EnergyConfig>("{'defaultRenewableEnergyLimit':5,'timeInSecondsToRenewEnergyPoint':600,'energyPerRenew':1,'energyPerGame':1," +
+                                "'energyCurrency':{'id':'fuel','amount':0}}"),
+            Asset<PlayerLevelingConfig>("{'experienceLevels':[{'level':1,'experience':0},{'level':2,'experience':100}]}"),
+            Asset<HBIAnalyticsConfig>("{'sku':'lane_shooter'}"),
+            Asset<ABGroupConfig>("{'group':'B'}"),
+        }.Concat(extraConfigs).ToList());
+
+        var gameObject = new GameObject("ProjectContext");
+        gameObject.SetActive(false);
+        var context = gameObject.AddComponent<ProjectContext>();
+        context.Installers = new MonoInstaller[] { gameObject.AddComponent<MetaInstaller>() };
+        gameObject.SetActive(true);
+        return context.Container;
+    }
+
+    /// <summary>
+    /// A shop with one pack of 500 coins sold for 1.99.
+    /// </summary>
+    private static DiContainer BootShop() => Boot(
+        Asset<CurrencyPackConfig>("{'products':[{'id':'coins_pack','currency':{'id':'coins','amount':500}}]}"),
+        Asset<PurchasesConfig>("{'products':[{'productId':'coins_pack','priceInCents':199}]}"));
+
+    private static int Coins => App.Economy.GetCurrency(CurrencyType.SoftCurrency).amount;
+
+    private class RecordingService : IAnalyticsService
+    {
+        public RecordingService(string name) => Name = name;
+        public string Name { get; }
+        public readonly List<AnalyticsEvent> Events = new List<AnalyticsEvent>();
+        public void Init() { }
+        public void LogEvent(AnalyticsEvent analyticsEvent) => Events.Add(analyticsEvent);
+        public void LogMonetizationEvent(AnalyticsMonetizationEvent analyticsEvent) => Events.Add(analyticsEvent);
+        public void SetConsent(bool consentStatus) { }
+    }
+
+    [Fact]
+    public void AnalyticsEvent_ReachesOnlyTheServicesItNames()
+    {
+        Boot();
+        var services = new[] { "hbi", "firebase", "unity_analytics", "apps_flyer" }.ToDictionary(x => x, x => new RecordingService(x));
+        foreach (var service in services.Values)
+            HAnalytics.TryRegisterService(service);
+
+        Analytics.IapAttempt("coins_pack", 199, Analytics.PurchaseWindow.Shop);
+        Analytics.AppsFlyerPurchase(199);
+
+        foreach (var name in new[] { "hbi", "firebase", "unity_analytics" })
+        {
+            var attempt = Assert.Single(services[name].Events);
+            Assert.Equal("attempt", attempt.EventName);
+            Assert.Equal(new object[] { "iap_purchase", "coins_pack", "shop", 199L, "lane_shooter", "B" },
+                new[] { "st1", "st2", "st3", "value", "sku", "axgroup" }.Select(x => attempt.EventData[x]));
+        }
+        var purchase = Assert.Single(services["apps_flyer"].Events);
+        Assert.Equal("af_purchase", purchase.EventName);
+        Assert.Equal(199, purchase.EventData["cents"]);
+    }
+
+    /// <summary>
+    /// A remote config backend holding the given values.
+    /// </summary>
+    private class RemoteBackend : IRemoteConfigsService
+    {
+        public IReadOnlyDictionary<string, string> Values { get; set; }
+        public void Fetch(Action<bool> onFetched) => onFetched(true);
+    }
+
+    [Fact]
+    public void RemoteValue_OverwritesTheConfigWithItsIdInPlace()
+    {
+        var abGroup = SdkTestHelpers.Config<ABGroupConfig>("ab_group");
+        SdkTestHelpers.SetField(abGroup, "group", "A");
+        var hbi = SdkTestHelpers.Config<HBIAnalyticsConfig>("hbi");
+        SdkTestHelpers.SetField(hbi, "sku", "app");
+        SdkTestHelpers.StartConfigInitializer(abGroup, hbi);
+
+        HRemoteConfigs.Init(new RemoteBackend
+        {
+            Values = new Dictionary<string, string> { ["ab_group"] = "{\"group\":\"B\"}" }
+        });
+
+        Assert.Same(abGroup, HConfigs.GetConfig<ABGroupConfig>());
+        Assert.Equal("B", abGroup.Group);
+        Assert.Equal("ab_group", abGroup.ConfigId);
+        Assert.Equal("app", hbi.Sku);
+    }
+
+    [Serializable]
+    public class SaveSample
+    {
+        public int coins;
+        public List<string> items = new List<string>();
+    }
+
+    [Fact]
+    public void Save_RoundTripsThroughHSave()
+    {
+        SaveSystem.Save(new SaveSample { coins = 42, items = { "armor" } }, "sample");
+
+        Assert.True(HSave.Local.HasKey("sample"));
+        Assert.False(PlayerPrefs.HasKey("sample"));
+        var loaded = SaveSystem.Load<SaveSample>("sample");
+        Assert.Equal(42, loaded.coins);
+        Assert.Equal(new[] { "armor" }, loaded.items);
+    }
+
+    [Fact]
+    public void Load_MovesASaveLeftInPlayerPrefsIntoHSave()
+    {
+        PlayerPrefs.SetString("sample", JsonUtility.ToJson(new SaveSample { coins = 7 }));
+
+        Assert.Equal(7, SaveSystem.Load<SaveSample>("sample").coins);
+        Assert.False(PlayerPrefs.HasKey("sample"));
+        Assert.True(HSave.Local.HasKey("sample"));
+    }
+
+    [Fact]
+    public void Buy_AgainstTheStore_EndsCancelledAndGrantsNothing()
+    {
+        var container = BootShop();
+        var failures = new List<OnPurchaseFailureSignal>();
+        container.Resolve<SignalBus>().Subscribe<OnPurchaseFailureSignal>(failures.Add);
+
+        MApi.Economy.BuyProduct("coins_pack");
+
+        var failure = Assert.Single(failures);
+        Assert.Equal(("coins_pack", 199, PurchaseFailureType.UserCancelled),
+            (failure.productInfo.ProductId, failure.productInfo.PriceInCents, failure.failureType));
+        Assert.Equal(100, Coins);
+        Assert.Equal(0, MApi.Economy.ProductBoughtCount("coins_pack"));
+    }
+
+    [Fact]
+    public void Buy_SetToSucceedByTheTest_GrantsTheProductOnce()
+    {
+        var container = BootShop();
+        var successes = new List<OnPurchaseSuccessSignal>();
+        container.Resolve<SignalBus>().Subscribe<OnPurchaseSuccessSignal>(successes.Add);
+        UnityPurchasing.SetPurchasesSucceedForTests(true);
+
+        MApi.Economy.BuyProduct("coins_pack");
+
+        Assert.Equal(TransactionType.Buy, Assert.Single(successes).transactionType);
+        Assert.Equal(600, Coins);
+        Assert.Equal(1, MApi.Economy.ProductBoughtCount("coins_pack"));
+    }
+
+    [Fact]
+    public void HAudio_Mute_ReachesSoundsPlayingAndToComeAndTheMusic()
+    {
+        var clip = new AudioClip { length = 5f };
+        var playing = HAudio.Sound.Play(clip);
+
+        HAudio.Sound.SetMute(true);
+        HAudio.Music.SetMute(true);
+        var next = HAudio.Sound.Play(clip);
+        var music = HAudio.Music.Play(clip);
+
+        Assert.NotSame(playing, next);
+        Assert.True(playing.mute && next.mute && HAudio.Sound.IsMuted);
+        Assert.True(music.mute && music.isPlaying && HAudio.Music.IsMuted);
+
+        HAudio.Sound.SetMute(false);
+        Assert.False(playing.mute || next.mute);
+        Assert.True(music.mute);
+    }
+}

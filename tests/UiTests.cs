@@ -1,0 +1,408 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Core;
+using Core.Application;
+using FenteRa.Currencies;
+using FenteRa.Gameplay;
+using FenteRa.Installers;
+using FenteRa.Leveling.Api;
+using FenteRa.Leveling.Implementation.Configs;
+using Game.Configs;
+using Game.Items.Upgrades;
+using Game.Leveling.Rewards;
+using Game.Tutorial;
+using Game.UI.Configs;
+using Game.Worlds;
+using HUB.Scripts.Buttons;
+using HUB.Scripts.Panels;
+using HUB.Scripts.Panels.MainMenu;
+using HUB.Scripts.Panels.Options;
+using HUB.Scripts.Popups;
+using HUB.Scripts.UI;
+using HUB.Scripts.Widgets;
+using HUB.Scripts.Widgets.Upgrades;
+using SELNOMEX.Analytics.API;
+using SELNOMEX.AnalyticsHBI.Implementation;
+using SELNOMEX.Audio.API;
+using SELNOMEX.Utils.Configs.API;
+using Shared.CurrencyTranslation;
+using Shared.Energy;
+using Shared.Helpers.IconManager;
+using Shared.Installers;
+using Shared.WindowSystem;
+using Shared.WindowSystem.Popups;
+using Shared.WindowSystem.Views;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Zenject;
+
+/// <summary>
+/// The hub jobs through the hub's own screens, built as the hub scene holds them, over the meta
+/// models that MetaInstaller binds in a ProjectContext; saves go to a temp data folder.
+/// </summary>
+public class UiTests : IDisposable
+{
+    private readonly string dataDir = Path.Combine(Path.GetTempPath(), "ui-tests-" + Guid.NewGuid().ToString("N"));
+    private readonly ArmorUpgradeConfig armor;
+    private readonly WorldsConfig worlds;
+
+    public UiTests()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+        ResetStatics();
+        HAudio.Music.SetMute(false);
+        HAudio.Sound.SetMute(false);
+
+        armor = Config<ArmorUpgradeConfig>("{'upgradeID':'armor','levels':[" +
+            "{'upgradePrice':{'id':'coins','amount':0}},{'upgradePrice':{'id':'coins','amount':60}},{'upgradePrice':{'id':'coins','amount':500}}]}");
+        var tier = Config<TierUpgradeConfig>("{'upgradeID':'tier1','levels':[{'upgradePrice':{'id':'coins','amount':0},'iconPreset':{}}]}");
+        var tiers = Config<TierListConfig>("{}");
+        tiers.tiers.Add(tier);
+        worlds = Config<WorldsConfig>("{'upgradeID':'worlds','levels':[" +
+            "{'upgradePrice':{'id':'coins','amount':0},'WorldName':'Desert','FinishPoints':100}," +
+            "{'upgradePrice':{'id':'coins','amount':0},'WorldName':'Ice','FinishPoints':200}]}");
+        foreach (var world in worlds.GetAllItems())
+            world.Boss = Config<BossConfig>("{'agentName':'Boss of " + world.WorldName + "'}");
+        worlds.GetItem(0).Rewards.Add(new LevelingRewardData { count = 30, reward = ScriptableObject.CreateInstance<SoftCurrencyReward>() });
+
+        HConfigs.AddConfigs(new List<AbstractConfig>
+        {
+            Config<CurrencyConfig>("{'currencyTemplates':[{'id':'coins','amount':100},{'id':'gems','amount':5},{'id':'fuel','amount':5}]}"),
+            Config<CurrencyTranslationConfig>("{'currencies':[{'type':0,'id':'coins'},{'type':1,'id':'gems'},{'type':2,'id':'fuel'}]}"),
+            Config<EnergyConfig>("{'defaultRenewableEnergyLimit':5,'timeInSecondsToRenewEnergyPoint':600,'energyPerRenew':1,'energyPerGame':1," +
+                "'energyCurrency':{'id':'fuel','amount':0}}"),
+            Config<GameConfig>("{'freeEnergyGameCount':0}"),
+            Config<ContinueConfig>("{'continueData':{'continueCurrencyId':'gems','continueCostList':[1]}}"),
+            Config<PlayerLevelingConfig>("{'experienceLevels':[{'level':1,'experience':0},{'level':2,'experience':100}]}"),
+            Config<AdsShowingConfig>("{}"),
+            Config<HBIAnalyticsConfig>("{}"),
+            Config<ABGroupConfig>("{}"),
+            armor, tier, tiers, worlds,
+        });
+    }
+
+    public void Dispose()
+    {
+        ResetStatics();
+        if (Directory.Exists(dataDir))
+            Directory.Delete(dataDir, true);
+    }
+
+    private static T Config<T>(string json) where T : ScriptableObject
+    {
+        var config = ScriptableObject.CreateInstance<T>();
+        JsonUtility.FromJsonOverwrite(json.Replace('\'', '"'), config);
+        return config;
+    }
+
+    private static void ResetStatics()
+    {
+        EngineLoop.Reset();
+        ((System.Collections.IDictionary)typeof(HConfigs).GetField("configs", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        ((System.Collections.IDictionary)typeof(HAnalytics).GetField("services", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        foreach (var field in typeof(App).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+            field.SetValue(null, null);
+        FenteRa.Api.MApi.Init(null);
+    }
+
+    /// <summary>
+    /// The boot scene's ProjectContext running MetaInstaller and, when given, UIInstaller.
+    /// </summary>
+    private static void StartMeta(bool withUiInstaller = false)
+    {
+        var go = new GameObject("ProjectContext");
+        go.SetActive(false);
+        var context = go.AddComponent<ProjectContext>();
+        context.Installers = withUiInstaller
+            ? new MonoInstaller[] { go.AddComponent<MetaInstaller>(), go.AddComponent<UIInstaller>() }
+            : new MonoInstaller[] { go.AddComponent<MetaInstaller>() };
+        go.SetActive(true);
+    }
+
+    /// <summary>
+    /// Sets a serialized field, as the scene would, on a component whose object is still inactive.
+    /// </summary>
+    private static T Set<T>(T target, string field, object value)
+    {
+        FieldInfo info = null;
+        for (var type = target.GetType(); info == null; type = type.BaseType)
+            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        info.SetValue(target, value);
+        return target;
+    }
+
+    private static T Get<T>(object target, string field)
+    {
+        FieldInfo info = null;
+        for (var type = target.GetType(); info == null; type = type.BaseType)
+            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        return (T)info.GetValue(target);
+    }
+
+    private static GameObject Child(string name, GameObject parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.parent = parent?.transform;
+        return go;
+    }
+
+    private static TextMeshProUGUI Label(GameObject parent) => Child("Label", parent, typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
+
+    private static void Tap(Button button) => button.onClick.Invoke();
+
+    private static void Tap(Toggle toggle) => toggle.isOn = !toggle.isOn;
+
+    private static int Amount(CurrencyType type) => App.Economy.GetCurrency(type).amount;
+
+    /// <summary>
+    /// App with its WorldsController child, as the boot scene holds it.
+    /// </summary>
+    private App StartApp()
+    {
+        var go = new GameObject("App");
+        go.SetActive(false);
+        var app = go.AddComponent<App>();
+        var controller = Child("Worlds", go).AddComponent<WorldsController>();
+        Set(controller, "config", worlds);
+        Set(app, "worldsController", controller);
+        go.SetActive(true);
+        EngineLoop.Tick(0.02f);
+        return app;
+    }
+
+    private (Button play, PanelBase energyPanel) HubPage()
+    {
+        var canvas = new GameObject("HubCanvas", typeof(RectTransform));
+        canvas.SetActive(false);
+        var energy = Child("EnergyPanel", canvas, typeof(RectTransform), typeof(GameObjectView));
+        var energyPanel = energy.AddComponent<PanelBase>();
+        energyPanel.Id = "Energy";
+        var manager = canvas.AddComponent<PanelManager>();
+        var page = Child("MainHub", canvas, typeof(RectTransform));
+        var slot = Set(page.AddComponent<UITierSlot>(), "icon", Child("Tier", page, typeof(RectTransform)).AddComponent<Image>());
+        var play = Child("Play", page, typeof(RectTransform)).AddComponent<Button>();
+        var hub = page.AddComponent<MainHubSubpanel>();
+        Set(hub, "tierSlot", slot);
+        Set(hub, "playButton", play);
+        Set(hub, "panelManager", manager);
+        canvas.SetActive(true);
+        return (play, energyPanel);
+    }
+
+    [Fact]
+    public void Play_SpendsOneEnergy_AndLoadsTheGameplayScene()
+    {
+        StartMeta();
+        var (play, energyPanel) = HubPage();
+
+        Tap(play);
+        EngineLoop.Tick(0.02f);
+
+        Assert.Equal(4, Amount(CurrencyType.Energy));
+        Assert.Equal("Gameplay", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void Play_WithoutEnergy_OpensTheEnergyPanel_AndStaysInTheHub()
+    {
+        StartMeta();
+        var (play, energyPanel) = HubPage();
+        Assert.True(App.Energy.IsEnergyFull);
+        App.Economy.TryRemoveCurrency(CurrencyType.Energy, 5);
+
+        Tap(play);
+        EngineLoop.Tick(0.02f);
+
+        Assert.Equal(0, Amount(CurrencyType.Energy));
+        Assert.NotEqual("Gameplay", SceneManager.GetActiveScene().name);
+        Assert.True(energyPanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void UpgradeButton_UpgradesWhenAffordable_AndOpensTheNotEnoughCurrencyPopupWhenNot()
+    {
+        var popups = new GameObject("Popups", typeof(RectTransform));
+        popups.SetActive(false);
+        var notEnough = Child("NotEnough", popups, typeof(RectTransform), typeof(GameObjectView));
+        notEnough.SetActive(false);
+        var simple = Child("Simple", popups, typeof(RectTransform), typeof(GameObjectView));
+        simple.SetActive(false);
+        var manager = popups.AddComponent<PopUpsManager>();
+        Set(manager, "notEnoughCurrencyPopup", notEnough.AddComponent<NotEnoughCurrencyPopup>());
+        Set(manager, "simpleImageTextPopup", simple.AddComponent<SimpleImageTextPopup>());
+        popups.SetActive(true);
+        StartMeta(withUiInstaller: true);
+
+        var widgetObject = new GameObject("ArmorWidget", typeof(RectTransform));
+        widgetObject.SetActive(false);
+        var levels = Set(widgetObject.AddComponent<LevelsWidget>(), "levelText", Label(widgetObject));
+        var button = Child("Upgrade", widgetObject, typeof(RectTransform), typeof(Button)).AddComponent<UpgradeButton>();
+        var price = Label(widgetObject);
+        var widget = widgetObject.AddComponent<UpgradeWidget>();
+        Set(widget, "levelsWidget", levels);
+        Set(widget, "upgradeButton", button);
+        Set(widget, "upgradePriceLabel", price);
+        Set(widget, "currencyIcon", Child("Icon", widgetObject, typeof(RectTransform), typeof(Image)).AddComponent<SpriteSetter>());
+        widgetObject.SetActive(true);
+        widget.SetUpgradeTemplate(armor);
+
+        Tap(button.GetComponent<Button>());
+
+        Assert.Equal(1, armor.CurrentLevel);
+        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
+        Assert.Equal("500", price.text);
+        Assert.False(notEnough.activeSelf);
+
+        Tap(button.GetComponent<Button>());
+
+        Assert.Equal(1, armor.CurrentLevel);
+        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
+        Assert.True(notEnough.activeSelf);
+    }
+
+    [Fact]
+    public void MusicAndSoundToggles_ChangeTheSettingsAndTheMute()
+    {
+        StartMeta();
+        var music = new GameObject("Music", typeof(RectTransform), typeof(Toggle));
+        music.AddComponent<MusicToggle>();
+        var sound = new GameObject("Sound", typeof(RectTransform), typeof(Toggle));
+        sound.AddComponent<SfxToggle>();
+        Assert.True(music.GetComponent<Toggle>().isOn);
+
+        Tap(music.GetComponent<Toggle>());
+        Tap(sound.GetComponent<Toggle>());
+
+        Assert.False(App.PlayerProfile.SettingsData.MusicOn);
+        Assert.False(App.PlayerProfile.SettingsData.SoundOn);
+        Assert.True(HAudio.Music.IsMuted);
+        Assert.True(HAudio.Sound.IsMuted);
+
+        Tap(music.GetComponent<Toggle>());
+
+        Assert.True(App.PlayerProfile.SettingsData.MusicOn);
+        Assert.False(HAudio.Music.IsMuted);
+        Assert.True(HAudio.Sound.IsMuted);
+    }
+
+    private UIWorldSlot WorldSlot(GameObject parent)
+    {
+        var go = Child("WorldSlot", parent, typeof(RectTransform));
+        var slot = go.AddComponent<UIWorldSlot>();
+        Set(slot, "txtWorldName", Label(go));
+        Set(slot, "txtBossName", Label(go));
+        Set(slot, "txtRequiredScore", Label(go));
+        Set(slot, "imgWorldIcon", Child("Icon", go, typeof(RectTransform)).AddComponent<Image>());
+        Set(slot, "bossAvatar", Child("Boss", go, typeof(RectTransform)).AddComponent<Image>());
+        Set(slot, "rewardsList", Set(go.AddComponent<UIRewardsList>(), "rewardSlots", new Game.UI.Panels.BonusAdReward[0]));
+        Set(slot, "states", new[] { Child("Locked", go), Child("Current", go), Child("Completed", go) });
+        Set(slot, "currentSequence", Child("CurrentSeq", go).AddComponent<UIAnimSequence>());
+        Set(slot, "completedSequence", Child("CompletedSeq", go).AddComponent<UIAnimSequence>());
+        return slot;
+    }
+
+    private static string Name(UIWorldSlot slot) => Get<TextMeshProUGUI>(slot, "txtWorldName").text;
+
+    private static bool Shows(UIWorldSlot slot, UIWorldSlot.State state) => Get<GameObject[]>(slot, "states")[(int)state].activeSelf;
+
+    [Fact]
+    public void WorldSlots_ShowTheirWorlds_AndAFinishedWorldPaysItsRewardsAndUnlocksTheNext()
+    {
+        StartMeta();
+        StartApp();
+        App.Worlds.FinishWorld();
+
+        var go = new GameObject("WorldsPanel", typeof(RectTransform), typeof(GameObjectView));
+        go.SetActive(false);
+        var panel = go.AddComponent<WorldsPanel>();
+        Set(panel, "content", go.transform);
+        Set(panel, "config", worlds);
+        Set(panel, "slotPrefab", WorldSlot(go));
+        go.SetActive(true);
+
+        var slots = Get<List<UIWorldSlot>>(panel, "slots");
+        Assert.Equal(new[] { "Desert", "Ice" }, slots.Select(Name));
+        Assert.True(Shows(slots[0], UIWorldSlot.State.Completed));
+        Assert.True(Shows(slots[1], UIWorldSlot.State.Locked));
+        Assert.Equal(100, Amount(CurrencyType.SoftCurrency));
+
+        EngineLoop.RunFrames(150, 0.02f);
+
+        Assert.Equal(130, Amount(CurrencyType.SoftCurrency));
+        Assert.Equal(1, App.PlayerProfile.LastWorldLevel);
+        Assert.False(App.Worlds.CanBeCompleted);
+        Assert.True(Shows(slots[1], UIWorldSlot.State.Current));
+        Assert.True(App.PlayerProfile.OnboardingData.WorldsPanelShown);
+    }
+
+    private (OnboardingPopup hint, ScrollRect scroll, Button first, Button second) Onboarding()
+    {
+        var config = Config<OnboardingConfig>("{'enabled':true,'onboardingDialogs':[{'index':0," +
+            "'additionalCondition':{'_classRef':'" + typeof(Game.Tutorial.OnboardingConditions.WorldsCondition).AssemblyQualifiedName + "'}," +
+            "'dialogData':[{'text':'Open the garage'},{'text':'Upgrade the armor'}]}]}");
+        config.glow = new GameObject("Glow", typeof(RectTransform));
+        var canvas = new GameObject("HubCanvas", typeof(RectTransform));
+        canvas.SetActive(false);
+        var popup = Child("Hint", canvas, typeof(RectTransform));
+        popup.SetActive(false);
+        var hint = popup.AddComponent<OnboardingPopup>();
+        hint.textContent = Label(popup);
+        hint.movableContent = (RectTransform)Child("Content", popup, typeof(RectTransform)).transform;
+        var scroll = Child("Pages", canvas, typeof(RectTransform)).AddComponent<ScrollRect>();
+        var first = Child("Garage", canvas, typeof(RectTransform)).AddComponent<Button>();
+        var second = Child("Upgrade", canvas, typeof(RectTransform)).AddComponent<Button>();
+        var controller = Child("Onboarding", null).AddComponent<OnboardingController>();
+        Set(controller, "hint", hint);
+        Set(controller, "config", config);
+        Set(controller, "scrollRectsToBlock", new[] { scroll });
+        Set(controller, "buttonsData", new[] { new ButtonsOnboardingData { gamesCountIndex = 0, buttonsToBeHighlightedInOrder = new[] { first, second } } });
+        canvas.SetActive(true);
+        EngineLoop.Tick(0.02f);
+        return (hint, scroll, first, second);
+    }
+
+    [Fact]
+    public void Onboarding_ShowsItsFirstStep_AndAdvancesWhenTheHighlightedButtonIsTapped()
+    {
+        StartMeta();
+        StartApp();
+        var (hint, scroll, first, second) = Onboarding();
+
+        Assert.True(hint.gameObject.activeSelf);
+        Assert.Equal("Open the garage", hint.textContent.text);
+        Assert.False(scroll.enabled);
+
+        EngineLoop.RunFrames(50, 0.02f);
+        Tap(second);
+        Assert.Equal("Open the garage", hint.textContent.text);
+        Tap(first);
+
+        Assert.True(hint.gameObject.activeSelf);
+        Assert.Equal("Upgrade the armor", hint.textContent.text);
+
+        EngineLoop.RunFrames(50, 0.02f);
+        Tap(second);
+
+        Assert.False(hint.gameObject.activeSelf);
+        Assert.True(scroll.enabled);
+    }
+
+    [Fact]
+    public void Onboarding_IsNotShown_WhenItsConditionIsNotMet()
+    {
+        StartMeta();
+        StartApp();
+        App.PlayerProfile.OnboardingData.WorldsPanelShown = true;
+
+        var (hint, scroll, first, second) = Onboarding();
+
+        Assert.True(scroll.enabled);
+        Assert.False(hint.gameObject.activeSelf);
+    }
+}

@@ -1,0 +1,333 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Core.Application;
+using FenteRa.Api;
+using FenteRa.Installers;
+using FenteRa.Leveling.Api;
+using Game.Agents;
+using Game.Animations;
+using Game.Companions.Config;
+using Game.Configs;
+using Game.Core;
+using Game.Core.Managers;
+using Game.Effects;
+using Game.Environment.ShootingManagement;
+using Game.Movement;
+using Game.Movement.Implementation;
+using Game.Obstacles;
+using Game.Obstacles.Indicators;
+using Game.Pickups;
+using Game.SpawnManagement;
+using Game.SpawnManagement.Sequences;
+using Game.Track;
+using Game.Worlds;
+using Game.Worlds.Portals;
+using SELNOMEX.Utils.Configs.API;
+using Shared.WindowSystem;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Spawning, level sets, the boss and the end of a world, and companions, through the gameplay
+/// scene with what the boot scene adds for them: two worlds in the upgrades (registered before
+/// meta starts, as the MasterConfig holds them) on App's WorldsController, one companion card owned,
+/// and the scene's level set controller, companion manager, info label and game UI.
+/// </summary>
+public class WorldsTests : IDisposable
+{
+    private const string CompanionId = "companion_1";
+    private const float SpawnY = 5f;
+
+    private readonly GameplayScene scene = new GameplayScene();
+    private readonly WorldsConfig worlds = GameplayScene.Config<WorldsConfig>("{'upgradeID':'worlds'}");
+    private readonly WorldItem first, second;
+    private readonly SimpleSpawnSet spawnSet = ScriptableObject.CreateInstance<SimpleSpawnSet>();
+    private readonly TrackConfig track = ScriptableObject.CreateInstance<TrackConfig>();
+    private readonly BossSpawnConfig bossSpawn = ScriptableObject.CreateInstance<BossSpawnConfig>();
+    private readonly TextMeshProUGUIHolder info = new TextMeshProUGUIHolder();
+
+    public WorldsTests()
+    {
+        first = World(1000);
+        second = World(2000);
+        worlds.Add(first);
+        worlds.Add(second);
+        var companion = GameplayScene.Config<CompanionItemConfig>($"{{'upgradeID':'{CompanionId}'}}");
+        companion.Add(new FenteRa.Upgrades.Api.Item());
+        HConfigs.AddConfigs(new List<AbstractConfig> { worlds, companion });
+        var context = new GameObject("ProjectContext");
+        context.SetActive(false);
+        context.AddComponent<Zenject.ProjectContext>().Installers = new Zenject.MonoInstaller[] { context.AddComponent<MetaInstaller>() };
+        context.SetActive(true);
+        MApi.Upgrades.AddAmount(CompanionId, 1);
+
+        var worldsController = new GameObject("Worlds").AddComponent<WorldsController>();
+        GameplayScene.Set(worldsController, "config", worlds);
+        GameplayScene.Set(App.Instance, "worldsController", worldsController);
+
+        var core = GameplayCore.Instance;
+        GameplayScene.Set(core, "levelSetController", new GameObject("LevelSets").AddComponent<LevelColorSetController>());
+        GameplayScene.Set(core, "gameUIPanelManager", new GameObject("GameUI").AddComponent<PanelManager>());
+        var companions = new GameObject("Companions");
+        companions.SetActive(false);
+        var manager = companions.AddComponent<CompanionGameplayManager>();
+        var companionAgent = GameplayScene.Config<AgentConfig>($"{{'configId':'{CompanionId}'}}");
+        companionAgent.prefab = GameplayScene.Prefab("Companion", 0.5f, typeof(AiAgent));
+        companionAgent.lootTable = new LootTable();
+        companionAgent.movementData = new MovementData { movementType = typeof(StaticMovement) };
+        companionAgent.health = 10f;
+        GameplayScene.Set(manager, "companionAgents", new List<AgentConfig> { companionAgent });
+        GameplayScene.Set(manager, "companionTime", 1f);
+        GameplayScene.Set(manager, "places", new[] { new Vector3(1.5f, 0f, 0f) });
+        companions.SetActive(true);
+        GameplayScene.Set(core, "companionGameplayManager", manager);
+
+        var effects = GameplayCore.EffectsController;
+        var animation = new GameObject("SpriteAnimation", typeof(SpriteRenderer), typeof(ManualSpriteAnimation));
+        animation.SetActive(false);
+        GameplayScene.Set(effects, "spriteAnimationPrefab", animation);
+        var textInfos = new GameObject("TextInfos").AddComponent<TextInfoController>();
+        GameplayScene.Set(textInfos, "label", info.Label);
+        GameplayScene.Set(textInfos, "typeColors", new[] { Color.white, Color.green });
+        GameplayScene.Set(effects, "textInfos", textInfos);
+
+        track.spawnPosition = new Vector2(0f, SpawnY);
+        spawnSet.spawnDistanceCurve = AnimationCurve.Constant(0f, 1000f, 1f);
+        spawnSet.sequences = new SequenceConfig();
+        spawnSet.endingPortal = GameplayScene.MakeConfig<PortalConfig>(GameplayScene.Prefab("EndingPortal", 0.5f, typeof(EndingPortal)), null, 0f);
+        bossSpawn.spawnDistance = 5f;
+        var strategy = GameplayCore.SpawnStrategy;
+        GameplayScene.Set(strategy, "spawnSet", spawnSet);
+        GameplayScene.Set(strategy, "bossSpawnConfig", bossSpawn);
+        GameplayScene.Set(strategy, "trackConfig", track);
+        strategy.enabled = true;
+    }
+
+    public void Dispose() => scene.Dispose();
+
+    /// <summary>
+    /// A label the info texts are written to.
+    /// </summary>
+    private sealed class TextMeshProUGUIHolder
+    {
+        public readonly TMPro.TextMeshProUGUI Label = new GameObject("Label").AddComponent<TMPro.TextMeshProUGUI>();
+    }
+
+    private sealed class CountingReward : LevelUpReward
+    {
+        public int Claimed;
+        public override void Claim(int count) => Claimed += count;
+    }
+
+    private static WorldItem World(int finishPoints)
+    {
+        var portals = ScriptableObject.CreateInstance<PortalsConfig>();
+        GameplayScene.Set(portals, "portals", new List<PortalData> { new PortalData { obstacleGraphic = new Sprite() } });
+        return new WorldItem { FinishPoints = finishPoints, Portals = portals };
+    }
+
+    private static T[] Active<T>() where T : Component => Object.FindObjectsOfType<T>(false);
+
+    private static float LaneX(int lane) => GameplayCore.Track.GetLanePosition(lane);
+
+    private ObstacleConfig Obstacle(WarningIndicator warning = null)
+    {
+        var config = GameplayScene.MakeConfig<ObstacleConfig>(scene.ObstaclePrefab, typeof(StaticMovement), 0f);
+        config.warningIndicators = new List<WarningIndicator> { warning };
+        return config;
+    }
+
+    private AgentConfig Enemy()
+    {
+        var config = GameplayScene.MakeConfig<AgentConfig>(scene.EnemyPrefab, typeof(StaticMovement), 0f);
+        config.health = 10f;
+        return config;
+    }
+
+    private BossConfig Boss()
+    {
+        var prefab = GameplayScene.Prefab("Boss", 0.5f, typeof(BossAgent));
+        new GameObject("Weapons", typeof(EnemyAgentWeaponSystem)).transform.SetParent(prefab.transform);
+        var boss = GameplayScene.MakeConfig<BossConfig>(prefab, null, 0f);
+        boss.health = 10f;
+        boss.shootingData = new AIShootingData[0];
+        boss.animation = ScriptableObject.CreateInstance<AnimationData>();
+        boss.animation.sprites.Add(new Sprite());
+        boss.animation.FPS = 10f;
+        return boss;
+    }
+
+    [Fact]
+    public void SpawningOverDistance_BringsConfiguredEnemiesAndObstaclesInLanes_WithWarnings()
+    {
+        // Far above the screen, so nothing reaches the player while the test waits.
+        track.spawnPosition = new Vector2(0f, 50f);
+        var warningPrefab = new GameObject("Warning", typeof(WarningIndicator));
+        warningPrefab.SetActive(false);
+        var warningConfig = ScriptableObject.CreateInstance<WarningIndicatorConfig>();
+        warningConfig.yPosition = 4f;
+        GameplayScene.Set(warningPrefab.GetComponent<WarningIndicator>(), "config", warningConfig);
+        var enemy = Enemy();
+        enemy.spawnWeight = 1f;
+        var obstacle = Obstacle(warningPrefab.GetComponent<WarningIndicator>());
+        obstacle.spawnWeight = 1f;
+        // Heavier than both, but not allowed before its score.
+        var late = GameplayScene.MakeConfig<PickupConfig>(scene.PickupPrefab, typeof(PhysicsMovement), 0f);
+        late.spawnWeight = 100f;
+        late.minSpawnScore = 1000;
+        spawnSet.objects = new List<TrackObjectConfig> { enemy, obstacle, late };
+
+        scene.PlayPastIntro();
+        GameplayScene.TickUntil(() => Active<AiAgent>().Any() && Active<ObstacleBase>().Any());
+
+        Assert.All(Active<TrackObject>().Where(o => o is AiAgent || o is ObstacleBase), o =>
+        {
+            Assert.Equal(LaneX(o.LaneId), o.transform.position.x, 3);
+            Assert.True(o.transform.position.y > 40f);
+        });
+        var warned = Active<ObstacleBase>().First();
+        Assert.Contains(Active<WarningIndicator>(), w => Mathf.Approximately(w.transform.position.x, warned.transform.position.x));
+        Assert.Equal(0, GameplayCore.ObjectManager.GetPickupsCount);
+    }
+
+    [Fact]
+    public void Sequence_SpawnsItsStepsByDistance_AndShowsItsLabel()
+    {
+        spawnSet.sequences.chance = 1f;
+        spawnSet.sequences.items.Add(new Sequence
+        {
+            hasInfoLabel = true,
+            infoType = "ambush",
+            steps =
+            {
+                new Sequence.Step { config = Obstacle(), lane = 0, distance = 0f },
+                new Sequence.Step { config = Enemy(), lane = 4, distance = 2f },
+            },
+        });
+
+        scene.PlayPastIntro();
+        GameplayScene.TickUntil(() => Active<ObstacleBase>().Any());
+        var startDistance = GameplayCore.Session.Distance;
+
+        Assert.Equal("ambush", info.Label.text);
+        Assert.Equal(LaneX(0), Active<ObstacleBase>().Single().transform.position.x, 3);
+        Assert.Empty(Active<AiAgent>());
+
+        GameplayScene.TickUntil(() => Active<AiAgent>().Any());
+        Assert.True(GameplayCore.Session.Distance >= startDistance + 2f);
+        Assert.Equal(LaneX(4), Active<AiAgent>().Single().transform.position.x, 3);
+    }
+
+    [Fact]
+    public void PortalAtItsScore_CrossedByPlayer_ChangesTheLevelSet()
+    {
+        first.FinishPoints = 20;
+        var nextSet = new PortalData
+        {
+            portal = GameplayScene.MakeConfig<PortalConfig>(GameplayScene.Prefab("Portal", 0.5f, typeof(Portal)), null, 0f),
+            obstacleGraphic = new Sprite(),
+        };
+        GameplayScene.Set(first.Portals, "portals", new List<PortalData> { first.Portals.GetPortalData(0), nextSet });
+        var setChanger = new GameObject("Obstacle", typeof(SpriteRenderer), typeof(ObstacleSetChanger));
+
+        scene.PlayPastIntro();
+        Assert.Same(first.Portals.GetPortalData(0).obstacleGraphic, setChanger.GetComponent<SpriteRenderer>().sprite);
+
+        // Two sets over 20 points: the portal comes at 10.
+        GameplayScene.TickUntil(() => GameplayCore.ObjectManager.Portal != null);
+        Assert.True(GameplayCore.ScoreManager.TotalScore >= 10);
+        Assert.Equal(LaneX(2), GameplayCore.ObjectManager.Portal.transform.position.x, 3);
+
+        GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.Portal);
+        Assert.False(GameplayCore.SpawnStrategy.IsSpawningEnabled);
+        GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.Playing);
+
+        Assert.Same(nextSet, GameplayCore.LevelColorSetController.CurrentPortalData);
+        Assert.Same(nextSet.obstacleGraphic, setChanger.GetComponent<SpriteRenderer>().sprite);
+        Assert.True(GameplayCore.SpawnStrategy.IsSpawningEnabled);
+        Assert.False(GameplayCore.LevelColorSetController.CanChangeSet);
+    }
+
+    [Fact]
+    public void BossAtFinishPoints_ItsDeathEndsTheWorld_AndTheNextWorldIsUnlocked()
+    {
+        first.FinishPoints = 10;
+        first.Boss = Boss();
+        int bossSpawned = 0;
+        GameplayCore.SpawnStrategy.OnBossSpawned += () => bossSpawned++;
+
+        scene.PlayPastIntro();
+        GameplayScene.TickUntil(() => GameplayCore.ObjectManager.Boss != null);
+
+        Assert.Equal(1, bossSpawned);
+        Assert.True(GameplayCore.SpawnStrategy.IsBossSpawn);
+        Assert.True(GameplayCore.ScoreManager.TotalScore >= 10);
+        Assert.Equal(0, App.Worlds.CurrentLevel);
+
+        GameplayCore.ObjectManager.Boss.Health.Hit(100f);
+
+        Assert.Equal(GameState.WorldEnding, GameplayCore.GameStateController.State);
+        Assert.Same(second, App.Worlds.CurrentWorld);
+        Assert.True(App.Worlds.CanBeCompleted);
+
+        // The ending portal comes in and the player flies out through it.
+        GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.Finished);
+        Assert.NotNull(GameplayCore.ObjectManager.EndingPortal);
+        Assert.Equal(1, bossSpawned);
+    }
+
+    [Fact]
+    public void WorldWithoutBoss_EndsAtItsFinishPoints()
+    {
+        first.FinishPoints = 10;
+
+        scene.PlayPastIntro();
+        GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.WorldEnding);
+
+        Assert.False(GameplayCore.SpawnStrategy.IsBossSpawn);
+        Assert.Equal(1, App.Worlds.CurrentLevel);
+        GameplayScene.TickUntil(() => GameplayCore.ObjectManager.EndingPortal != null);
+    }
+
+    [Fact]
+    public void ClaimingRewards_CompletesTheFinishedWorld_AndTheLastWorldStaysCurrent()
+    {
+        var reward = ScriptableObject.CreateInstance<CountingReward>();
+        first.Rewards.Add(new LevelingRewardData { reward = reward, count = 3 });
+        Assert.False(App.Worlds.IsAnyCompleted);
+
+        App.Worlds.FinishWorld();
+        bool done = false;
+        App.Worlds.ClaimRewards(() => done = true);
+
+        Assert.True(done);
+        Assert.Equal(3, reward.Claimed);
+        Assert.Equal(1, App.PlayerProfile.LastWorldLevel);
+        Assert.False(App.Worlds.CanBeCompleted);
+        Assert.True(App.Worlds.IsAnyCompleted);
+
+        App.Worlds.FinishWorld();
+        Assert.Same(second, App.Worlds.CurrentWorld);
+        Assert.False(App.Worlds.CanBeCompleted);
+    }
+
+    [Fact]
+    public void CompanionPickup_SpawnsACompanionBesideThePlayer_ForItsTime()
+    {
+        spawnSet.objects = new List<TrackObjectConfig>();
+        scene.PlayPastIntro();
+        var pickup = GameplayScene.MakeConfig<PickupConfig>(scene.PickupPrefab, typeof(PhysicsMovement), 0f);
+        pickup.pickupResourceType = PickupResourceType.Companion;
+        GameplayCore.Spawner.SpawnTrackObject<Pickup>(pickup, GameplayScene.Player.transform.position);
+
+        GameplayScene.Tick(2);
+
+        var companion = Active<AiAgent>().Single();
+        Assert.Equal(GameplayScene.Player.transform.position + new Vector3(1.5f, 0f, 0f), companion.transform.position);
+
+        GameplayScene.TickUntil(() => !companion.gameObject.activeSelf);
+        Assert.Empty(Active<AiAgent>());
+    }
+}
