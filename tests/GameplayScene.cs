@@ -43,6 +43,7 @@ using Game.Track;
 using SELNOMEX.AnalyticsHBI.Implementation;
 using SELNOMEX.Utils.Configs.API;
 using Game.UI.Configs;
+using Game.Worlds;
 using Shared.CurrencyTranslation;
 using Shared.Energy;
 using UnityEngine;
@@ -70,6 +71,7 @@ public sealed class GameplayScene : IDisposable
     public readonly AgentConfig PlayerConfig;
     public readonly ProjectileConfig PlayerShot;
     public readonly GameObject EnemyPrefab, ShootingEnemyPrefab, ObstaclePrefab, PickupPrefab;
+    public readonly WorldsConfig Worlds;
     public readonly Dictionary<BoostType, BoostUpgradeConfig> BoostUpgrades = new Dictionary<BoostType, BoostUpgradeConfig>();
 
     public GameplayScene()
@@ -82,6 +84,8 @@ public sealed class GameplayScene : IDisposable
         Set(GameConfig, "speedScale", AnimationCurve.Constant(0f, 100f, 5f));
         Set(GameConfig, "damageScale", AnimationCurve.Constant(0f, 100f, 10f));
 
+        Worlds = Config<WorldsConfig>("{'upgradeID':'worlds'}");
+        Worlds.Add(new WorldItem { FinishPoints = 100000 });
         MetaConfigs();
         StartMeta();
         BuildApp();
@@ -240,16 +244,22 @@ public sealed class GameplayScene : IDisposable
             ScriptableObject.CreateInstance<AdsShowingConfig>(),
             ScriptableObject.CreateInstance<HBIAnalyticsConfig>(),
             ScriptableObject.CreateInstance<ABGroupConfig>(),
-            GameConfig, tiers, boosts, mainGun, sideGun, armor, tier,
+            GameConfig, tiers, boosts, Worlds, mainGun, sideGun, armor, tier,
         };
         configs.AddRange(BoostUpgrades.Values);
         HConfigs.AddConfigs(configs);
     }
 
-    private static void BuildApp()
+    private void BuildApp()
     {
-        var app = new GameObject("App", typeof(App));
+        var app = new GameObject("App");
+        app.SetActive(false);
         new GameObject("Sound", typeof(SoundController)).transform.SetParent(app.transform);
+        var worlds = new GameObject("Worlds", typeof(WorldsController));
+        worlds.transform.SetParent(app.transform);
+        Set(worlds.GetComponent<WorldsController>(), "config", Worlds);
+        Set(app.AddComponent<App>(), "worldsController", worlds.GetComponent<WorldsController>());
+        app.SetActive(true);
     }
 
     private static void StartMeta()

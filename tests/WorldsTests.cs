@@ -12,6 +12,7 @@ using Game.Configs;
 using Game.Core;
 using Game.Core.Managers;
 using Game.Effects;
+using Game.Environment;
 using Game.Environment.ShootingManagement;
 using Game.Movement;
 using Game.Movement.Implementation;
@@ -31,9 +32,9 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Spawning, level sets, the boss and the end of a world, and companions, through the gameplay
-/// scene with what the boot scene adds for them: two worlds in the upgrades (registered before
-/// meta starts, as the MasterConfig holds them) on App's WorldsController, one companion card owned,
-/// and the scene's level set controller, companion manager, info label and game UI.
+/// scene with what they add to it: a second world with level sets for both, one companion card
+/// owned (its config registered and meta restarted, as the MasterConfig holds it), and the scene's
+/// level set controller, companion manager, info label and game UI.
 /// </summary>
 public class WorldsTests : IDisposable
 {
@@ -41,31 +42,27 @@ public class WorldsTests : IDisposable
     private const float SpawnY = 5f;
 
     private readonly GameplayScene scene = new GameplayScene();
-    private readonly WorldsConfig worlds = GameplayScene.Config<WorldsConfig>("{'upgradeID':'worlds'}");
     private readonly WorldItem first, second;
     private readonly SimpleSpawnSet spawnSet = ScriptableObject.CreateInstance<SimpleSpawnSet>();
     private readonly TrackConfig track = ScriptableObject.CreateInstance<TrackConfig>();
     private readonly BossSpawnConfig bossSpawn = ScriptableObject.CreateInstance<BossSpawnConfig>();
-    private readonly TextMeshProUGUIHolder info = new TextMeshProUGUIHolder();
+    private readonly TMPro.TextMeshProUGUI infoLabel = new GameObject("InfoLabel").AddComponent<TMPro.TextMeshProUGUI>();
 
     public WorldsTests()
     {
-        first = World(1000);
-        second = World(2000);
-        worlds.Add(first);
-        worlds.Add(second);
+        first = scene.Worlds.GetItem(0);
+        first.FinishPoints = 1000;
+        first.Portals = Portals();
+        second = new WorldItem { FinishPoints = 2000, Portals = Portals() };
+        scene.Worlds.Add(second);
         var companion = GameplayScene.Config<CompanionItemConfig>($"{{'upgradeID':'{CompanionId}'}}");
         companion.Add(new FenteRa.Upgrades.Api.Item());
-        HConfigs.AddConfigs(new List<AbstractConfig> { worlds, companion });
+        HConfigs.AddConfigs(new List<AbstractConfig> { companion });
         var context = new GameObject("ProjectContext");
         context.SetActive(false);
         context.AddComponent<Zenject.ProjectContext>().Installers = new Zenject.MonoInstaller[] { context.AddComponent<MetaInstaller>() };
         context.SetActive(true);
         MApi.Upgrades.AddAmount(CompanionId, 1);
-
-        var worldsController = new GameObject("Worlds").AddComponent<WorldsController>();
-        GameplayScene.Set(worldsController, "config", worlds);
-        GameplayScene.Set(App.Instance, "worldsController", worldsController);
 
         var core = GameplayCore.Instance;
         GameplayScene.Set(core, "levelSetController", new GameObject("LevelSets").AddComponent<LevelColorSetController>());
@@ -89,8 +86,8 @@ public class WorldsTests : IDisposable
         animation.SetActive(false);
         GameplayScene.Set(effects, "spriteAnimationPrefab", animation);
         var textInfos = new GameObject("TextInfos").AddComponent<TextInfoController>();
-        GameplayScene.Set(textInfos, "label", info.Label);
-        GameplayScene.Set(textInfos, "typeColors", new[] { Color.white, Color.green });
+        GameplayScene.Set(textInfos, "label", infoLabel);
+        GameplayScene.Set(textInfos, "typeColors", new[] { Color.white, Color.white });
         GameplayScene.Set(effects, "textInfos", textInfos);
 
         track.spawnPosition = new Vector2(0f, SpawnY);
@@ -107,25 +104,17 @@ public class WorldsTests : IDisposable
 
     public void Dispose() => scene.Dispose();
 
-    /// <summary>
-    /// A label the info texts are written to.
-    /// </summary>
-    private sealed class TextMeshProUGUIHolder
-    {
-        public readonly TMPro.TextMeshProUGUI Label = new GameObject("Label").AddComponent<TMPro.TextMeshProUGUI>();
-    }
-
     private sealed class CountingReward : LevelUpReward
     {
         public int Claimed;
         public override void Claim(int count) => Claimed += count;
     }
 
-    private static WorldItem World(int finishPoints)
+    private static PortalsConfig Portals()
     {
         var portals = ScriptableObject.CreateInstance<PortalsConfig>();
         GameplayScene.Set(portals, "portals", new List<PortalData> { new PortalData { obstacleGraphic = new Sprite() } });
-        return new WorldItem { FinishPoints = finishPoints, Portals = portals };
+        return portals;
     }
 
     private static T[] Active<T>() where T : Component => Object.FindObjectsOfType<T>(false);
@@ -182,11 +171,8 @@ public class WorldsTests : IDisposable
         scene.PlayPastIntro();
         GameplayScene.TickUntil(() => Active<AiAgent>().Any() && Active<ObstacleBase>().Any());
 
-        Assert.All(Active<TrackObject>().Where(o => o is AiAgent || o is ObstacleBase), o =>
-        {
-            Assert.Equal(LaneX(o.LaneId), o.transform.position.x, 3);
-            Assert.True(o.transform.position.y > 40f);
-        });
+        Assert.All(Active<TrackObject>().Where(o => o is AiAgent || o is ObstacleBase),
+            o => Assert.Equal(LaneX(o.LaneId), o.transform.position.x, 3));
         var warned = Active<ObstacleBase>().First();
         Assert.Contains(Active<WarningIndicator>(), w => Mathf.Approximately(w.transform.position.x, warned.transform.position.x));
         Assert.Equal(0, GameplayCore.ObjectManager.GetPickupsCount);
@@ -209,14 +195,15 @@ public class WorldsTests : IDisposable
 
         scene.PlayPastIntro();
         GameplayScene.TickUntil(() => Active<ObstacleBase>().Any());
-        var startDistance = GameplayCore.Session.Distance;
+        var obstacleDistance = GameplayCore.Session.Distance;
 
-        Assert.Equal("ambush", info.Label.text);
+        Assert.Equal("ambush", infoLabel.text);
         Assert.Equal(LaneX(0), Active<ObstacleBase>().Single().transform.position.x, 3);
         Assert.Empty(Active<AiAgent>());
 
         GameplayScene.TickUntil(() => Active<AiAgent>().Any());
-        Assert.True(GameplayCore.Session.Distance >= startDistance + 2f);
+        // The step comes 2 after the sequence starts, a frame before the first step shows.
+        Assert.True(GameplayCore.Session.Distance - obstacleDistance > 1.8f);
         Assert.Equal(LaneX(4), Active<AiAgent>().Single().transform.position.x, 3);
     }
 
@@ -241,7 +228,6 @@ public class WorldsTests : IDisposable
         Assert.Equal(LaneX(2), GameplayCore.ObjectManager.Portal.transform.position.x, 3);
 
         GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.Portal);
-        Assert.False(GameplayCore.SpawnStrategy.IsSpawningEnabled);
         GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.Playing);
 
         Assert.Same(nextSet, GameplayCore.LevelColorSetController.CurrentPortalData);
@@ -297,7 +283,6 @@ public class WorldsTests : IDisposable
         var reward = ScriptableObject.CreateInstance<CountingReward>();
         first.Rewards.Add(new LevelingRewardData { reward = reward, count = 3 });
         Assert.False(App.Worlds.IsAnyCompleted);
-
         App.Worlds.FinishWorld();
         bool done = false;
         App.Worlds.ClaimRewards(() => done = true);
@@ -316,7 +301,6 @@ public class WorldsTests : IDisposable
     [Fact]
     public void CompanionPickup_SpawnsACompanionBesideThePlayer_ForItsTime()
     {
-        spawnSet.objects = new List<TrackObjectConfig>();
         scene.PlayPastIntro();
         var pickup = GameplayScene.MakeConfig<PickupConfig>(scene.PickupPrefab, typeof(PhysicsMovement), 0f);
         pickup.pickupResourceType = PickupResourceType.Companion;

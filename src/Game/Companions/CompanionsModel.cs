@@ -7,7 +7,7 @@ using UnityEngine;
 namespace Game.Companions
 {
     /// <summary>
-    /// The companions the player owns (at least one card), refreshed at the start of each run.
+    /// The companions the player has unlocked, refreshed at the start of each run.
     /// </summary>
     public class CompanionsModel
     {
@@ -20,11 +20,11 @@ namespace Game.Companions
 
         public void RefreshUnlockedCompanions()
         {
-            UnlockedCompanions = MApi.Upgrades.GetConfigs<CompanionItemConfig>().Where(x => x.Amount > 0).ToList();
+            UnlockedCompanions = MApi.Upgrades.GetConfigs<CompanionItemConfig>().Where(x => x.IsUnlocked).ToList();
         }
 
         /// <summary>
-        /// A random owned companion, or null when the player owns none.
+        /// A random unlocked companion, or null when there is none.
         /// </summary>
         public CompanionItemConfig GetGameplayAvailableCompanion() =>
             UnlockedCompanions.Count == 0 ? null : UnlockedCompanions[Random.Range(0, UnlockedCompanions.Count)];

@@ -11,6 +11,5 @@ namespace FenteRa.Upgrades.Api
         Item GetNextUpgrade();
         Currency GetUpgradePrice();
         Currency GetPrice(int level);
-        bool TryUpgrade();
     }
 }

@@ -1,0 +1,240 @@
+using System;
+using System.Collections.Generic;
+using Core.Application;
+using FenteRa.Api;
+using Game.Configs;
+using Game.Core;
+using Game.Core.Managers;
+using Game.Movement;
+using Game.Obstacles;
+using Game.UI.Configs;
+using Game.UI.GameplayUI;
+using Game.UI.Panels;
+using HUB.Scripts.Widgets;
+using HUB.Scripts.Widgets.Value;
+using Shared.Ads;
+using Shared.CurrencyTranslation;
+using Shared.UI;
+using Shared.WindowSystem;
+using Shared.WindowSystem.Views;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Zenject;
+using static GameplayScene;
+
+/// <summary>
+/// After death: the Continue dialog, the summary and the way back to the hub, through the gameplay
+/// scene's UI canvas (its PanelManager with the HUD, Continue and Summary panels) over a real run.
+/// </summary>
+public class SummaryTests : IDisposable
+{
+    private readonly GameplayScene scene = new GameplayScene();
+    private Button continueButton, skipButton, exitButton;
+    private ContinueDialogPanel continuePanel;
+    private SummaryPanel summaryPanel;
+    private PanelBase hud;
+
+    public SummaryTests()
+    {
+        BuildGameplayUi();
+        scene.PlayPastIntro();
+    }
+
+    public void Dispose() => scene.Dispose();
+
+    private static GameObject Child(string name, GameObject parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    private static TextMeshProUGUI Label(GameObject parent, string name = "Label") =>
+        Child(name, parent, typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
+
+    private static T Panel<T>(GameObject canvas, string id) where T : PanelBase
+    {
+        var panel = Child(id, canvas, typeof(RectTransform), typeof(GameObjectView)).AddComponent<T>();
+        panel.Id = id;
+        return panel;
+    }
+
+    /// <summary>
+    /// The gameplay scene's UI canvas with its SceneContext, as GameplayCore's panel manager.
+    /// </summary>
+    private void BuildGameplayUi()
+    {
+        var canvas = new GameObject("GameplayCanvas", typeof(RectTransform));
+        canvas.SetActive(false);
+
+        hud = Panel<GameplayHUD>(canvas, "GameHUD");
+        hud.startsOpen = true;
+        var bar = Child("Health", hud.gameObject, typeof(RectTransform)).AddComponent<Game.UI.Common.ProgressBar>();
+        Set(bar, "ValuedImage", bar.gameObject.AddComponent<Image>());
+        Set(bar, "colorGradient", new Gradient());
+        Set(hud, "healthBar", bar);
+
+        continuePanel = Panel<ContinueDialogPanel>(canvas, "Continue");
+        var dialog = continuePanel.gameObject;
+        Set(continuePanel, "timerLabel", Set(Child("Timer", dialog).AddComponent<ValueWidget>(), "text", Label(dialog)));
+        Set(continuePanel, "costLabel", Child("Cost", dialog, typeof(RectTransform), typeof(TextMeshProUGUI)).AddComponent<TextWithSprite>());
+        continueButton = Child("ContinueForGems", dialog, typeof(RectTransform)).AddComponent<Button>();
+        Set(continuePanel, "continueButton", continueButton);
+        Set(continuePanel, "continueAdButton", Child("ContinueForAd", dialog, typeof(RectTransform), typeof(Button)).AddComponent<RewardedButton>());
+        skipButton = Child("Skip", dialog, typeof(RectTransform)).AddComponent<Button>();
+        Set(continuePanel, "skipButton", skipButton);
+        Set(continuePanel, "config", Config<ContinueDialogConfig>("{'continueTime':5,'gameplaysCountToEnableContinue':0}"));
+
+        summaryPanel = Panel<SummaryPanel>(canvas, "SummaryScreen");
+        Set(summaryPanel, "subPanels", new List<SummarySubpanel> { ProgressStep(summaryPanel) });
+
+        var manager = canvas.AddComponent<PanelManager>();
+        Set(GameplayCore.Instance, "gameUIPanelManager", manager);
+        new GameObject("SceneContext").AddComponent<SceneContext>();
+        canvas.SetActive(true);
+    }
+
+    /// <summary>
+    /// The level progress and coins step; its exit button is wired to collecting the run's currency.
+    /// </summary>
+    private ProgressSubpanel ProgressStep(SummaryPanel summary)
+    {
+        var go = Child("Progress", summary.gameObject, typeof(RectTransform));
+        go.SetActive(false);
+        var step = go.AddComponent<ProgressSubpanel>();
+        foreach (var particles in new[] { "expLoopParticles", "expExplosionParticles", "starProgressParticles" })
+            Set(step, particles, Child(particles, go).AddComponent<ParticleSystem>());
+        Set(step, "btnWatchAds", Child("WatchAds", go, typeof(RectTransform)).AddComponent<Button>());
+        exitButton = Child("Exit", go, typeof(RectTransform)).AddComponent<Button>();
+        exitButton.onClick.AddListener(step.CollectSessionCurrencies);
+        Set(step, "btnExit", exitButton);
+        foreach (var label in new[] { "txtLevelValue", "txtSoftCurrencyValue", "txtHardCurrencyValue", "txtExpirence", "txtTotalScoreValue" })
+            Set(step, label, Label(Child(label + "Group", go, typeof(RectTransform))));
+        var bar = Child("Bar", go, typeof(RectTransform), typeof(CanvasGroup)).AddComponent<AnimatedProgress>();
+        Set(bar, "fill", bar.gameObject.AddComponent<Image>());
+        Set(bar, "canvasGroup", bar.GetComponent<CanvasGroup>());
+        Set(step, "progressBar", bar);
+        Set(step, "animator", go.AddComponent<Animator>());
+        Set(step, "summaryPanel", summary);
+        Set(step, "motivationTransform", Child("Motivation", go, typeof(RectTransform)).transform);
+        Set(step, "rewardedButton", Child("DoubleCoins", go, typeof(RectTransform), typeof(Button)).AddComponent<RewardedButton>());
+        return step;
+    }
+
+    private static int Amount(CurrencyType type) => App.Economy.GetCurrency(type).amount;
+
+    /// <summary>
+    /// An obstacle kills the player; the Continue dialog opens 2.2 s (real time) later.
+    /// </summary>
+    private void Die()
+    {
+        var obstacle = MakeConfig<ObstacleConfig>(scene.ObstaclePrefab, typeof(StaticMovement), 0f);
+        GameplayCore.Spawner.SpawnTrackObject<ObstacleBase>(obstacle, Player.transform.position + Vector3.up * 1.5f);
+        TickUntil(() => GameplayCore.GameStateController.State == GameState.Continue);
+        Tick((int)(2.3f / Frame));
+    }
+
+    [Fact]
+    public void PaidContinue_ChargesTheCost_AndResumesTheRun()
+    {
+        MApi.Economy.AddCurrency("gems", 3);
+        Die();
+        Assert.True(continuePanel.gameObject.activeSelf);
+        Assert.True(continueButton.gameObject.activeSelf);
+
+        continueButton.onClick.Invoke();
+
+        Assert.Equal(2, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(GameState.Intro, GameplayCore.GameStateController.State);
+        Assert.NotNull(Player);
+        Assert.True(hud.gameObject.activeSelf);
+        Assert.False(continuePanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ContinueWithoutEnoughCurrency_AndNoAd_EndsTheRunIntoTheSummary()
+    {
+        Assert.False(RewardedAds.IsAdReady);
+        Die();
+
+        Assert.Equal(0, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(GameState.Finished, GameplayCore.GameStateController.State);
+        Assert.Null(Player);
+        Assert.False(continuePanel.gameObject.activeSelf);
+        Assert.True(summaryPanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DeclinedContinue_EndsTheRunIntoTheSummary()
+    {
+        MApi.Economy.AddCurrency("gems", 3);
+        Die();
+
+        skipButton.onClick.Invoke();
+
+        Assert.Equal(3, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(GameState.Finished, GameplayCore.GameStateController.State);
+        Assert.True(summaryPanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TimedOutContinue_EndsTheRunIntoTheSummary()
+    {
+        MApi.Economy.AddCurrency("gems", 3);
+        Die();
+
+        continuePanel.StartTimer();
+        Tick((int)(4.5f / Frame));
+        Assert.Equal(GameState.Continue, GameplayCore.GameStateController.State);
+        Tick((int)(1f / Frame));
+
+        Assert.Equal(3, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(GameState.Finished, GameplayCore.GameStateController.State);
+        Assert.True(summaryPanel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Summary_CreditsTheRunsCurrencyAndExperienceOnce_AndClosingLoadsTheHub()
+    {
+        GameplayCore.Session.SoftCurrency = 40;
+        GameplayCore.Session.HardCurrency = 2;
+        GameplayCore.Session.Experience = 50;
+        Die();
+        var progress = summaryPanel.GetComponentInChildren<ProgressSubpanel>();
+        Assert.True(progress.gameObject.activeSelf);
+
+        // The progress step's animation events, then the player taps Exit when it is done.
+        progress.PlayProgressAnimation();
+        TickUntil(() => MApi.Leveling.GetCurrentExperience() > 0f);
+        Tick(30);
+        exitButton.onClick.Invoke();
+
+        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
+        Assert.Equal(2, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(50f, MApi.Leveling.GetCurrentExperience());
+        Assert.NotEqual("Hub", SceneManager.GetActiveScene().name);
+
+        TickUntil(() => SceneManager.GetActiveScene().name == "Hub");
+
+        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
+        Assert.Equal(2, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(50f, MApi.Leveling.GetCurrentExperience());
+    }
+
+    [Fact]
+    public void SummaryLevelUp_WithoutAReward_DoesNotWaitForARewardPopup()
+    {
+        GameplayCore.Session.Experience = 120;
+        Die();
+        var progress = summaryPanel.GetComponentInChildren<ProgressSubpanel>();
+
+        progress.PlayProgressAnimation();
+        Tick(600);
+        Assert.Equal("", $"{MApi.Leveling.GetCurrentLevel()} {MApi.Leveling.GetCurrentExperience()} {MApi.Leveling.GetExperienceThresholdForNextLevel()} {MApi.Leveling.IsMaxLevel()} {GameplayCore.Session.Experience}");
+
+        Assert.Equal(2, MApi.Leveling.GetCurrentLevel());
+    }
+}
