@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Core.Application;
 using FenteRa.Api;
+using FenteRa.Leveling.Api;
+using FenteRa.Leveling.Implementation.Configs;
 using Game.Configs;
 using Game.Core;
 using Game.Core.Managers;
@@ -227,14 +230,18 @@ public class SummaryTests : IDisposable
     [Fact]
     public void SummaryLevelUp_WithoutAReward_DoesNotWaitForARewardPopup()
     {
+        // A third level, so the run's experience stays below the top of the table.
+        var levels = (List<LevelingData>)typeof(PlayerLevelingConfig).GetField("experienceLevels", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(MApi.Utils.GetConfig<PlayerLevelingConfig>());
+        levels.Add(new LevelingData { level = 3, experience = 250 });
         GameplayCore.Session.Experience = 120;
         Die();
         var progress = summaryPanel.GetComponentInChildren<ProgressSubpanel>();
 
         progress.PlayProgressAnimation();
-        Tick(600);
-        Assert.Equal("", $"{MApi.Leveling.GetCurrentLevel()} {MApi.Leveling.GetCurrentExperience()} {MApi.Leveling.GetExperienceThresholdForNextLevel()} {MApi.Leveling.IsMaxLevel()} {GameplayCore.Session.Experience}");
+        TickUntil(() => progress.GetComponent<Animator>().GetBool("progress-finished"));
 
         Assert.Equal(2, MApi.Leveling.GetCurrentLevel());
+        Assert.Equal(120f, MApi.Leveling.GetCurrentExperience());
     }
 }
