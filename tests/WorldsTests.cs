@@ -241,6 +241,7 @@ public class WorldsTests : IDisposable
     {
         first.FinishPoints = 10;
         first.Boss = Boss();
+        first.Boss.obstacleSpawns = new[] { new ObstacleSpawnData { obstacle = Obstacle(), interval = 0.5f } };
         int bossSpawned = 0;
         GameplayCore.SpawnStrategy.OnBossSpawned += () => bossSpawned++;
 
@@ -251,6 +252,10 @@ public class WorldsTests : IDisposable
         Assert.True(GameplayCore.SpawnStrategy.IsBossSpawn);
         Assert.True(GameplayCore.ScoreManager.TotalScore >= 10);
         Assert.Equal(0, App.Worlds.CurrentLevel);
+        // The boss keeps sending its obstacles down the lanes.
+        Assert.Empty(Active<ObstacleBase>());
+        GameplayScene.TickUntil(() => Active<ObstacleBase>().Any());
+        Assert.Equal(LaneX(Active<ObstacleBase>().Single().LaneId), Active<ObstacleBase>().Single().transform.position.x, 3);
 
         GameplayCore.ObjectManager.Boss.Health.Hit(100f);
 

@@ -192,7 +192,7 @@ namespace Game.UI.Panels
                 txtExpirence.text = $"{totalExp}/{currentMaxExp}";
                 txtExpirence.gameObject.SetActive(!isMaxLevel);
 
-                levelRewardShowed = false;
+                levelRewardShowed = true;
                 progressTweenPlaying = true;
 
                 // At max level the coroutine ends here without adding experience or enabling
