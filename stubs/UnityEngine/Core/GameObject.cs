@@ -63,6 +63,7 @@ namespace UnityEngine
         {
             if (typeof(Transform).IsAssignableFrom(type)) return ReplaceTransform(type);
             var c = (Component)Activator.CreateInstance(type, true);
+            SerializedCopy.FillNulls(c);
             Attach(c);
             return c;
         }

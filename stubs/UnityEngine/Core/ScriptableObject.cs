@@ -10,6 +10,7 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
+            SerializedCopy.FillNulls(so);
             Init(so);
             return so;
         }

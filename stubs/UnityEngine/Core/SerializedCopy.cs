@@ -43,6 +43,25 @@ namespace UnityEngine
         static bool IsEngineData(Type t) => t.Assembly == typeof(Object).Assembly && t.Namespace != null && t.Namespace.StartsWith("UnityEngine")
             && !typeof(YieldInstruction).IsAssignableFrom(t);
 
+        /// As Unity's serializer does for a new component or asset: null strings, lists, arrays and serializable classes
+        /// in serialized fields are created empty (to Unity's depth limit of 10).
+        internal static void FillNulls(object obj, int depth = 0)
+        {
+            if (depth > 10) return;
+            foreach (var f in Fields(obj.GetType()))
+            {
+                var t = f.FieldType;
+                if (typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
+                var value = f.GetValue(obj);
+                if (value == null)
+                {
+                    value = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true);
+                    f.SetValue(obj, value);
+                }
+                if (!(value is string) && !(value is IEnumerable) && t.Assembly != typeof(Object).Assembly) FillNulls(value, depth + 1);
+            }
+        }
+
         internal static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
             foreach (var f in Fields(from.GetType())) f.SetValue(to, CopyValue(f.GetValue(from), map));
