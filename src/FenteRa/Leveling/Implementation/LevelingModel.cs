@@ -70,8 +70,8 @@ namespace FenteRa.Leveling.Implementation
 
         /// <summary>
         /// Returns the highest level whose threshold is at most the experience. With thresholds 0,
-        /// 100, 250: 120 gives 1, and -5 gives -1. Experience at or above every threshold falls
-        /// through to 0, not the max level.
+        /// 100, 250: 120 gives 1, and -5 gives -1. Experience at or above every threshold gives
+        /// the max level.
         /// </summary>
         public int GetLevelForExpirence(float expirence)
         {
@@ -81,7 +81,7 @@ namespace FenteRa.Leveling.Implementation
                     return i - 1;
                 }
             }
-            return 0;
+            return config.GetMaxLevel();
         }
 
         /// <summary>
