@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using Core;
 using Core.Application;
 using Core.Sound;
-using FenteRa.Api;
 using FenteRa.Currencies;
 using FenteRa.Gameplay;
-using FenteRa.Installers;
 using FenteRa.Leveling.Implementation.Configs;
 using Game.Agents;
 using Game.Agents.Player;
@@ -47,7 +44,6 @@ using Game.Worlds;
 using Shared.CurrencyTranslation;
 using Shared.Energy;
 using UnityEngine;
-using Zenject;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -77,7 +73,7 @@ public sealed class GameplayScene : IDisposable
     public GameplayScene()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
-        ResetStatics();
+        MetaScene.ResetStatics();
 
         PlayerShot = Shot(20f);
         GameConfig = Config<GameConfig>("{'playerPosition':{'x':0,'y':-3,'z':0}}");
@@ -87,7 +83,7 @@ public sealed class GameplayScene : IDisposable
         Worlds = Config<WorldsConfig>("{'upgradeID':'worlds'}");
         Worlds.Add(new WorldItem { FinishPoints = 100000 });
         MetaConfigs();
-        StartMeta();
+        MetaScene.StartMeta();
         BuildApp();
 
         var playerPrefab = Prefab("Player", 0.5f, typeof(PlayerInitializer), typeof(PlayerWeaponsSystem), typeof(PlayerAgent));
@@ -109,7 +105,7 @@ public sealed class GameplayScene : IDisposable
 
     public void Dispose()
     {
-        ResetStatics();
+        MetaScene.ResetStatics();
         if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
     }
 
@@ -135,25 +131,9 @@ public sealed class GameplayScene : IDisposable
 
     public static PlayerAgent Player => GameplayCore.ObjectManager.PlayerAgent;
 
-    public static T Set<T>(T target, string field, object value)
-    {
-        for (var type = target.GetType(); type != null; type = type.BaseType)
-        {
-            var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (info == null) continue;
-            info.SetValue(target, value);
-            return target;
-        }
+    public static T Set<T>(T target, string field, object value) => MetaScene.Set(target, field, value);
 
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
-
-    public static T Config<T>(string json) where T : ScriptableObject
-    {
-        var config = ScriptableObject.CreateInstance<T>();
-        JsonUtility.FromJsonOverwrite(json.Replace('\'', '"'), config);
-        return config;
-    }
+    public static T Config<T>(string json) where T : ScriptableObject => MetaScene.Config<T>(json);
 
     public static T MakeConfig<T>(GameObject prefab, Type movement, float speed) where T : TrackObjectConfig
     {
@@ -262,15 +242,6 @@ public sealed class GameplayScene : IDisposable
         app.SetActive(true);
     }
 
-    private static void StartMeta()
-    {
-        var go = new GameObject("ProjectContext");
-        go.SetActive(false);
-        var context = go.AddComponent<ProjectContext>();
-        context.Installers = new MonoInstaller[] { go.AddComponent<MetaInstaller>() };
-        go.SetActive(true);
-    }
-
     /// <summary>
     /// The gameplay scene, inactive until every reference is set. SpawnStrategy is there but
     /// switched off, so only what a test spawns is on the track.
@@ -324,19 +295,5 @@ public sealed class GameplayScene : IDisposable
 
         Add<GameMaster>("GameMaster");
         return root;
-    }
-
-    /// <summary>
-    /// A fresh process: every object, the config registry, App's caches and MApi are gone; the
-    /// saves stay in the data folder.
-    /// </summary>
-    private static void ResetStatics()
-    {
-        EngineLoop.Reset();
-        ((System.Collections.IDictionary)typeof(HConfigs).GetField("configs", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-        foreach (var field in typeof(App).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
-            field.SetValue(null, null);
-        MApi.Init(null);
-        Time.timeScale = 1f;
     }
 }

@@ -1,17 +1,24 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Core.Application;
 using Game.Agents;
 using Game.Agents.Player;
 using Game.Boosts;
 using Game.Configs;
 using Game.Core;
 using Game.Core.Managers;
+using Game.Effects;
+using Game.Effects.Api;
 using Game.Environment;
 using Game.Movement;
 using Game.Movement.Implementation;
 using Game.Obstacles;
 using Game.Pickups;
+using Game.Shooting.Projectile;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>
 /// The run's jobs through GameMaster and GameplayCore as the gameplay scene joins them.
@@ -27,6 +34,13 @@ public class GameplayTests : IDisposable
 
     private T Spawn<T>(TrackObjectConfig config, Vector3 position) where T : TrackObject =>
         GameplayCore.Spawner.SpawnTrackObject<T>(config, position);
+
+    private ProjectileBase Shot(Team team, Vector3 position)
+    {
+        var shot = Spawn<ProjectileBase>(GameplayScene.Shot(0f), position);
+        shot.Set(10f, team);
+        return shot;
+    }
 
     private AgentConfig Enemy(GameObject prefab, float health, int points)
     {
@@ -60,7 +74,9 @@ public class GameplayTests : IDisposable
     public void PlayerShot_KillsEnemy_AndScores()
     {
         scene.PlayPastIntro();
-        var enemy = Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 10f, 25), Above(4f));
+        var enemy = Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 10f, 25), Above(6f));
+        GameplayScene.Tick(10);
+        Assert.True(enemy.IsAlive);
 
         // The finger held on the screen fires the guns.
         UnityEngine.Input.SetPointer(true, new Vector2(540, 400));
@@ -163,5 +179,149 @@ public class GameplayTests : IDisposable
         UnityEngine.Input.SetPointer(false, new Vector2(540, 400));
         GameplayScene.Tick(30);
         Assert.Equal(0.6f, Time.timeScale, 3);
+    }
+
+    [Fact]
+    public void Finger_SteersTheShipSideways_WithinTheTrack()
+    {
+        scene.PlayPastIntro();
+        UnityEngine.Input.SetPointer(true, new Vector2(540, 400));
+        GameplayScene.Tick();
+        var start = Player.transform.position;
+
+        UnityEngine.Input.SetPointer(true, new Vector2(640, 400));
+        GameplayScene.Tick();
+        Assert.Equal(start.x + 100 * GameplayCore.CameraController.WorldUnitsPerPixel, Player.transform.position.x, 4);
+        Assert.Equal(start.y, Player.transform.position.y);
+
+        UnityEngine.Input.SetPointer(true, new Vector2(5000, 400));
+        GameplayScene.Tick();
+        Assert.Equal(GameplayCore.Track.GetBoundary().right, Player.transform.position.x);
+    }
+
+    [Fact]
+    public void NitroEnd_WipesEnemiesObstaclesAndEnemyShots_ButNotPlayerShots()
+    {
+        GameplayScene.Tick();
+        var enemy = Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 10f, 0), new Vector3(2f, 3f));
+        var obstacle = Spawn<ObstacleBase>(GameplayScene.MakeConfig<ObstacleConfig>(scene.ObstaclePrefab, typeof(StaticMovement), 0f), new Vector3(-2f, 3f));
+        var enemyShot = Shot(Team.Enemy, new Vector3(1f, 1f));
+        var playerShot = Shot(Team.Friend, new Vector3(-1f, 1f));
+
+        GameplayScene.TickUntil(() => !GameplayCore.Boosts.IsActive(BoostType.Nitro));
+
+        Assert.False(enemy.gameObject.activeSelf);
+        Assert.False(obstacle.gameObject.activeSelf);
+        Assert.False(enemyShot.gameObject.activeSelf);
+        Assert.True(playerShot.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DamageBoost_AddsAShotToEachBurst_AndScalesTheirDamage()
+    {
+        scene.PlayPastIntro();
+        GameplayCore.Boosts.Activate(BoostType.Damage);
+
+        UnityEngine.Input.SetPointer(true, new Vector2(540, 400));
+        GameplayScene.Tick();
+
+        // The curve's 10 damage times the boost's 1.5, shared by the burst of two.
+        var shots = Object.FindObjectsOfType<ProjectileBase>(false);
+        Assert.Equal(2, shots.Length);
+        Assert.All(shots, shot => Assert.Equal(7.5f, shot.Damage));
+    }
+
+    [Fact]
+    public void ScoreBoost_MultipliesEnemyPoints()
+    {
+        scene.PlayPastIntro();
+        GameplayCore.Boosts.Activate(BoostType.Score);
+
+        Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 10f, 20), Above(6f)).Health.Hit(10f);
+
+        Assert.Equal(30, GameplayCore.ScoreManager.EnemiesScore);
+    }
+
+    [Fact]
+    public void Speed_FollowsTheGameCurveByScore_TimesNitro()
+    {
+        // Score is read in main gun ranges of 100: speed 5 at score 0, 10 from score 100 on.
+        GameplayScene.Set(scene.GameConfig, "speedScale", AnimationCurve.Linear(0f, 5f, 1f, 10f));
+        scene.PlayPastIntro();
+        GameplayScene.Tick(10);
+        Assert.Equal(5f + GameplayCore.ScoreManager.TotalScore / 20f, GameplayCore.Session.Speed, 3);
+
+        GameplayCore.ScoreManager.AddEnemiesScore(100);
+        Assert.Equal(10f, GameplayCore.Session.Speed, 3);
+
+        scene.BoostUpgrades[BoostType.Nitro].CurrentLevelItem.SetDuration(5f);
+        GameplayCore.Boosts.Activate(BoostType.Nitro);
+        GameplayScene.Tick(60);
+        Assert.Equal(15f, GameplayCore.Session.Speed, 3);
+    }
+
+    [Fact]
+    public void PassingTheHighScore_AnnouncesIt_ThenKeepsTheStoredBestUpToDate()
+    {
+        var label = new GameObject("Info").AddComponent<TMPro.TextMeshProUGUI>();
+        var infos = new GameObject("TextInfos").AddComponent<TextInfoController>();
+        GameplayScene.Set(infos, "label", label);
+        GameplayScene.Set(infos, "typeColors", new[] { Color.white, Color.white });
+        GameplayScene.Set(GameplayCore.EffectsController, "textInfos", infos);
+        App.PlayerProfile.Highscore = 10;
+        scene.PlayPastIntro();
+
+        GameplayScene.TickUntil(() => label.text == "new_highscore");
+        Assert.Equal(10, App.PlayerProfile.Highscore);
+
+        GameplayScene.Tick();
+        Assert.Equal(GameplayCore.ScoreManager.TotalScore, App.PlayerProfile.Highscore);
+    }
+
+    [Fact]
+    public void EnemyDeath_ShowsItsEffectAndPoints_WhereItDied()
+    {
+        var boom = new GameObject("Boom", typeof(ParticleSystem));
+        boom.SetActive(false);
+        GameplayScene.Set(GameplayCore.EffectsController, "particleEffects", new List<EffectsController.ParticleEffect>
+        {
+            new EffectsController.ParticleEffect { type = VisualEffectType.Animation, prefab = boom },
+        });
+        scene.PlayPastIntro();
+        var config = Enemy(scene.EnemyPrefab, 10f, 25);
+        config.destroyEffect = VisualEffectType.Animation;
+        var enemy = Spawn<AiAgent>(config, Above(6f));
+        var place = enemy.transform.position;
+
+        enemy.Health.Hit(10f);
+
+        var effect = Object.FindObjectsOfType<ParticleSystem>(false).Single();
+        Assert.True(effect.isPlaying);
+        Assert.Equal(place, effect.transform.position);
+        var text = Object.FindObjectsOfType<FloatingText>(false).Single();
+        Assert.Equal("+25", text.GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal(place, text.transform.position);
+        // The effect goes back to the pool when its particles are done.
+        GameplayScene.TickUntil(() => !effect.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void DeathExplosion_HitsEachEnemyInItsRangeOnce()
+    {
+        scene.PlayPastIntro();
+        var bomb = Enemy(scene.EnemyPrefab, 10f, 0);
+        bomb.explostionData = new ExplosionData { range = 3f, damage = 10f };
+        var exploding = Spawn<AiAgent>(bomb, Above(7f));
+        // Two enemies at the same distance, one out of range.
+        var left = Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 25f, 0), Above(7f) - Vector3.right * 2f);
+        var right = Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 25f, 0), Above(7f) + Vector3.right * 2f);
+        var far = Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 25f, 0), Above(3f) + Vector3.right * 2f);
+
+        exploding.Health.Hit(10f);
+        GameplayScene.Tick(120);
+
+        Assert.Equal(15f, left.Health.CurrentHealth);
+        Assert.Equal(15f, right.Health.CurrentHealth);
+        Assert.Equal(25f, far.Health.CurrentHealth);
     }
 }

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Core;
 using Core.Application;
 using FenteRa.Api;
-using FenteRa.Currencies;
-using FenteRa.Gameplay;
-using FenteRa.Installers;
 using FenteRa.Leveling.Implementation.Configs;
 using FenteRa.SaveSystem;
 using FenteRa.Shop.Signals;
@@ -21,11 +17,11 @@ using SELNOMEX.RemoteConfigs.API;
 using SELNOMEX.Save.API;
 using SELNOMEX.Utils.Configs.API;
 using Shared.CurrencyTranslation;
-using Shared.Energy;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 using Zenject;
+using static MetaScene;
 
 /// <summary>
 /// The SDK jobs: remote config, analytics routing, saving, buying and audio, through the game's
@@ -36,53 +32,32 @@ public class SdkTests : IDisposable
     public SdkTests()
     {
         SdkTestHelpers.ResetWorld();
-        foreach (var field in typeof(App).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
-            field.SetValue(null, null);
-        MApi.Init(null);
         HAudio.Sound.SetMute(false);
         HAudio.Music.SetMute(false);
     }
 
     public void Dispose() => UnityPurchasing.SetPurchasesSucceedForTests(false);
 
-    private static T Asset<T>(string json) where T : ScriptableObject
-    {
-        var asset = ScriptableObject.CreateInstance<T>();
-        JsonUtility.FromJsonOverwrite(json.Replace('\'', '"'), asset);
-        return asset;
-    }
-
     /// <summary>
     /// The boot scene: the configs registered, then the ProjectContext running MetaInstaller.
     /// </summary>
     private static DiContainer Boot(params AbstractConfig[] extraConfigs)
     {
-        HConfigs.AddConfigs(new List<AbstractConfig>
+        HConfigs.AddConfigs(Currencies().Concat(new List<AbstractConfig>
         {
-            Asset<CurrencyConfig>("{'currencyTemplates':[{'id':'coins','amount':100},{'id':'gems','amount':5},{'id':'fuel','amount':5}]}"),
-            Asset<CurrencyTranslationConfig>("{'currencies':[{'type':0,'id':'coins'},{'type':1,'id':'gems'},{'type':2,'id':'fuel'}]}"),
-            Asset<ContinueConfig>("{'continueData':{'continueCurrencyId':'gems','continueCostList':[1]}}"),
-            Asset<EnergyConfig>("{'defaultRenewableEnergyLimit':5,'timeInSecondsToRenewEnergyPoint':600,'energyPerRenew':1,'energyPerGame':1," +
-                                "'energyCurrency':{'id':'fuel','amount':0}}"),
-            Asset<PlayerLevelingConfig>("{'experienceLevels':[{'level':1,'experience':0},{'level':2,'experience':100}]}"),
-            Asset<HBIAnalyticsConfig>("{'sku':'lane_shooter'}"),
-            Asset<ABGroupConfig>("{'group':'B'}"),
-        }.Concat(extraConfigs).ToList());
-
-        var gameObject = new GameObject("ProjectContext");
-        gameObject.SetActive(false);
-        var context = gameObject.AddComponent<ProjectContext>();
-        context.Installers = new MonoInstaller[] { gameObject.AddComponent<MetaInstaller>() };
-        gameObject.SetActive(true);
-        return context.Container;
+            Config<PlayerLevelingConfig>("{'experienceLevels':[{'level':1,'experience':0},{'level':2,'experience':100}]}"),
+            Config<HBIAnalyticsConfig>("{'sku':'lane_shooter'}"),
+            Config<ABGroupConfig>("{'group':'B'}"),
+        }).Concat(extraConfigs).ToList());
+        return StartMeta();
     }
 
     /// <summary>
     /// A shop with one pack of 500 coins sold for 1.99.
     /// </summary>
     private static DiContainer BootShop() => Boot(
-        Asset<CurrencyPackConfig>("{'products':[{'id':'coins_pack','currency':{'id':'coins','amount':500}}]}"),
-        Asset<PurchasesConfig>("{'products':[{'productId':'coins_pack','priceInCents':199}]}"));
+        Config<CurrencyPackConfig>("{'products':[{'id':'coins_pack','currency':{'id':'coins','amount':500}}]}"),
+        Config<PurchasesConfig>("{'products':[{'productId':'coins_pack','priceInCents':199}]}"));
 
     private static int Coins => App.Economy.GetCurrency(CurrencyType.SoftCurrency).amount;
 
@@ -132,10 +107,8 @@ public class SdkTests : IDisposable
     [Fact]
     public void RemoteValue_OverwritesTheConfigWithItsIdInPlace()
     {
-        var abGroup = SdkTestHelpers.Config<ABGroupConfig>("ab_group");
-        SdkTestHelpers.SetField(abGroup, "group", "A");
-        var hbi = SdkTestHelpers.Config<HBIAnalyticsConfig>("hbi");
-        SdkTestHelpers.SetField(hbi, "sku", "app");
+        var abGroup = Config<ABGroupConfig>("{'configId':'ab_group','group':'A'}");
+        var hbi = Config<HBIAnalyticsConfig>("{'configId':'hbi','sku':'app'}");
         SdkTestHelpers.StartConfigInitializer(abGroup, hbi);
 
         HRemoteConfigs.Init(new RemoteBackend

@@ -8,17 +8,21 @@ using FenteRa.Leveling.Implementation.Configs;
 using Game.Configs;
 using Game.Core;
 using Game.Core.Managers;
+using Game.Leveling.Rewards;
 using Game.Movement;
 using Game.Obstacles;
 using Game.UI.Configs;
 using Game.UI.GameplayUI;
 using Game.UI.Panels;
+using HUB.Scripts.Popups;
+using HUB.Scripts.UIEffects;
 using HUB.Scripts.Widgets;
 using HUB.Scripts.Widgets.Value;
 using Shared.Ads;
 using Shared.CurrencyTranslation;
 using Shared.UI;
 using Shared.WindowSystem;
+using Shared.WindowSystem.Popups;
 using Shared.WindowSystem.Views;
 using TMPro;
 using UnityEngine;
@@ -92,7 +96,10 @@ public class SummaryTests : IDisposable
         Set(continuePanel, "config", Config<ContinueDialogConfig>("{'continueTime':5,'gameplaysCountToEnableContinue':0}"));
 
         summaryPanel = Panel<SummaryPanel>(canvas, "SummaryScreen");
-        Set(summaryPanel, "subPanels", new List<SummarySubpanel> { ProgressStep(summaryPanel) });
+        var bonusAd = Child("BonusAd", summaryPanel.gameObject, typeof(RectTransform));
+        bonusAd.SetActive(false);
+        Set(summaryPanel, "subPanels", new List<SummarySubpanel> { ProgressStep(summaryPanel), bonusAd.AddComponent<BonusAdSubPanel>() });
+        CoinsFlyingText(canvas);
 
         var manager = canvas.AddComponent<PanelManager>();
         Set(GameplayCore.Instance, "gameUIPanelManager", manager);
@@ -125,6 +132,53 @@ public class SummaryTests : IDisposable
         Set(step, "motivationTransform", Child("Motivation", go, typeof(RectTransform)).transform);
         Set(step, "rewardedButton", Child("DoubleCoins", go, typeof(RectTransform), typeof(Button)).AddComponent<RewardedButton>());
         return step;
+    }
+
+    /// <summary>
+    /// The coins' flying text: the coins fly to the counter and are credited a second after they start.
+    /// </summary>
+    private static void CoinsFlyingText(GameObject canvas)
+    {
+        var go = Child("CoinsFlyingText", canvas, typeof(RectTransform), typeof(GameObjectView));
+        var particle = Child("Particles", go).AddComponent<FlyingParticle>();
+        Set(particle, "ps", Child("System", particle.gameObject).AddComponent<ParticleSystem>());
+        Set(particle, "target", go.transform);
+        Set(particle, "callbackTime", 1f);
+        var text = go.AddComponent<FlyingText>();
+        Set(text, "id", "coins");
+        Set(text, "text", Label(go));
+        Set(text, "flyingParticle", particle);
+        Set(go.AddComponent<FlyingTextRegistrator>(), "flyingTexts", new[] { text });
+    }
+
+    /// <summary>
+    /// The boot scene's popups with the level reward popup, which its hide sequence fades out and deactivates.
+    /// </summary>
+    private static LevelRewardPopup RewardPopup()
+    {
+        var popups = new GameObject("Popups", typeof(RectTransform));
+        popups.SetActive(false);
+        var go = Child("LevelReward", popups, typeof(RectTransform), typeof(CanvasGroup));
+        go.SetActive(false);
+        var popup = go.AddComponent<LevelRewardPopup>();
+        foreach (var label in new[] { "txtTitle", "txtAmount" })
+            Set(popup, label, Label(go, label));
+        Set(popup, "imgIcon", Child("Icon", go, typeof(RectTransform)).AddComponent<Image>());
+        var show = Child("Show", go).AddComponent<UIAnimSequence>();
+        show.ActivationStyle = UIAnimSequence.ActivationStyles.None;
+        Set(popup, "showSequence", show);
+        var hide = go.AddComponent<UIAnimSequence>();
+        hide.ActivationStyle = UIAnimSequence.ActivationStyles.None;
+        hide.DisableOnComplete = true;
+        hide.Steps.Add(new UIAnimSequenceStep { SequenceType = SequenceTypes.Fade, TargetObject = go, MotionType = MotionTypes.To, Alpha = 0f, Duration = 0.3f });
+        Set(popup, "hideSequence", hide);
+        var simple = Child("Simple", popups, typeof(RectTransform), typeof(GameObjectView));
+        simple.SetActive(false);
+        var manager = popups.AddComponent<PopUpsManager>();
+        Set(manager, "levelingRewardPopup", popup);
+        Set(manager, "simpleImageTextPopup", simple.AddComponent<SimpleImageTextPopup>());
+        popups.SetActive(true);
+        return popup;
     }
 
     private static int Amount(CurrencyType type) => App.Economy.GetCurrency(type).amount;
@@ -202,6 +256,7 @@ public class SummaryTests : IDisposable
     [Fact]
     public void Summary_CreditsTheRunsCurrencyAndExperienceOnce_AndClosingLoadsTheHub()
     {
+        Set(MApi.Utils.GetConfig<AdsShowingConfig>(), "bonusAdsBlockCount", 3);
         GameplayCore.Session.SoftCurrency = 40;
         GameplayCore.Session.HardCurrency = 2;
         GameplayCore.Session.Experience = 50;
@@ -215,25 +270,36 @@ public class SummaryTests : IDisposable
         Tick(30);
         exitButton.onClick.Invoke();
 
-        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
+        // The coins are credited when their flight ends; the gems have no flying text and are credited at once.
+        Assert.Equal(0, Amount(CurrencyType.SoftCurrency));
         Assert.Equal(2, Amount(CurrencyType.HardCurrency));
         Assert.Equal(50f, MApi.Leveling.GetCurrentExperience());
+        Tick((int)(1.2f / Frame));
+        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
         Assert.NotEqual("Hub", SceneManager.GetActiveScene().name);
 
+        // No ad is ready, so the bonus ad step is skipped, and no interstitial holds the way to the hub.
         TickUntil(() => SceneManager.GetActiveScene().name == "Hub");
 
         Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
         Assert.Equal(2, Amount(CurrencyType.HardCurrency));
         Assert.Equal(50f, MApi.Leveling.GetCurrentExperience());
+        Assert.Equal(1, App.PlayerProfile.PlayerAdsData.GamesInRowWithBonusAdBlocked);
+    }
+
+    private static List<LevelingData> ThreeLevels()
+    {
+        // A third level, so the run's experience stays below the top of the table.
+        var config = MApi.Utils.GetConfig<PlayerLevelingConfig>();
+        var levels = (List<LevelingData>)typeof(PlayerLevelingConfig).GetField("experienceLevels", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(config);
+        levels.Add(new LevelingData { level = 3, experience = 250 });
+        return levels;
     }
 
     [Fact]
     public void SummaryLevelUp_WithoutAReward_DoesNotWaitForARewardPopup()
     {
-        // A third level, so the run's experience stays below the top of the table.
-        var levels = (List<LevelingData>)typeof(PlayerLevelingConfig).GetField("experienceLevels", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(MApi.Utils.GetConfig<PlayerLevelingConfig>());
-        levels.Add(new LevelingData { level = 3, experience = 250 });
+        ThreeLevels();
         GameplayCore.Session.Experience = 120;
         Die();
         var progress = summaryPanel.GetComponentInChildren<ProgressSubpanel>();
@@ -241,6 +307,33 @@ public class SummaryTests : IDisposable
         progress.PlayProgressAnimation();
         TickUntil(() => progress.GetComponent<Animator>().GetBool("progress-finished"));
 
+        Assert.Equal(2, MApi.Leveling.GetCurrentLevel());
+        Assert.Equal(120f, MApi.Leveling.GetCurrentExperience());
+    }
+
+    [Fact]
+    public void SummaryLevelUp_WithAReward_ShowsItsPopup_AndGoesOnWhenItIsClosed()
+    {
+        ThreeLevels();
+        typeof(PlayerLevelingConfig).GetField("rewards", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(MApi.Utils.GetConfig<PlayerLevelingConfig>(),
+            new List<LevelingRewardData> { new LevelingRewardData { level = 2, count = 30, reward = ScriptableObject.CreateInstance<SoftCurrencyReward>() } });
+        var popup = RewardPopup();
+        GameplayCore.Session.Experience = 120;
+        Die();
+        var progress = summaryPanel.GetComponentInChildren<ProgressSubpanel>();
+
+        progress.PlayProgressAnimation();
+        TickUntil(() => popup.gameObject.activeSelf);
+
+        Assert.Equal("30", Array.Find(popup.GetComponentsInChildren<TextMeshProUGUI>(), t => t.name == "txtAmount").text);
+        Assert.Equal(30, Amount(CurrencyType.SoftCurrency));
+        Tick(120);
+        Assert.False(progress.GetComponent<Animator>().GetBool("progress-finished"));
+
+        popup.OnTap();
+        TickUntil(() => progress.GetComponent<Animator>().GetBool("progress-finished"));
+
+        Assert.False(popup.gameObject.activeSelf);
         Assert.Equal(2, MApi.Leveling.GetCurrentLevel());
         Assert.Equal(120f, MApi.Leveling.GetCurrentExperience());
     }

@@ -17,12 +17,14 @@ using Game.Tutorial;
 using Game.UI.Configs;
 using Game.Worlds;
 using HUB.Scripts.Buttons;
+using HUB.Scripts.Garage;
 using HUB.Scripts.Panels;
 using HUB.Scripts.Panels.MainMenu;
 using HUB.Scripts.Panels.Options;
 using HUB.Scripts.Popups;
 using HUB.Scripts.UI;
 using HUB.Scripts.Widgets;
+using HUB.Scripts.Widgets.SpriteTexts;
 using HUB.Scripts.Widgets.Upgrades;
 using SELNOMEX.Analytics.API;
 using SELNOMEX.AnalyticsHBI.Implementation;
@@ -39,6 +41,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 using Xunit;
 using Zenject;
 
@@ -50,6 +53,7 @@ public class UiTests : IDisposable
 {
     private readonly string dataDir = Path.Combine(Path.GetTempPath(), "ui-tests-" + Guid.NewGuid().ToString("N"));
     private readonly ArmorUpgradeConfig armor;
+    private readonly TierUpgradeConfig tier, lockedTier;
     private readonly WorldsConfig worlds;
 
     public UiTests()
@@ -61,9 +65,12 @@ public class UiTests : IDisposable
 
         armor = Config<ArmorUpgradeConfig>("{'upgradeID':'armor','levels':[" +
             "{'upgradePrice':{'id':'coins','amount':0}},{'upgradePrice':{'id':'coins','amount':60}},{'upgradePrice':{'id':'coins','amount':500}}]}");
-        var tier = Config<TierUpgradeConfig>("{'upgradeID':'tier1','levels':[{'upgradePrice':{'id':'coins','amount':0},'iconPreset':{}}]}");
+        tier = Config<TierUpgradeConfig>("{'upgradeID':'tier1','levels':[{'upgradePrice':{'id':'coins','amount':0},'iconPreset':{}}]}");
+        lockedTier = Config<TierUpgradeConfig>("{'upgradeID':'tier2','startsUnlocked':false,'tierName':'Hawk','levels':[{'upgradePrice':{'id':'coins','amount':60},'levelToUpgrade':1}]}");
+        var item = lockedTier.GetItem(0);
+        item.armorItem = armor;
         var tiers = Config<TierListConfig>("{}");
-        tiers.tiers.Add(tier);
+        tiers.tiers.AddRange(new[] { tier, lockedTier });
         worlds = Config<WorldsConfig>("{'upgradeID':'worlds','levels':[" +
             "{'upgradePrice':{'id':'coins','amount':0},'WorldName':'Desert','FinishPoints':100}," +
             "{'upgradePrice':{'id':'coins','amount':0},'WorldName':'Ice','FinishPoints':200}]}");
@@ -83,7 +90,7 @@ public class UiTests : IDisposable
             Config<AdsShowingConfig>("{}"),
             Config<HBIAnalyticsConfig>("{}"),
             Config<ABGroupConfig>("{}"),
-            armor, tier, tiers, worlds,
+            armor, tier, lockedTier, tiers, worlds,
         });
     }
 
@@ -168,6 +175,7 @@ public class UiTests : IDisposable
         var go = new GameObject("App");
         go.SetActive(false);
         var app = go.AddComponent<App>();
+        Child("Sound", go).AddComponent<Core.Sound.SoundController>();
         var controller = Child("Worlds", go).AddComponent<WorldsController>();
         Set(controller, "config", worlds);
         Set(app, "worldsController", controller);
@@ -224,6 +232,21 @@ public class UiTests : IDisposable
         Assert.True(energyPanel.gameObject.activeSelf);
     }
 
+    private static (UpgradeWidget widget, UpgradeButton button, TextMeshProUGUI price) Widget(GameObject parent)
+    {
+        var widgetObject = Child("UpgradeWidget", parent, typeof(RectTransform));
+        widgetObject.SetActive(false);
+        var button = Child("Upgrade", widgetObject, typeof(RectTransform), typeof(Button)).AddComponent<UpgradeButton>();
+        var price = Label(widgetObject);
+        var widget = widgetObject.AddComponent<UpgradeWidget>();
+        Set(widget, "levelsWidget", Set(widgetObject.AddComponent<LevelsWidget>(), "levelText", Label(widgetObject)));
+        Set(widget, "upgradeButton", button);
+        Set(widget, "upgradePriceLabel", price);
+        Set(widget, "currencyIcon", Child("Icon", widgetObject, typeof(RectTransform), typeof(Image)).AddComponent<SpriteSetter>());
+        widgetObject.SetActive(true);
+        return (widget, button, price);
+    }
+
     [Fact]
     public void UpgradeButton_UpgradesWhenAffordable_AndOpensTheNotEnoughCurrencyPopupWhenNot()
     {
@@ -239,17 +262,7 @@ public class UiTests : IDisposable
         popups.SetActive(true);
         StartMeta(withUiInstaller: true);
 
-        var widgetObject = new GameObject("ArmorWidget", typeof(RectTransform));
-        widgetObject.SetActive(false);
-        var levels = Set(widgetObject.AddComponent<LevelsWidget>(), "levelText", Label(widgetObject));
-        var button = Child("Upgrade", widgetObject, typeof(RectTransform), typeof(Button)).AddComponent<UpgradeButton>();
-        var price = Label(widgetObject);
-        var widget = widgetObject.AddComponent<UpgradeWidget>();
-        Set(widget, "levelsWidget", levels);
-        Set(widget, "upgradeButton", button);
-        Set(widget, "upgradePriceLabel", price);
-        Set(widget, "currencyIcon", Child("Icon", widgetObject, typeof(RectTransform), typeof(Image)).AddComponent<SpriteSetter>());
-        widgetObject.SetActive(true);
+        var (widget, button, price) = Widget(null);
         widget.SetUpgradeTemplate(armor);
 
         Tap(button.GetComponent<Button>());
@@ -289,6 +302,102 @@ public class UiTests : IDisposable
         Assert.True(App.PlayerProfile.SettingsData.MusicOn);
         Assert.False(HAudio.Music.IsMuted);
         Assert.True(HAudio.Sound.IsMuted);
+    }
+
+    [Fact]
+    public void SensitivitySlider_WritesTheInputSensitivity()
+    {
+        StartMeta();
+        var slider = new GameObject("Sensitivity", typeof(RectTransform), typeof(Slider)).AddComponent<InputSensitivitySlider>().GetComponent<Slider>();
+        Assert.Equal(App.PlayerProfile.SettingsData.InputSensitivity, slider.value);
+
+        slider.value = 0.25f;
+
+        Assert.Equal(0.25f, App.PlayerProfile.SettingsData.InputSensitivity);
+    }
+
+    [Fact]
+    public void Garage_ShowsALockedTiersPrice_AndItsBuyButtonUnlocksAndSelectsIt()
+    {
+        StartMeta();
+        StartApp();
+        var go = new GameObject("Garage", typeof(RectTransform), typeof(GameObjectView));
+        go.SetActive(false);
+        var pages = Child("Pages", go, typeof(RectTransform));
+        var scroll = pages.AddComponent<ScrollRect>();
+        scroll.content = (RectTransform)Child("Content", pages, typeof(RectTransform)).transform;
+        Child("Tier1", scroll.content.gameObject);
+        Child("Tier2", scroll.content.gameObject);
+        var snap = pages.AddComponent<HorizontalScrollSnap>();
+        var upgrades = Child("Upgrades", go, typeof(RectTransform)).AddComponent<GarageUpgradesView>();
+        foreach (var field in new[] { "healthUpgradeWidget", "gunUpgradeWidget", "sidegunUpgradeWidget" })
+            Set(upgrades, field, Widget(upgrades.gameObject).widget);
+        var locked = Child("Locked", go, typeof(RectTransform)).AddComponent<LockedTierView>();
+        var buy = Child("Buy", locked.gameObject, typeof(RectTransform), typeof(Button)).AddComponent<UpgradeButton>();
+        var price = Child("Price", locked.gameObject, typeof(RectTransform), typeof(TextMeshProUGUI)).AddComponent<CurrencyTextWithSprite>();
+        Set(locked, "buyTierButton", buy);
+        Set(locked, "priceLabel", price);
+        Set(locked, "lockedItemInfoLabel", Label(locked.gameObject));
+        var panel = go.AddComponent<GaragePanel>();
+        Set(panel, "scrollSnap", snap);
+        Set(panel, "garageObjects", Set(go.AddComponent<GarageObjects>(), "tiers", new List<TierUpgradeConfig> { tier, lockedTier }));
+        Set(panel, "upgradesView", upgrades);
+        Set(panel, "lockedTierView", locked);
+        Set(panel, "textTierName", Label(go));
+        snap.OnSelectionPageChangedEvent.AddListener(panel.OnPageChanged);
+        go.SetActive(true);
+        Assert.True(upgrades.gameObject.activeSelf);
+
+        snap.GoToScreen(1);
+
+        Assert.True(locked.gameObject.activeSelf);
+        Assert.False(upgrades.gameObject.activeSelf);
+        Assert.Equal("<sprite=0> 60", price.GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("tier1", App.PlayerProfile.SelectedTierID);
+
+        Tap(buy.GetComponent<Button>());
+
+        Assert.True(lockedTier.IsUnlocked);
+        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
+        Assert.True(upgrades.gameObject.activeSelf);
+        Assert.False(locked.gameObject.activeSelf);
+        Assert.Equal("tier2", App.PlayerProfile.SelectedTierID);
+    }
+
+    [Fact]
+    public void Lootbox_OpenedFromTheCompanionsPage_PaysAndGivesACompanionCard()
+    {
+        var companion = Config<Game.Companions.Config.CompanionItemConfig>("{'upgradeID':'drone','title':'Drone','maxAmount':1,'levels':[{},{}]}");
+        companion.icon = new Sprite();
+        HConfigs.AddConfigs(new List<AbstractConfig> { companion });
+        StartMeta();
+        var lootbox = Config<Game.Lootboxes.Lootbox>("{'price':{'id':'gems','amount':5}}");
+        Set(lootbox, "companions", new List<Game.Companions.Config.CompanionItemConfig> { companion });
+
+        var canvas = new GameObject("HubCanvas", typeof(RectTransform));
+        canvas.SetActive(false);
+        var boxPanel = Child("Lootbox", canvas, typeof(RectTransform), typeof(GameObjectView)).AddComponent<LootboxPanel>();
+        boxPanel.Id = "lootbox";
+        Set(boxPanel, "lootbox", lootbox);
+        Set(boxPanel, "rewardIcon", Child("Reward", boxPanel.gameObject, typeof(RectTransform)).AddComponent<Image>());
+        Set(boxPanel, "particleSystem", Child("Particles", boxPanel.gameObject).AddComponent<ParticleSystem>());
+        var page = Child("Companions", canvas, typeof(RectTransform), typeof(CanvasGroup)).AddComponent<CompanionsSubpanel>();
+        var label = Label(page.gameObject);
+        Set(page, "panelManager", canvas.AddComponent<PanelManager>());
+        Set(page, "lootbox", lootbox);
+        Set(page, "txtLootboxPrice", label);
+        Set(page, "lootboxCanvas", page.GetComponent<CanvasGroup>());
+        canvas.SetActive(true);
+        Assert.Equal("<sprite=0> 5", label.text);
+
+        page.OpenLootbox();
+        EngineLoop.RunFrames(20, 0.02f);
+
+        Assert.Equal(0, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(1, companion.Amount);
+        Assert.Same(companion.icon, Get<Image>(boxPanel, "rewardIcon").sprite);
+        Assert.Equal("NO MORE BOXES", label.text);
+        Assert.False(page.GetComponent<CanvasGroup>().interactable);
     }
 
     private UIWorldSlot WorldSlot(GameObject parent)

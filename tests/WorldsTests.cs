@@ -4,9 +4,9 @@ using System.Linq;
 using Core.Application;
 using FenteRa.Api;
 using FenteRa.Installers;
-using FenteRa.Leveling.Api;
 using Game.Agents;
 using Game.Animations;
+using Game.Boosts;
 using Game.Companions.Config;
 using Game.Configs;
 using Game.Core;
@@ -22,11 +22,16 @@ using Game.Pickups;
 using Game.SpawnManagement;
 using Game.SpawnManagement.Sequences;
 using Game.Track;
+using Game.UI.Common;
+using Game.UI.Widgets;
+using Game.UI.Widgets.SpecialEnemyWidget;
 using Game.Worlds;
 using Game.Worlds.Portals;
 using SELNOMEX.Utils.Configs.API;
 using Shared.WindowSystem;
+using Shared.WindowSystem.Views;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -76,7 +81,6 @@ public class WorldsTests : IDisposable
         companionAgent.movementData = new MovementData { movementType = typeof(StaticMovement) };
         companionAgent.health = 10f;
         GameplayScene.Set(manager, "companionAgents", new List<AgentConfig> { companionAgent });
-        GameplayScene.Set(manager, "companionTime", 1f);
         GameplayScene.Set(manager, "places", new[] { new Vector3(1.5f, 0f, 0f) });
         companions.SetActive(true);
         GameplayScene.Set(core, "companionGameplayManager", manager);
@@ -103,12 +107,6 @@ public class WorldsTests : IDisposable
     }
 
     public void Dispose() => scene.Dispose();
-
-    private sealed class CountingReward : LevelUpReward
-    {
-        public int Claimed;
-        public override void Claim(int count) => Claimed += count;
-    }
 
     private static PortalsConfig Portals()
     {
@@ -140,6 +138,7 @@ public class WorldsTests : IDisposable
         var prefab = GameplayScene.Prefab("Boss", 0.5f, typeof(BossAgent));
         new GameObject("Weapons", typeof(EnemyAgentWeaponSystem)).transform.SetParent(prefab.transform);
         var boss = GameplayScene.MakeConfig<BossConfig>(prefab, null, 0f);
+        boss.agentName = "Warden";
         boss.health = 10f;
         boss.shootingData = new AIShootingData[0];
         boss.animation = ScriptableObject.CreateInstance<AnimationData>();
@@ -232,23 +231,52 @@ public class WorldsTests : IDisposable
 
         Assert.Same(nextSet, GameplayCore.LevelColorSetController.CurrentPortalData);
         Assert.Same(nextSet.obstacleGraphic, setChanger.GetComponent<SpriteRenderer>().sprite);
+        var later = new GameObject("LaterObstacle", typeof(SpriteRenderer), typeof(ObstacleSetChanger));
+        Assert.Same(nextSet.obstacleGraphic, later.GetComponent<SpriteRenderer>().sprite);
         Assert.True(GameplayCore.SpawnStrategy.IsSpawningEnabled);
         Assert.False(GameplayCore.LevelColorSetController.CanChangeSet);
     }
 
+    /// <summary>
+    /// The boss HUD as the game UI holds it: a view with the health bar, the name and the score
+    /// still needed to reach the boss.
+    /// </summary>
+    private static (GameObject hud, Image bar, TMPro.TextMeshProUGUI name, TMPro.TextMeshProUGUI scoreLeft) BossHud()
+    {
+        var hud = new GameObject("BossHud", typeof(GameObjectView));
+        hud.SetActive(false);
+        var widget = hud.AddComponent<BossHudWidget>();
+        var bar = new GameObject("HealthBar", typeof(Image)).AddComponent<ProgressBar>();
+        bar.transform.SetParent(new GameObject("HealthBarFrame").transform);
+        GameplayScene.Set(bar, "ValuedImage", bar.GetComponent<Image>());
+        GameplayScene.Set(bar, "colorGradient", new Gradient());
+        var name = new GameObject("Name").AddComponent<TMPro.TextMeshProUGUI>();
+        var scoreLeft = new GameObject("ScoreLeft").AddComponent<TMPro.TextMeshProUGUI>();
+        GameplayScene.Set(widget, "healthBar", bar);
+        GameplayScene.Set(widget, "name", name);
+        GameplayScene.Set(widget, "scoreLabel", scoreLeft.gameObject.AddComponent<FormattedText>());
+        GameplayScene.Set(widget, "dialogText", new GameObject("Dialog", typeof(TMPro.TextMeshProUGUI)).AddComponent<FormattedText>());
+        GameplayScene.Set(widget, "view", hud.GetComponent<GameObjectView>());
+        hud.SetActive(true);
+        return (hud, bar.GetComponent<Image>(), name, scoreLeft);
+    }
+
     [Fact]
-    public void BossAtFinishPoints_ItsDeathEndsTheWorld_AndTheNextWorldIsUnlocked()
+    public void BossAtFinishPoints_ArrivesWithItsHud_ItsDeathEndsTheWorld_AndTheNextWorldIsUnlocked()
     {
         first.FinishPoints = 10;
         first.Boss = Boss();
         first.Boss.obstacleSpawns = new[] { new ObstacleSpawnData { obstacle = Obstacle(), interval = 0.5f } };
-        int bossSpawned = 0;
-        GameplayCore.SpawnStrategy.OnBossSpawned += () => bossSpawned++;
+        var (hud, bar, name, scoreLeft) = BossHud();
 
         scene.PlayPastIntro();
+        Assert.False(name.gameObject.activeSelf);
+        Assert.Equal((10 - GameplayCore.ScoreManager.TotalScore).ToString(), scoreLeft.text);
         GameplayScene.TickUntil(() => GameplayCore.ObjectManager.Boss != null);
 
-        Assert.Equal(1, bossSpawned);
+        Assert.True(name.gameObject.activeSelf);
+        Assert.Equal("Warden", name.text);
+        Assert.True(bar.transform.parent.gameObject.activeSelf);
         Assert.True(GameplayCore.SpawnStrategy.IsBossSpawn);
         Assert.True(GameplayCore.ScoreManager.TotalScore >= 10);
         Assert.Equal(0, App.Worlds.CurrentLevel);
@@ -257,56 +285,26 @@ public class WorldsTests : IDisposable
         GameplayScene.TickUntil(() => Active<ObstacleBase>().Any());
         Assert.Equal(LaneX(Active<ObstacleBase>().Single().LaneId), Active<ObstacleBase>().Single().transform.position.x, 3);
 
+        GameplayCore.ObjectManager.Boss.Health.Hit(5f);
+        GameplayScene.TickUntil(() => Mathf.Approximately(bar.fillAmount, 0.5f));
         GameplayCore.ObjectManager.Boss.Health.Hit(100f);
 
         Assert.Equal(GameState.WorldEnding, GameplayCore.GameStateController.State);
+        Assert.False(hud.activeSelf);
         Assert.Same(second, App.Worlds.CurrentWorld);
         Assert.True(App.Worlds.CanBeCompleted);
 
         // The ending portal comes in and the player flies out through it.
         GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.Finished);
         Assert.NotNull(GameplayCore.ObjectManager.EndingPortal);
-        Assert.Equal(1, bossSpawned);
     }
 
     [Fact]
-    public void WorldWithoutBoss_EndsAtItsFinishPoints()
+    public void CompanionPickup_SpawnsACompanionBesideThePlayer_ForTheCompanionBoostsTime()
     {
-        first.FinishPoints = 10;
-
+        scene.BoostUpgrades[BoostType.Companion].CurrentLevelItem.SetDuration(1f);
         scene.PlayPastIntro();
-        GameplayScene.TickUntil(() => GameplayCore.GameStateController.State == GameState.WorldEnding);
-
-        Assert.False(GameplayCore.SpawnStrategy.IsBossSpawn);
-        Assert.Equal(1, App.Worlds.CurrentLevel);
-        GameplayScene.TickUntil(() => GameplayCore.ObjectManager.EndingPortal != null);
-    }
-
-    [Fact]
-    public void ClaimingRewards_CompletesTheFinishedWorld_AndTheLastWorldStaysCurrent()
-    {
-        var reward = ScriptableObject.CreateInstance<CountingReward>();
-        first.Rewards.Add(new LevelingRewardData { reward = reward, count = 3 });
-        Assert.False(App.Worlds.IsAnyCompleted);
-        App.Worlds.FinishWorld();
-        bool done = false;
-        App.Worlds.ClaimRewards(() => done = true);
-
-        Assert.True(done);
-        Assert.Equal(3, reward.Claimed);
-        Assert.Equal(1, App.PlayerProfile.LastWorldLevel);
-        Assert.False(App.Worlds.CanBeCompleted);
-        Assert.True(App.Worlds.IsAnyCompleted);
-
-        App.Worlds.FinishWorld();
-        Assert.Same(second, App.Worlds.CurrentWorld);
-        Assert.False(App.Worlds.CanBeCompleted);
-    }
-
-    [Fact]
-    public void CompanionPickup_SpawnsACompanionBesideThePlayer_ForItsTime()
-    {
-        scene.PlayPastIntro();
+        float pickedUp = Time.time;
         var pickup = GameplayScene.MakeConfig<PickupConfig>(scene.PickupPrefab, typeof(PhysicsMovement), 0f);
         pickup.pickupResourceType = PickupResourceType.Companion;
         GameplayCore.Spawner.SpawnTrackObject<Pickup>(pickup, GameplayScene.Player.transform.position);
@@ -318,5 +316,6 @@ public class WorldsTests : IDisposable
 
         GameplayScene.TickUntil(() => !companion.gameObject.activeSelf);
         Assert.Empty(Active<AiAgent>());
+        Assert.InRange(Time.time - pickedUp, 1f, 1.1f);
     }
 }

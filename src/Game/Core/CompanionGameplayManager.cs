@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using FenteRa.Api;
 using Game.Agents;
 using Game.Boosts;
 using Game.Companions.Config;
@@ -10,9 +11,9 @@ using UnityEngine;
 namespace Game.Core
 {
     /// <summary>
-    /// Companions picked up in a run: each flies at a free place beside the player for
-    /// companionTime seconds, shown on the companion timers, and leaves then, when the player is
-    /// gone or when a portal clears them.
+    /// Companions picked up in a run: each flies at a free place beside the player for the
+    /// Companion boost's duration, shown on the companion timers, and leaves then, when the player
+    /// is gone or when a portal clears them.
     /// </summary>
     public class CompanionGameplayManager : MonoBehaviour
     {
@@ -20,7 +21,6 @@ namespace Game.Core
         /// The agent of each companion; its config id is the companion's upgrade id.
         /// </summary>
         [SerializeField] private List<AgentConfig> companionAgents = new List<AgentConfig>();
-        [SerializeField] private float companionTime = 10f;
         /// <summary>
         /// Offsets from the player, one for each companion flying at once.
         /// </summary>
@@ -48,9 +48,10 @@ namespace Game.Core
             }
 
             var agent = companionAgents.First(a => a.ConfigId == companion.UpgradeID);
+            var time = MApi.Upgrades.GetConfig<BoostUpgradeConfig>(BoostType.Companion.ToString()).CurrentLevelItem.Duration;
             flying[place] = GameplayCore.Spawner.SpawnTrackObject<TrackObject>(agent, player.transform.position + places[place]);
-            leaveTimes[place] = Time.time + companionTime;
-            GameplayCore.BoostTimers.ShowTimer(BoostType.Companion.ToString(), companionTime, companion.UpgradeID);
+            leaveTimes[place] = Time.time + time;
+            GameplayCore.BoostTimers.ShowTimer(BoostType.Companion.ToString(), time, companion.UpgradeID);
         }
 
         public void ClearCompanions()

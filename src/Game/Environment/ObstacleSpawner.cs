@@ -12,7 +12,6 @@ namespace Game.Environment
     {
         public void SetConfig(ObstacleSpawnData[] obstacleSpawns)
         {
-            StopAllCoroutines();
             foreach (var data in obstacleSpawns)
             {
                 StartCoroutine(SpawnRepeatedly(data));

@@ -109,17 +109,7 @@ namespace Game.SpawnManagement
 
         private void SpawnBoss()
         {
-            var boss = App.Worlds.CurrentWorld.Boss;
-            if (boss == null)
-            {
-                // A world without a boss ends at its finish points.
-                IsSpawningEnabled = false;
-                App.Worlds.FinishWorld();
-                GameplayCore.GameStateController.StartWorldEnding();
-                return;
-            }
-
-            Spawn(boss, MiddleLane);
+            Spawn(App.Worlds.CurrentWorld.Boss, MiddleLane);
             IsBossSpawn = true;
             OnBossSpawned?.Invoke();
         }

@@ -10,7 +10,6 @@ namespace Game.Worlds
 {
     /// <summary>
     /// One world: the score that brings its boss, its level sets and the rewards for finishing it.
-    /// A world without a boss ends at its finish points.
     /// </summary>
     [Serializable]
     public class WorldItem : Item

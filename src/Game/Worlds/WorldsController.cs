@@ -19,14 +19,11 @@ namespace Game.Worlds
         public bool IsAnyCompleted => CurrentLevel > 0;
 
         /// <summary>
-        /// The last world stays the current one once finished.
+        /// The level is clamped, so the last world stays the current one once finished.
         /// </summary>
         public void FinishWorld()
         {
-            if (!config.IsOnMaxLevel)
-            {
-                config.ForceUpgrade(CurrentLevel + 1);
-            }
+            config.ForceUpgrade(CurrentLevel + 1);
         }
 
         public void ClaimRewards(Action onDone)

@@ -107,16 +107,13 @@ namespace Game.Core.Managers
                 if (!distances.ContainsKey(distance))
                 {
                     distances.Add(distance, new List<TrackObject>(){el});
+                    dinstanceDeterminer.Add(distance);
                 }
                 else
                 {
                     distances.TryGetValue(distance, out var enemies);
                     enemies?.Add( el );
                 }
-                // A repeated distance is added once per object, but its group is applied when the
-                // first copy is removed. Later copies find the same key again, so the group can be
-                // hit more than once.
-                dinstanceDeterminer.Add(distance);
             }
 
             dinstanceDeterminer.Sort();

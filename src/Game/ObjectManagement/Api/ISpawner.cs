@@ -10,9 +10,7 @@ namespace Game.ObjectManagement.Api
     public interface ISpawner : ICollector
     {
         T Spawn<T>(GameObject objToSpawn, Vector3 position) where T : Component;
-        T Spawn<T>(GameObject objToSpawn, Vector3 position, Vector3 upVector) where T : Component;
         GameObject Spawn(GameObject objToSpawn, Vector3 position);
-        GameObject Spawn(GameObject objToSpawn, Vector3 position, Vector3 upVector);
         T SpawnTrackObject<T>(TrackObjectConfig trackObjCfg, Vector3 position) where T : TrackObject;
         T SpawnTrackObject<T>(TrackObjectConfig trackObjCfg, Vector3 position, Vector3 upVector) where T : TrackObject;
     }

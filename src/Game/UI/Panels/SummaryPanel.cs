@@ -38,7 +38,6 @@ namespace Game.UI.Panels
         protected override void OnDeactivate()
         {
             base.OnDeactivate();
-            Analytics.OnSummaryClose(AnalyticsUtils.GetAnalyticsScoreData(GameplayCore.ScoreManager));
         }
 
         public void NextPanel()
