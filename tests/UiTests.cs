@@ -44,6 +44,7 @@ using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
 using Zenject;
+using static MetaScene;
 
 /// <summary>
 /// The hub jobs through the hub's own screens, built as the hub scene holds them, over the meta
@@ -67,8 +68,10 @@ public class UiTests : IDisposable
             "{'upgradePrice':{'id':'coins','amount':0}},{'upgradePrice':{'id':'coins','amount':60}},{'upgradePrice':{'id':'coins','amount':500}}]}");
         tier = Config<TierUpgradeConfig>("{'upgradeID':'tier1','levels':[{'upgradePrice':{'id':'coins','amount':0},'iconPreset':{}}]}");
         lockedTier = Config<TierUpgradeConfig>("{'upgradeID':'tier2','startsUnlocked':false,'tierName':'Hawk','levels':[{'upgradePrice':{'id':'coins','amount':60},'levelToUpgrade':1}]}");
-        var item = lockedTier.GetItem(0);
-        item.armorItem = armor;
+        var gun = Config<MainWeaponUpgradeConfig>("{'upgradeID':'gun','levels':[{}]}");
+        var sideGun = Config<SideWeaponUpgradeConfig>("{'upgradeID':'side_gun','levels':[{}]}");
+        foreach (var item in new[] { tier.GetItem(0), lockedTier.GetItem(0) })
+            (item.armorItem, item.damageItem, item.sideDamageItem) = (armor, gun, sideGun);
         var tiers = Config<TierListConfig>("{}");
         tiers.tiers.AddRange(new[] { tier, lockedTier });
         worlds = Config<WorldsConfig>("{'upgradeID':'worlds','levels':[" +
@@ -78,19 +81,15 @@ public class UiTests : IDisposable
             world.Boss = Config<BossConfig>("{'agentName':'Boss of " + world.WorldName + "'}");
         worlds.GetItem(0).Rewards.Add(new LevelingRewardData { count = 30, reward = ScriptableObject.CreateInstance<SoftCurrencyReward>() });
 
+        HConfigs.AddConfigs(Currencies());
         HConfigs.AddConfigs(new List<AbstractConfig>
         {
-            Config<CurrencyConfig>("{'currencyTemplates':[{'id':'coins','amount':100},{'id':'gems','amount':5},{'id':'fuel','amount':5}]}"),
-            Config<CurrencyTranslationConfig>("{'currencies':[{'type':0,'id':'coins'},{'type':1,'id':'gems'},{'type':2,'id':'fuel'}]}"),
-            Config<EnergyConfig>("{'defaultRenewableEnergyLimit':5,'timeInSecondsToRenewEnergyPoint':600,'energyPerRenew':1,'energyPerGame':1," +
-                "'energyCurrency':{'id':'fuel','amount':0}}"),
             Config<GameConfig>("{'freeEnergyGameCount':0}"),
-            Config<ContinueConfig>("{'continueData':{'continueCurrencyId':'gems','continueCostList':[1]}}"),
             Config<PlayerLevelingConfig>("{'experienceLevels':[{'level':1,'experience':0},{'level':2,'experience':100}]}"),
             Config<AdsShowingConfig>("{}"),
             Config<HBIAnalyticsConfig>("{}"),
             Config<ABGroupConfig>("{}"),
-            armor, tier, lockedTier, tiers, worlds,
+            armor, gun, sideGun, tier, lockedTier, tiers, worlds,
         });
     }
 
@@ -101,47 +100,16 @@ public class UiTests : IDisposable
             Directory.Delete(dataDir, true);
     }
 
-    private static T Config<T>(string json) where T : ScriptableObject
-    {
-        var config = ScriptableObject.CreateInstance<T>();
-        JsonUtility.FromJsonOverwrite(json.Replace('\'', '"'), config);
-        return config;
-    }
-
-    private static void ResetStatics()
-    {
-        EngineLoop.Reset();
-        ((System.Collections.IDictionary)typeof(HConfigs).GetField("configs", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-        ((System.Collections.IDictionary)typeof(HAnalytics).GetField("services", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-        foreach (var field in typeof(App).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
-            field.SetValue(null, null);
-        FenteRa.Api.MApi.Init(null);
-    }
-
     /// <summary>
-    /// The boot scene's ProjectContext running MetaInstaller and, when given, UIInstaller.
+    /// The boot scene's ProjectContext running MetaInstaller and UIInstaller.
     /// </summary>
-    private static void StartMeta(bool withUiInstaller = false)
+    private static void StartMetaWithUi()
     {
         var go = new GameObject("ProjectContext");
         go.SetActive(false);
         var context = go.AddComponent<ProjectContext>();
-        context.Installers = withUiInstaller
-            ? new MonoInstaller[] { go.AddComponent<MetaInstaller>(), go.AddComponent<UIInstaller>() }
-            : new MonoInstaller[] { go.AddComponent<MetaInstaller>() };
+        context.Installers = new MonoInstaller[] { go.AddComponent<MetaInstaller>(), go.AddComponent<UIInstaller>() };
         go.SetActive(true);
-    }
-
-    /// <summary>
-    /// Sets a serialized field, as the scene would, on a component whose object is still inactive.
-    /// </summary>
-    private static T Set<T>(T target, string field, object value)
-    {
-        FieldInfo info = null;
-        for (var type = target.GetType(); info == null; type = type.BaseType)
-            info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        info.SetValue(target, value);
-        return target;
     }
 
     private static T Get<T>(object target, string field)
@@ -260,7 +228,7 @@ public class UiTests : IDisposable
         Set(manager, "notEnoughCurrencyPopup", notEnough.AddComponent<NotEnoughCurrencyPopup>());
         Set(manager, "simpleImageTextPopup", simple.AddComponent<SimpleImageTextPopup>());
         popups.SetActive(true);
-        StartMeta(withUiInstaller: true);
+        StartMetaWithUi();
 
         var (widget, button, price) = Widget(null);
         widget.SetUpgradeTemplate(armor);
@@ -302,6 +270,39 @@ public class UiTests : IDisposable
         Assert.True(App.PlayerProfile.SettingsData.MusicOn);
         Assert.False(HAudio.Music.IsMuted);
         Assert.True(HAudio.Sound.IsMuted);
+    }
+
+    [Fact]
+    public void UpperPanelWidgets_FollowTheCurrenciesAndTheLevel()
+    {
+        StartMeta();
+        StartApp();
+        var bar = new GameObject("UpperPanel", typeof(RectTransform));
+        bar.SetActive(false);
+        T Widget<T>(string name, CurrencyType type) where T : HUB.Scripts.Widgets.Value.ValueWidget
+        {
+            var widget = Set(Child(name, bar, typeof(RectTransform)).AddComponent<T>(), "text", Label(bar));
+            return widget is HUB.Scripts.Widgets.Currency.CurrencyWidget ? Set(widget, "config", Config<HUB.Scripts.Widgets.Currency.CurrencyWidgetConfig>("{'currencyType':" + (int)type + "}")) : widget;
+        }
+        var coins = Widget<HUB.Scripts.Widgets.Currency.CurrencyWidget>("Coins", CurrencyType.SoftCurrency);
+        var energy = Set(Widget<EnergyWidget>("Energy", CurrencyType.Energy), "infinityImage", Child("Infinity", bar));
+        var level = Widget<HUB.Scripts.Widgets.Value.PlayerLevelValue.PlayerLevelValueWidget>("Level", CurrencyType.SoftCurrency);
+        var progress = Child("Progress", bar, typeof(RectTransform)).AddComponent<HUB.Scripts.Widgets.ProgressBar.PlayerLevelProgressBar>();
+        var fill = Set(progress, "progressImage", Child("Fill", bar, typeof(RectTransform)).AddComponent<Image>());
+        bar.SetActive(true);
+        string Text(HUB.Scripts.Widgets.Value.ValueWidget widget) => Get<TextMeshProUGUI>(widget, "text").text;
+        Assert.Equal(new[] { "100", "5/ 5", "1" }, new[] { Text(coins), Text(energy), Text(level) });
+
+        App.Economy.TryRemoveCurrency(CurrencyType.SoftCurrency, 60);
+        App.Energy.ConsumeEnergy();
+        FenteRa.Api.MApi.Leveling.AddExperience(50);
+
+        Assert.Equal(new[] { "40", "4/ 5", "1" }, new[] { Text(coins), Text(energy), Text(level) });
+        Assert.Equal(0.5f, Get<Image>(progress, "progressImage").fillAmount);
+
+        FenteRa.Api.MApi.Leveling.AddExperience(50);
+
+        Assert.Equal("2", Text(level));
     }
 
     [Fact]

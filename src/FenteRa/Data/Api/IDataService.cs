@@ -7,6 +7,5 @@ namespace FenteRa.Data.Api
     {
         T GetData<T>(string path);
         void SaveData<T>(T data, string path);
-        void Delete(string path);
     }
 }

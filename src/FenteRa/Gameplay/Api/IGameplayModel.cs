@@ -6,7 +6,6 @@ namespace FenteRa.Gameplay.Api
     {
         void StartGameplay();
         void EndGameplay();
-        bool CanContinue();
         bool TryContinue();
         Currency GetContinueData();
     }

@@ -4,7 +4,6 @@ namespace FenteRa.Shop.API
     {
         void BuyProduct(string productID);
         bool IsProductAvailable(string productID);
-        bool IsInitialized();
         int ProductBoughtCount(string productID);
         string GetLocalizedPrice(string productID, bool isoFormat);
         void Save();

@@ -9,7 +9,6 @@ namespace FenteRa.Upgrades.Api
         event UnityAction<IUpgradeConfig> OnItemAmountChanged;
         T GetConfig<T>(string upgradeID) where T : UpgradeConfig;
         List<T> GetConfigs<T>() where T : UpgradeConfig;
-        IUpgradeConfig GetConfig(string upgradeID);
         void ForceUpgrade(string upgradeID, int toLevel);
         int GetAmount(string upgradeID);
         void AddAmount(string upgradeID, int amount);
