@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using Core;
 using Core.Application;
-using FenteRa.Currencies;
-using FenteRa.Gameplay;
 using FenteRa.Installers;
 using FenteRa.Leveling.Api;
 using FenteRa.Leveling.Implementation.Configs;
@@ -24,14 +22,16 @@ using HUB.Scripts.Panels.Options;
 using HUB.Scripts.Popups;
 using HUB.Scripts.UI;
 using HUB.Scripts.Widgets;
+using HUB.Scripts.Widgets.Currency;
+using HUB.Scripts.Widgets.ProgressBar;
 using HUB.Scripts.Widgets.SpriteTexts;
 using HUB.Scripts.Widgets.Upgrades;
-using SELNOMEX.Analytics.API;
+using HUB.Scripts.Widgets.Value;
+using HUB.Scripts.Widgets.Value.PlayerLevelValue;
 using SELNOMEX.AnalyticsHBI.Implementation;
 using SELNOMEX.Audio.API;
 using SELNOMEX.Utils.Configs.API;
 using Shared.CurrencyTranslation;
-using Shared.Energy;
 using Shared.Helpers.IconManager;
 using Shared.Installers;
 using Shared.WindowSystem;
@@ -216,6 +216,26 @@ public class UiTests : IDisposable
     }
 
     [Fact]
+    public void TopBarButton_PagesTheMainMenu()
+    {
+        var canvas = new GameObject("HubCanvas", typeof(RectTransform));
+        canvas.SetActive(false);
+        var pages = Child("Pages", canvas, typeof(RectTransform));
+        var scroll = pages.AddComponent<ScrollRect>();
+        scroll.content = (RectTransform)Child("Content", pages, typeof(RectTransform)).transform;
+        foreach (var name in Enum.GetNames(typeof(MainMenuPanel.SubPanelType)))
+            Child(name, scroll.content.gameObject, typeof(RectTransform));
+        var snap = pages.AddComponent<HorizontalScrollSnap>();
+        var button = Child("HubButton", canvas, typeof(RectTransform), typeof(Button));
+        Set(Set(button.AddComponent<UpperPanelNavigationButton>(), "scrollSnap", snap), "scrollSnapIndexToGo", (int)MainMenuPanel.SubPanelType.MainHub);
+        canvas.SetActive(true);
+
+        Tap(button.GetComponent<Button>());
+
+        Assert.Equal((int)MainMenuPanel.SubPanelType.MainHub, snap.CurrentPage);
+    }
+
+    [Fact]
     public void UpgradeButton_UpgradesWhenAffordable_AndOpensTheNotEnoughCurrencyPopupWhenNot()
     {
         var popups = new GameObject("Popups", typeof(RectTransform));
@@ -279,18 +299,18 @@ public class UiTests : IDisposable
         StartApp();
         var bar = new GameObject("UpperPanel", typeof(RectTransform));
         bar.SetActive(false);
-        T Widget<T>(string name, CurrencyType type) where T : HUB.Scripts.Widgets.Value.ValueWidget
+        T Shown<T>(string name, CurrencyType type) where T : ValueWidget
         {
             var widget = Set(Child(name, bar, typeof(RectTransform)).AddComponent<T>(), "text", Label(bar));
-            return widget is HUB.Scripts.Widgets.Currency.CurrencyWidget ? Set(widget, "config", Config<HUB.Scripts.Widgets.Currency.CurrencyWidgetConfig>("{'currencyType':" + (int)type + "}")) : widget;
+            return widget is CurrencyWidget ? Set(widget, "config", Config<CurrencyWidgetConfig>("{'currencyType':" + (int)type + "}")) : widget;
         }
-        var coins = Widget<HUB.Scripts.Widgets.Currency.CurrencyWidget>("Coins", CurrencyType.SoftCurrency);
-        var energy = Set(Widget<EnergyWidget>("Energy", CurrencyType.Energy), "infinityImage", Child("Infinity", bar));
-        var level = Widget<HUB.Scripts.Widgets.Value.PlayerLevelValue.PlayerLevelValueWidget>("Level", CurrencyType.SoftCurrency);
-        var progress = Child("Progress", bar, typeof(RectTransform)).AddComponent<HUB.Scripts.Widgets.ProgressBar.PlayerLevelProgressBar>();
-        var fill = Set(progress, "progressImage", Child("Fill", bar, typeof(RectTransform)).AddComponent<Image>());
+        var coins = Shown<CurrencyWidget>("Coins", CurrencyType.SoftCurrency);
+        var energy = Set(Shown<EnergyWidget>("Energy", CurrencyType.Energy), "infinityImage", Child("Infinity", bar));
+        var level = Shown<PlayerLevelValueWidget>("Level", CurrencyType.SoftCurrency);
+        var progress = Child("Progress", bar, typeof(RectTransform)).AddComponent<PlayerLevelProgressBar>();
+        Set(progress, "progressImage", Child("Fill", bar, typeof(RectTransform)).AddComponent<Image>());
         bar.SetActive(true);
-        string Text(HUB.Scripts.Widgets.Value.ValueWidget widget) => Get<TextMeshProUGUI>(widget, "text").text;
+        string Text(ValueWidget widget) => Get<TextMeshProUGUI>(widget, "text").text;
         Assert.Equal(new[] { "100", "5/ 5", "1" }, new[] { Text(coins), Text(energy), Text(level) });
 
         App.Economy.TryRemoveCurrency(CurrencyType.SoftCurrency, 60);

@@ -11,14 +11,13 @@ using UnityEngine;
 namespace Game.Lootboxes
 {
     /// <summary>
-    /// A paid box that gives cards of a random companion that can still take cards.
+    /// A paid box that gives a card of a random companion that can still take cards.
     /// </summary>
     [CreateAssetMenu(fileName = "Lootbox", menuName = "Hub/Config/Lootbox")]
     public class Lootbox : ScriptableObject
     {
         [SerializeField] private Currency price;
         [SerializeField] private List<CompanionItemConfig> companions = new List<CompanionItemConfig>();
-        [SerializeField] private int cardsPerOpen = 1;
 
         public event Action<Reward> onLootboxOpened;
 
@@ -38,7 +37,7 @@ namespace Game.Lootboxes
             }
 
             var companion = active[UnityEngine.Random.Range(0, active.Count)];
-            MApi.Upgrades.AddAmount(companion.UpgradeID, cardsPerOpen);
+            MApi.Upgrades.AddAmount(companion.UpgradeID, 1);
             App.PlayerProfile.LootboxOpenedCount++;
             global::Core.Analytics.CompanionLootboxDrawn(companion.title, companion.CurrentLevel);
             onLootboxOpened?.Invoke(new CompanionReward(companion));
