@@ -1,6 +1,17 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Core.Application;
+using Core.SceneManagement;
+using FenteRa.Api;
+using Game.Items.Upgrades;
+using HUB.Scripts.Buttons;
+using HUB.Scripts.Popups;
+using Shared.CurrencyTranslation;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests
 {
@@ -31,6 +42,34 @@ namespace Game.Tests
             Assert.Matches(@"launch_opened consent=\w+ sku=\w+, sessions=1,", first);
             Assert.Matches(@"launch_opened consent=\w+ sku=\w+, sessions=2,", second);
             Assert.DoesNotContain("Exception", second);
+            Directory.Delete(saveFolder, true);
+        }
+
+        [Fact]
+        public void AfterTheBoot_AnUnaffordableUpgradeOpensTheNotEnoughCurrencyPopup_AndChargesNothing()
+        {
+            var saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
+            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
+            MetaScene.ResetStatics();
+            Host.Program.Start(Host.Program.FindAssets());
+            ScenesLoader.TryLoadHub();
+            EngineLoop.Tick(Host.Program.FrameTime);
+            var popup = Object.FindObjectsOfType<NotEnoughCurrencyPopup>(true).Single();
+            var upgrade = new GameObject("Upgrade", typeof(Button)).AddComponent<UpgradeButton>();
+            upgrade.SetUp(MApi.Upgrades.GetConfig<ArmorUpgradeConfig>("armor_1"));
+
+            // 150 of the 200 soft currency, then 350 that the player lacks.
+            upgrade.GetComponent<Button>().onClick.Invoke();
+            upgrade.GetComponent<Button>().onClick.Invoke();
+
+            Assert.Equal(1, MApi.Upgrades.GetConfig<ArmorUpgradeConfig>("armor_1").CurrentLevel);
+            Assert.Equal(50, App.Economy.GetCurrency(CurrencyType.SoftCurrency).amount);
+            Assert.True(popup.gameObject.activeSelf);
+
+            popup.GetComponentInChildren<Button>().onClick.Invoke();
+
+            Assert.False(popup.gameObject.activeSelf);
+            MetaScene.ResetStatics();
             Directory.Delete(saveFolder, true);
         }
     }
