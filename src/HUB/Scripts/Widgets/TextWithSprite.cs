@@ -5,7 +5,8 @@ using UnityEngine;
 namespace HUB.Scripts.Widgets
 {
     /// <summary>
-    /// The text component is fetched in Awake, so it must sit on the same GameObject.
+    /// The text component is fetched on each use, so it must sit on the same GameObject; a parent's
+    /// OnEnable may write the text before this object's own Awake has run.
     /// </summary>
     [RequireComponent(typeof(TextMeshProUGUI))]
     public class TextWithSprite : MonoBehaviour
@@ -19,7 +20,7 @@ namespace HUB.Scripts.Widgets
         
         [SerializeField] private int assetIndex = default;
 
-        private TextMeshProUGUI textMesh;
+        private TextMeshProUGUI textMesh => GetComponent<TextMeshProUGUI>();
         
         public void SetTextValue(params object[] textValues)
         {
@@ -51,11 +52,6 @@ namespace HUB.Scripts.Widgets
             }
         }
 
-        private void Awake()
-        {
-            textMesh = GetComponent<TextMeshProUGUI>();
-        }
-        
         private void OnEnable()
         {
             Refresh();
