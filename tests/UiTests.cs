@@ -236,7 +236,7 @@ public class UiTests : IDisposable
     }
 
     [Fact]
-    public void UpgradeButton_UpgradesWhenAffordable_AndOpensTheNotEnoughCurrencyPopupWhenNot()
+    public void UpgradeButton_UpgradesWhenAffordable_OpensTheNotEnoughCurrencyPopupWhenNot_AndDoesNothingAtMax()
     {
         var popups = new GameObject("Popups", typeof(RectTransform));
         popups.SetActive(false);
@@ -265,6 +265,14 @@ public class UiTests : IDisposable
         Assert.Equal(1, armor.CurrentLevel);
         Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
         Assert.True(notEnough.activeSelf);
+
+        FenteRa.Api.MApi.Economy.AddCurrency("coins", 1000);
+        Tap(button.GetComponent<Button>());
+        Assert.Equal("MAX", price.text);
+        Tap(button.GetComponent<Button>());
+
+        Assert.Equal(2, armor.CurrentLevel);
+        Assert.Equal(540, Amount(CurrencyType.SoftCurrency));
     }
 
     [Fact]
