@@ -11,6 +11,8 @@ using FenteRa.Leveling.Implementation.Configs;
 using Game.Configs;
 using Game.Items.Upgrades;
 using Game.Leveling.Rewards;
+using Game.Shop.Config;
+using Game.Shop.UI.Slots;
 using Game.Tutorial;
 using Game.UI.Configs;
 using Game.Worlds;
@@ -89,6 +91,7 @@ public class UiTests : IDisposable
             Config<AdsShowingConfig>("{}"),
             Config<HBIAnalyticsConfig>("{}"),
             Config<ABGroupConfig>("{}"),
+            Config<EnergyCurrencyPurchasesConfig>("{'products':[{'fromCurrency':{'id':'gems','amount':3},'executeType':0},{'fromCurrency':{'id':'gems','amount':2},'executeType':1}]}"),
             armor, gun, sideGun, tier, lockedTier, tiers, worlds,
         });
     }
@@ -157,7 +160,9 @@ public class UiTests : IDisposable
         var canvas = new GameObject("HubCanvas", typeof(RectTransform));
         canvas.SetActive(false);
         var energy = Child("EnergyPanel", canvas, typeof(RectTransform), typeof(GameObjectView));
-        var energyPanel = energy.AddComponent<PanelBase>();
+        var energyPanel = energy.AddComponent<EnergyPanel>();
+        foreach (var field in new[] { "refillSlot", "moreMaxSlot" })
+            Set(energyPanel, field, Child(field, energy, typeof(RectTransform), typeof(Button)).AddComponent<ShopSlot>());
         energyPanel.Id = "Energy";
         var manager = canvas.AddComponent<PanelManager>();
         var page = Child("MainHub", canvas, typeof(RectTransform));
@@ -185,7 +190,7 @@ public class UiTests : IDisposable
     }
 
     [Fact]
-    public void Play_WithoutEnergy_OpensTheEnergyPanel_AndStaysInTheHub()
+    public void Play_WithoutEnergy_OpensTheEnergyPanel_WhoseRefillSlotRefillsItForGems()
     {
         StartMeta();
         var (play, energyPanel) = HubPage();
@@ -198,6 +203,32 @@ public class UiTests : IDisposable
         Assert.Equal(0, Amount(CurrencyType.Energy));
         Assert.NotEqual("Gameplay", SceneManager.GetActiveScene().name);
         Assert.True(energyPanel.gameObject.activeSelf);
+
+        Tap(Get<ShopSlot>(energyPanel, "refillSlot").GetComponent<Button>());
+
+        Assert.Equal(5, Amount(CurrencyType.Energy));
+        Assert.Equal(2, Amount(CurrencyType.HardCurrency));
+    }
+
+    [Fact]
+    public void ShopPage_ExchangeSlot_ShowsItsPrice_AndConvertsGemsToCoins()
+    {
+        ResetStatics();
+        HConfigs.AddConfigs(((MasterConfig)Host.AssetLoader.LoadAll(Host.Program.FindAssets())["MasterConfig"]).GetAll());
+        StartMeta();
+        var page = new GameObject("Shop", typeof(RectTransform));
+        page.SetActive(false);
+        var slots = Enumerable.Range(0, 4).Select(i => Child("Slot", page, typeof(RectTransform), typeof(Button)).AddComponent<ShopSlot>()).ToArray();
+        var price = Child("Price", slots[3].gameObject, typeof(RectTransform), typeof(TextMeshProUGUI)).AddComponent<CurrencyTextWithSprite>();
+        Set(slots[3], "txtPrice", price);
+        Set(page.AddComponent<ShopSubpanel>(), "slots", slots);
+        page.SetActive(true);
+        Assert.Equal("<sprite=0> 10", price.GetComponent<TextMeshProUGUI>().text);
+
+        Tap(slots[3].GetComponent<Button>());
+
+        Assert.Equal(0, Amount(CurrencyType.HardCurrency));
+        Assert.Equal(299, Amount(CurrencyType.SoftCurrency));
     }
 
     private static (UpgradeWidget widget, UpgradeButton button, TextMeshProUGUI price) Widget(GameObject parent)
