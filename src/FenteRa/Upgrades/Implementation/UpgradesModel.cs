@@ -103,11 +103,11 @@ namespace FenteRa.Upgrades.Implementation
         {
             UpgradeData.Entry data = upgradeData.Get(upgradeID);
             var config = GetConfig(upgradeID);
-            // Reads the level after the current one; at max level there is none, so nothing is
-            // paid and the level stays.
+            // Reads the level after the current one, clamped to the last level, so at max level
+            // this is the last item again.
             var nextLevel = config.GetNextUpgrade();
 
-            if (data.level >= config.MaxLevel || !nextLevel.CanUpgrade())
+            if (!nextLevel.CanUpgrade())
             {
                 Debug.Log($"Item upgrade requirements not met, upgradeID: {upgradeID}, level: {data.level}");
                 return false;

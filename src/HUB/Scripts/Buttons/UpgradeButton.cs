@@ -7,7 +7,8 @@ namespace HUB.Scripts.Buttons
 {
     /// <summary>
     /// Upgrades its config on click. A failure for lack of currency is reported by the upgrades
-    /// model through ItemUnaffordableSignal, which opens the not-enough-currency popup.
+    /// model through ItemUnaffordableSignal, which opens the not-enough-currency popup. At max level, where the widget
+    /// shows "MAX", a click does nothing.
     /// </summary>
     public class UpgradeButton : ButtonComponent
     {
@@ -32,7 +33,7 @@ namespace HUB.Scripts.Buttons
 
         private void TryUpgrade()
         {
-            if (config != null && MApi.Upgrades.TryUpgrade(config.UpgradeID))
+            if (config != null && config.CurrentLevel < config.MaxLevel && MApi.Upgrades.TryUpgrade(config.UpgradeID))
             {
                 OnUpgradeSuccess?.Invoke(config);
             }
