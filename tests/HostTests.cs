@@ -1,10 +1,17 @@
+using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using Game.Boosts;
+using Game.Configs;
+using Game.Items.Upgrades;
+using Game.Worlds;
+using Host;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The start, run as its own process (its statics are the game's), twice over one save folder.</summary>
+    /// <summary>The start: the assets it loads, and the program run as its own process (its statics are the game's), twice over one save folder.</summary>
     public class HostTests
     {
         private static string Start(string saveFolder)
@@ -32,6 +39,27 @@ namespace Game.Tests
             Assert.Matches(@"launch_opened consent=\w+ sku=\w+, sessions=2,", second);
             Assert.DoesNotContain("Exception", second);
             Directory.Delete(saveFolder, true);
+        }
+
+        [Fact]
+        public void ShippedAssets_HoldWhatTheRunAndHubRead()
+        {
+            // Loading throws on a reference to an asset that isn't shipped.
+            var assets = AssetLoader.LoadAll(Program.FindAssets());
+
+            var guns = assets.Values.OfType<MainWeaponUpgradeConfig>().SelectMany(c => c.GetItems().Select(i => i.MainGunData))
+                .Concat(assets.Values.OfType<SideWeaponUpgradeConfig>().SelectMany(c => c.GetItems().SelectMany(i => new[] { i.LeftGunData, i.RightGunData })))
+                .Concat(assets.Values.OfType<ShootingAgentConfig>().SelectMany(c => c.shootingData.Select(s => s.gunData)));
+            Assert.All(guns, gun => Assert.NotNull(gun.projectileConfig));
+            Assert.All(Enum.GetValues<BoostType>(), type => Assert.NotNull(((BoostsConfig)assets["BoostsConfig"]).Get(type)));
+            // Each level set after the first comes through its portal.
+            Assert.All(((WorldsConfig)assets["WorldsConfig"]).GetItems(), world =>
+                Assert.All(Enumerable.Range(1, world.Portals.PortalsCount - 1), i => Assert.NotNull(world.Portals.GetPortalData(i).portal)));
+            Assert.True(((WorldsConfig)assets["WorldsConfig"]).GetItem(0).Portals.PortalsCount > 1);
+            // A locked tier (level -1) is bought at its first level.
+            var tier2 = ((TierUpgradeConfig)assets["Tier2"]).GetItem(0);
+            Assert.Equal(20, tier2.upgradePrice.amount);
+            Assert.Equal(3, tier2.levelToUpgrade);
         }
     }
 }
