@@ -7,8 +7,8 @@ namespace HUB.Scripts.Buttons
 {
     /// <summary>
     /// Upgrades its config on click. A failure for lack of currency is reported by the upgrades
-    /// model through ItemUnaffordableSignal, which opens the not-enough-currency popup. At max level, where the widget
-    /// shows "MAX", a click does nothing.
+    /// model through ItemUnaffordableSignal, which opens the not-enough-currency popup. At max
+    /// level, where the widget shows "MAX", a click does nothing.
     /// </summary>
     public class UpgradeButton : ButtonComponent
     {
