@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Core.Application;
 using Core.SceneManagement;
 using FenteRa.Api;
+using FenteRa.Leveling.Api;
 using Game.Boosts;
 using Game.Configs;
 using Game.Items.Upgrades;
@@ -13,6 +15,7 @@ using Host;
 using HUB.Scripts.Buttons;
 using HUB.Scripts.Popups;
 using Shared.CurrencyTranslation;
+using Shared.WindowSystem.Popups;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -74,6 +77,48 @@ namespace Game.Tests
             popup.GetComponentInChildren<Button>().onClick.Invoke();
 
             Assert.False(popup.gameObject.activeSelf);
+            MetaScene.ResetStatics();
+            Directory.Delete(saveFolder, true);
+        }
+
+        [Fact]
+        public void AfterTheBoot_TwoLevelRewardPopupsInARow_EachCloseOnTheirTap()
+        {
+            var saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
+            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
+            MetaScene.ResetStatics();
+            Program.Start(Program.FindAssets());
+            var popups = Object.FindObjectOfType<PopUpsManager>();
+            var popup = Object.FindObjectsOfType<LevelRewardPopup>(true).Single();
+            Assert.True(MApi.Leveling.TryGetLevelingRewardData(2, out var reward));
+            var closed = 0;
+
+            for (int i = 0; i < 2; i++)
+            {
+                popups.ShowLevelUpRewardPopup(new List<LevelingRewardData> { reward }, "Level up", () => closed++);
+                EngineLoop.Tick(Program.FrameTime);
+                Assert.True(popup.gameObject.activeSelf);
+                popup.GetComponentsInChildren<Button>().Single(b => b.name == "Tap").onClick.Invoke();
+                EngineLoop.Tick(Program.FrameTime);
+                Assert.False(popup.gameObject.activeSelf);
+            }
+
+            Assert.Equal(2, closed);
+            MetaScene.ResetStatics();
+            Directory.Delete(saveFolder, true);
+        }
+
+        [Fact]
+        public void ALevelDataLeftInPlayerPrefsThatDoesNotParse_StartsTheGameAtLevelOne()
+        {
+            var saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
+            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
+            MetaScene.ResetStatics();
+            PlayerPrefs.SetString("LevelData", "{level: oops");
+
+            Program.Start(Program.FindAssets());
+
+            Assert.Equal(1, MApi.Leveling.GetCurrentLevel());
             MetaScene.ResetStatics();
             Directory.Delete(saveFolder, true);
         }

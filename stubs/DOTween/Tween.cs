@@ -135,6 +135,8 @@ namespace DG.Tweening
             elapsedDelay = includeDelay ? 0 : delay;
             isBackwards = false;
             Goto(0, UpdateMode.Goto);
+            // A completed tween plays again and completes anew, a zero-length one on its next update.
+            isComplete = false;
             isPlaying = true;
         }
 

@@ -18,7 +18,9 @@ namespace UnityEngine
             obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_Settings);
 
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type) => Wrap(() => JsonConvert.DeserializeObject(json, type, s_Settings));
+        /// Null or empty text reads as null, as in Unity.
+        public static object FromJson(string json, Type type) =>
+            string.IsNullOrEmpty(json) ? null : Wrap(() => JsonConvert.DeserializeObject(json, type, s_Settings));
         public static void FromJsonOverwrite(string json, object objectToOverwrite) =>
             Wrap(() => { JsonConvert.PopulateObject(json, objectToOverwrite, s_Settings); return null; });
 
