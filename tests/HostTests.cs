@@ -24,8 +24,23 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>The start: the assets it loads, and the program run as its own process (its statics are the game's), twice over one save folder.</summary>
-    public class HostTests
+    public class HostTests : IDisposable
     {
+        private readonly string saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
+
+        /// <summary>Points the in-process game at the new save folder, with the engine and statics emptied.</summary>
+        private void UseTheNewSaveFolder()
+        {
+            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
+            MetaScene.ResetStatics();
+        }
+
+        public void Dispose()
+        {
+            MetaScene.ResetStatics();
+            if (Directory.Exists(saveFolder)) Directory.Delete(saveFolder, true);
+        }
+
         private static string Start(string saveFolder)
         {
             var host = Path.Combine(Path.GetDirectoryName(typeof(HostTests).Assembly.Location), "Host.dll");
@@ -41,8 +56,6 @@ namespace Game.Tests
         [Fact]
         public void SecondStartReadsTheSessionCountTheFirstSaved()
         {
-            var saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
-
             var first = Start(saveFolder);
             var second = Start(saveFolder);
 
@@ -50,15 +63,12 @@ namespace Game.Tests
             Assert.Matches(@"launch_opened consent=\w+ sku=\w+, sessions=1,", first);
             Assert.Matches(@"launch_opened consent=\w+ sku=\w+, sessions=2,", second);
             Assert.DoesNotContain("Exception", second);
-            Directory.Delete(saveFolder, true);
         }
 
         [Fact]
         public void AfterTheBoot_AnUnaffordableUpgradeOpensTheNotEnoughCurrencyPopup_AndChargesNothing()
         {
-            var saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
-            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
-            MetaScene.ResetStatics();
+            UseTheNewSaveFolder();
             Program.Start(Program.FindAssets());
             ScenesLoader.TryLoadHub();
             EngineLoop.Tick(Program.FrameTime);
@@ -77,16 +87,12 @@ namespace Game.Tests
             popup.GetComponentInChildren<Button>().onClick.Invoke();
 
             Assert.False(popup.gameObject.activeSelf);
-            MetaScene.ResetStatics();
-            Directory.Delete(saveFolder, true);
         }
 
         [Fact]
         public void AfterTheBoot_TwoLevelRewardPopupsInARow_EachCloseOnTheirTap()
         {
-            var saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
-            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
-            MetaScene.ResetStatics();
+            UseTheNewSaveFolder();
             Program.Start(Program.FindAssets());
             var popups = Object.FindObjectOfType<PopUpsManager>();
             var popup = Object.FindObjectsOfType<LevelRewardPopup>(true).Single();
@@ -104,23 +110,17 @@ namespace Game.Tests
             }
 
             Assert.Equal(2, closed);
-            MetaScene.ResetStatics();
-            Directory.Delete(saveFolder, true);
         }
 
         [Fact]
         public void ALevelDataLeftInPlayerPrefsThatDoesNotParse_StartsTheGameAtLevelOne()
         {
-            var saveFolder = Path.Combine(Path.GetTempPath(), "host-test-" + Path.GetRandomFileName());
-            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
-            MetaScene.ResetStatics();
+            UseTheNewSaveFolder();
             PlayerPrefs.SetString("LevelData", "{level: oops");
 
             Program.Start(Program.FindAssets());
 
             Assert.Equal(1, MApi.Leveling.GetCurrentLevel());
-            MetaScene.ResetStatics();
-            Directory.Delete(saveFolder, true);
         }
 
         [Fact]
