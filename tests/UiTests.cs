@@ -362,6 +362,32 @@ public class UiTests : IDisposable
         FenteRa.Api.MApi.Leveling.AddExperience(50);
 
         Assert.Equal("2", Text(level));
+
+        Input.SetKey(KeyCode.Alpha8, true);
+        EngineLoop.RunFrames(3, 0.02f);
+        Input.SetKey(KeyCode.Alpha8, false);
+
+        Assert.Equal(40, Amount(CurrencyType.SoftCurrency));
+    }
+
+    [Fact]
+    public void LevelingCircle_FirstEnabledAtMaxLevel_ShowsTheLastPageFull()
+    {
+        StartMeta();
+        FenteRa.Api.MApi.Leveling.AddExperience(100);
+        var go = new GameObject("LevelingCircle", typeof(RectTransform));
+        go.SetActive(false);
+        var template = Child("Reward", go, typeof(RectTransform)).AddComponent<HUB.Scripts.Widgets.LevelingCircle.RewardInfoWidget>();
+        var circle = go.AddComponent<HUB.Scripts.Widgets.LevelingCircle.LevelingCircleWidget>();
+        Set(circle, "progressImage", Child("Fill", go, typeof(RectTransform)).AddComponent<Image>());
+        Set(circle, "rewardImageTemplate", template);
+        Set(circle, "rewardLevel", Label(go));
+        Set(circle, "config", Config<HUB.Scripts.Widgets.LevelingCircle.LevelingCircleConfig>("{'levelsToShow':2}"));
+
+        go.SetActive(true);
+
+        Assert.Equal(new[] { "1", "2" }, Get<List<TextMeshProUGUI>>(circle, "spawnedLevelLabels").Select(label => label.text));
+        Assert.Equal(1f, Get<Image>(circle, "progressImage").fillAmount);
     }
 
     [Fact]
@@ -458,6 +484,28 @@ public class UiTests : IDisposable
         Assert.Same(companion.icon, Get<Image>(boxPanel, "rewardIcon").sprite);
         Assert.Equal("NO MORE BOXES", label.text);
         Assert.False(page.GetComponent<CanvasGroup>().interactable);
+    }
+
+    [Fact]
+    public void ParticleMotion_RunsItsCallbackOnce_WhenAParticleArrives_NotAtSpawn()
+    {
+        var go = new GameObject("CoinsMotion");
+        var ps = Child("Particles", go).AddComponent<ParticleSystem>();
+        var motion = go.AddComponent<HUB.Scripts.UIEffects.FlyingTexts.ParticleMotion>();
+        Set(motion, "ps", ps);
+        Set(motion, "target", Child("Target", null).transform);
+        var calls = 0;
+        motion.Show(Vector3.zero, () => calls++);
+
+        ps.SetParticles(new[] { new ParticleSystem.Particle { remainingLifetime = 1f, startLifetime = 1f } }, 1);
+        EngineLoop.RunFrames(3, 0.02f);
+
+        Assert.Equal(0, calls);
+
+        ps.SetParticles(new[] { new ParticleSystem.Particle { remainingLifetime = 0.005f, startLifetime = 1f } }, 1);
+        EngineLoop.RunFrames(3, 0.02f);
+
+        Assert.Equal(1, calls);
     }
 
     private UIWorldSlot WorldSlot(GameObject parent)

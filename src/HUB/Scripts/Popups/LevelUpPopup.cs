@@ -39,18 +39,20 @@ namespace HUB.Scripts.Popups
             }
             
             // The ad request and close happen only once all experience is spent or the maximum
-            // level is reached.
+            // level is reached; a final tap whose rest stays below a level closes in
+            // TryAddRemainingExpToContinue instead.
             CommandManager.Fire<OnTryToShowInterstitialAdCommand>();
             base.OnBackgroundClickedHandler();
         }
 
         private void TryAddRemainingExpToContinue()
         {
-            // If the rest will not reach another level it is added now and the popup closes;
-            // otherwise the next tap continues.
+            // If the rest will not reach another level it is added now and, as on the other close
+            // path, the ad is requested and the popup closes; otherwise the next tap continues.
             if (experience < MApi.Leveling.GetExperienceToReachNextLevel())
             {
                 MApi.Leveling.AddExperience(experience);
+                CommandManager.Fire<OnTryToShowInterstitialAdCommand>();
                 base.OnBackgroundClickedHandler();
             }
         }

@@ -67,10 +67,10 @@ namespace HUB.Scripts.UI
         {
             RectTransform t = imgWorldIcon.transform as RectTransform;
             float size = state == State.Current ? activeIconSize : inactivIconSize;
-            t.sizeDelta = new Vector2(size, size);
-            // SetNativeSize runs after the size is set, so the sprite's native size overrides the
-            // chosen size.
+            // SetNativeSize runs before the size is set, so the chosen size overrides the sprite's
+            // native size.
             imgWorldIcon.SetNativeSize();
+            t.sizeDelta = new Vector2(size, size);
         }
 
         /// <summary>

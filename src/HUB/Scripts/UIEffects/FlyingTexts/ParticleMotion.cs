@@ -8,7 +8,7 @@ namespace HUB.Scripts.UIEffects.FlyingTexts
 {
     /// <summary>
     /// Drives particles from this object's position toward the target, playing a sound as each
-    /// particle spawns and as it arrives.
+    /// particle spawns and, with the callback, as the first one arrives.
     /// </summary>
     public class ParticleMotion : MonoBehaviour
     {
@@ -72,15 +72,16 @@ namespace HUB.Scripts.UIEffects.FlyingTexts
                     Debug.LogWarning("STEP: " + (p.remainingLifetime / p.startLifetime));
                     Debug.LogWarning("RemeiningLifeTime: " + p.remainingLifetime);
 
-                    // Fires while step is within 0.01 of 1, which is right after spawn; it can
-                    // fire on several frames and once per particle.
-                    if (System.Math.Abs(step - 1) < 0.01f && onComplete != null)
+                    // Step near zero means the particle is about to die at the target; the
+                    // callback is cleared so it and the despawn sound run once per Show.
+                    if (System.Math.Abs(step) < 0.01f && onComplete != null)
                     {
                         onComplete?.Invoke();
+                        onComplete = null;
                         HAudio.Sound.Play(onDespawnSound);
                     }
-                    // Step near zero means the particle is about to die at the target.
-                    if (System.Math.Abs(step) < 0.01f)
+                    // Fires while step is within 0.01 of 1, which is right after spawn.
+                    if (System.Math.Abs(step - 1) < 0.01f)
                     {
                         HAudio.Sound.Play(onSpawnSound);
                     }

@@ -51,6 +51,8 @@ namespace HUB.Scripts.Widgets.Currency
             SetValue(GetCurrencyValue());
         }
 
+#if UNITY_EDITOR
+        // Editor-only cheat: holding 8 adds 10 of the currency every frame.
         private void Update()
         {
             if (Input.GetKey(KeyCode.Alpha8))
@@ -58,5 +60,6 @@ namespace HUB.Scripts.Widgets.Currency
                 App.Economy.AddCurrency(config.currencyType, 10);
             }
         }
+#endif
     }
 }

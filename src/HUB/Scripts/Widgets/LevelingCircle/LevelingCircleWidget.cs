@@ -46,8 +46,9 @@ namespace HUB.Scripts.Widgets.LevelingCircle
 
         private void Refresh(int level)
         {
-            // At max level the page and icons are kept as they are and only the fill changes.
-            if (level != MApi.Leveling.GetMaxLevel())
+            // At max level the page and icons are kept as they are and only the fill changes,
+            // unless no page was built yet.
+            if (level != MApi.Leveling.GetMaxLevel() || endingLevelIndex == 0)
             {
                 PrepareLevelsRange();
                 PrepareView();
@@ -92,8 +93,9 @@ namespace HUB.Scripts.Widgets.LevelingCircle
         private void PrepareLevelsRange()
         {
             // Rounds the level down to a page start, e.g. level 23 with 10 per page starts at 20
-            // and ends at 30, or at the max level if that is lower.
-            startingLevelIndex = (MApi.Leveling.GetCurrentLevel() / config.levelsToShow) * config.levelsToShow;
+            // and ends at 30, or at the max level if that is lower. The max level counts as the
+            // level before it, so max level 30 shows the page 20..30 full.
+            startingLevelIndex = (Mathf.Min(MApi.Leveling.GetCurrentLevel(), MApi.Leveling.GetMaxLevel() - 1) / config.levelsToShow) * config.levelsToShow;
             endingLevelIndex = Mathf.Min(MApi.Leveling.GetMaxLevel(), startingLevelIndex + config.levelsToShow);
         }
         
