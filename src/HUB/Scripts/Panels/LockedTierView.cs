@@ -21,6 +21,8 @@ namespace HUB.Scripts.Panels
         [SerializeField] private UpgradeButton buyTierButton;
         [SerializeField] private CurrencyTextWithSprite priceLabel;
         [SerializeField] private TextMeshProUGUI lockedItemInfoLabel;
+
+        private System.Action<FenteRa.Upgrades.Api.IUpgradeConfig> onUpgradeSuccess;
         
         public void Set(TierUpgradeConfig tierItem, UnityAction onBoughtCallback = null)
         {
@@ -33,12 +35,14 @@ namespace HUB.Scripts.Panels
             if (canBuy)
             {
                 buyTierButton.SetUp(tierItem);
-                // A handler is added on every Set call and never removed, so repeated calls stack
-                // callbacks.
-                buyTierButton.OnUpgradeSuccess += cfg =>
+                // The handler of the previous Set call is removed first, so only the latest
+                // callback runs.
+                buyTierButton.OnUpgradeSuccess -= onUpgradeSuccess;
+                onUpgradeSuccess = cfg =>
                 {
                     onBoughtCallback?.Invoke();
                 };
+                buyTierButton.OnUpgradeSuccess += onUpgradeSuccess;
                 
                 // The currency icon comes from the upgrade price's currency id, and the amount
                 // comes from the same price.

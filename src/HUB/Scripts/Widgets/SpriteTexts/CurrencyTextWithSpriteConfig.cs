@@ -38,8 +38,8 @@ namespace HUB.Scripts.Widgets.SpriteTexts
         public int GetIndex(CurrencyType currencyType)
         {
             // The first matching entry wins, so later duplicates for the same currency are
-            // ignored.
-            return currencyIndexing.FirstOrDefault(p => p.currencyType == currencyType).index;
+            // ignored; a currency with no entry gets index 0.
+            return currencyIndexing.FirstOrDefault(p => p.currencyType == currencyType)?.index ?? 0;
         }
     }
 }

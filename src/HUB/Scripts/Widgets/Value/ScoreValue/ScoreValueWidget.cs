@@ -34,7 +34,10 @@ namespace HUB.Scripts.Widgets.Value.ScoreValue
         {
             // The argument is ignored, so 0 only triggers a read of the current score for
             // scoreType.
-            Refresh(0);
+            if (ScoreManager != null)
+            {
+                Refresh(0);
+            }
         }
 
         private void Refresh(int score)
