@@ -17,7 +17,7 @@ namespace Shared.WindowSystem.Views
         /// </summary>
         public override void Show()
         {
-            base.Show();
+            gameObject.SetActive(true);
             StartCoroutine(ShowCoroutine());
         }
 
@@ -64,7 +64,7 @@ namespace Shared.WindowSystem.Views
 
         private void Awake()
         {
-            if (doTweenAnimations == null)
+            if (doTweenAnimations == null || doTweenAnimations.Length == 0)
             {
                 // Falls back to the active DOTweenAnimations on this object and its children.
                 doTweenAnimations = GetComponentsInChildren<DOTweenAnimation>();
