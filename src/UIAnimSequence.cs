@@ -138,17 +138,18 @@ public class UIAnimSequence : MonoBehaviour, IPointerClickHandler {
             return null;
         }
 
+        // A running tween is first completed with callbacks, so its complete event fires before
+        // the restart, and before the object is activated, since that event may deactivate it.
+        if (this.Sequence != null && this.Sequence.IsPlaying()) {
+            this.Sequence.Complete(true);
+        }
+
         if (ActivateOnBegin && !gameObject.activeSelf) {
             gameObject.SetActive(true);
         }
 
-        // A built tween is reused: a running one is first completed with callbacks, so its
-        // complete event fires before the restart.
+        // A built tween is reused.
         if (this.Sequence != null) {
-            if (this.Sequence.IsPlaying()) {
-                this.Sequence.Complete(true);
-            }
-
             this.Sequence.Restart();
         }
         else {
@@ -254,8 +255,9 @@ public class UIAnimSequence : MonoBehaviour, IPointerClickHandler {
             return;
         }
 
-        // Dropping the tween and the prepared map forces the next start to re-cache the steps and
-        // rebuild the whole timeline.
+        // Killing and dropping the tween and the prepared map forces the next start to re-cache
+        // the steps and rebuild the whole timeline.
+        this.Sequence.Kill();
         this.Sequence = null;
         this.preparedMap = new Dictionary<System.Object, PreparedFlags>();
 

@@ -489,12 +489,12 @@ public class UIAnimSequenceStep
         }
         
         var t = 0f;
-        // Drives the clip by sampling it at t from 0 to 1. That is seconds into the clip, not a
-        // fraction, so only the first second of a longer clip is reached.
-        AddTween(sequence, DOTween.To(() => t, v => {
+        // Drives the clip by sampling it at t, in seconds, from 0 to the clip's length over
+        // Duration; inserted at currentPosition + Delay like the other instant actions.
+        sequence.Insert(currentPosition + Delay, DOTween.To(() => t, v => {
             t = v;
             clip.SampleAnimation(animation.gameObject, t);
-        }, 1, Duration));
+        }, clip.length, Duration));
     }
 
     private void DoHide(Sequence sequence, float currentPosition)
