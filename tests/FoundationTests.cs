@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Core;
+using DG.Tweening;
 using Game.Core;
 using Game.Core.Managers;
 using Game.Effects;
@@ -12,6 +13,8 @@ using SELNOMEX.AnalyticsHBI.Implementation;
 using SELNOMEX.AnalyticsUnity.Implementation;
 using SELNOMEX.Save.Implementation;
 using SELNOMEX.Utils.Configs.API;
+using Shared.WindowSystem;
+using Shared.WindowSystem.Views;
 using UnityEngine;
 using Xunit;
 using static MetaScene;
@@ -93,5 +96,102 @@ public class FoundationTests
 
         Assert.False(HConfigs.HasConfig<LocalSaveEncryptionConfig>());
         Assert.Throws<KeyNotFoundException>(() => HConfigs.GetConfig<LocalSaveEncryptionConfig>());
+    }
+    // The window system's animated view and the UI anim sequence, built as a scene holds them.
+
+    private static void Tick(float seconds)
+    {
+        for (var i = 0; i < (int)(seconds * 60); i++) EngineLoop.Tick(1f / 60);
+    }
+
+    /// <summary>
+    /// An inactive GameObject with a UIAnimSequence started by its caller, whose first step waits a second.
+    /// </summary>
+    private static UIAnimSequence WaitSequence(params UIAnimSequenceStep[] more)
+    {
+        var go = new GameObject("Banner");
+        go.SetActive(false);
+        var sequence = go.AddComponent<UIAnimSequence>();
+        sequence.ActivationStyle = UIAnimSequence.ActivationStyles.None;
+        sequence.Steps.Add(new UIAnimSequenceStep { SequenceType = SequenceTypes.Wait, Duration = 1f });
+        sequence.Steps.AddRange(more);
+        return sequence;
+    }
+
+    [Fact]
+    public void DoTweenAnimatedView_WithAnEmptyInspectorList_PlaysItsChildAnimations_AndHidesAfterThem()
+    {
+        // A popup as the scene holds it: inactive, its view's animation list left empty in the inspector
+        // (AddComponent leaves it empty, as Unity serializes it), a fade on a child.
+        var go = new GameObject("Popup");
+        go.SetActive(false);
+        var view = go.AddComponent<DoTweenAnimatedView>();
+        var fade = new GameObject("Fade");
+        fade.transform.SetParent(go.transform);
+        fade.AddComponent<DOTweenAnimation>().duration = 0.3f;
+        var popup = go.AddComponent<UIElement>();
+        var events = new List<string>();
+        view.OnShown += () => events.Add("shown");
+        view.OnHidden += () => events.Add("hidden");
+
+        popup.Activate();
+        Tick(0.5f);
+        Assert.Contains("shown", events);
+        events.Clear();
+        popup.Deactivate();
+        Assert.True(go.activeSelf);
+        Tick(0.5f);
+
+        Assert.False(go.activeSelf);
+        Assert.Equal(new[] { "hidden" }, events);
+    }
+
+    [Fact]
+    public void UIAnimSequence_ResetWhilePlaying_KillsTheTween_SoTheRebuiltOneCompletesAlone()
+    {
+        var sequence = WaitSequence();
+        var completed = 0;
+        sequence.Events.OnSequenceComplete.AddListener(() => completed++);
+
+        sequence.StartSeq();
+        Tick(0.5f);
+        sequence.Reset();
+        sequence.StartSeq();
+        Tick(1.2f);
+
+        Assert.Equal(1, completed);
+    }
+
+    [Fact]
+    public void UIAnimSequence_DisableOnComplete_RetriggeredWhilePlaying_PlaysAgainOnTheActiveObject()
+    {
+        var sequence = WaitSequence();
+        sequence.DisableOnComplete = true;
+        sequence.StartSeq();
+        Tick(0.5f);
+
+        sequence.StartSeq();
+
+        Assert.True(sequence.gameObject.activeSelf);
+        Assert.True(sequence.IsPlaying());
+        Tick(1.2f);
+        Assert.False(sequence.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void UIAnimSequence_AnAnimationStep_PlaysAtItsGroupsStart_AndLeavesTheAppendPoint()
+    {
+        // A one-second wait and, in the same group, a half-second animation clip on a target: the whole
+        // sequence lasts the wait's second.
+        var target = new GameObject("Badge");
+        target.AddComponent<Animation>().clip = new AnimationClip { length = 2f };
+        var sequence = WaitSequence(new UIAnimSequenceStep { SequenceType = SequenceTypes.Animation, TargetObject = target, Duration = 0.5f });
+        var completed = 0;
+        sequence.Events.OnSequenceComplete.AddListener(() => completed++);
+
+        sequence.StartSeq();
+        Tick(1.2f);
+
+        Assert.Equal(1, completed);
     }
 }
