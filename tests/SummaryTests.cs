@@ -287,6 +287,20 @@ public class SummaryTests : IDisposable
         Assert.Equal(1, App.PlayerProfile.PlayerAdsData.GamesInRowWithBonusAdBlocked);
     }
 
+    [Fact]
+    public void SummaryOpenedAgain_StartsAtItsFirstStep()
+    {
+        Die();
+        var progress = summaryPanel.GetComponentInChildren<ProgressSubpanel>();
+        Assert.True(progress.gameObject.activeSelf);
+
+        GameplayCore.GameUIPanelManager.Open("GameHUD");
+        GameplayCore.GameUIPanelManager.Open("SummaryScreen");
+
+        Assert.True(summaryPanel.gameObject.activeSelf);
+        Assert.True(progress.gameObject.activeSelf);
+    }
+
     private static List<LevelingData> ThreeLevels()
     {
         // A third level, so the run's experience stays below the top of the table.

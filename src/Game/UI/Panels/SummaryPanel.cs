@@ -32,6 +32,7 @@ namespace Game.UI.Panels
             base.OnActivate();
             Analytics.OnSummaryWindowShown();
             App.Sound.PlaySummaryMusic();
+            panelIndex = 0;
             NextPanel();
         }
 
