@@ -177,10 +177,10 @@ namespace Game.UI.Panels
 
                 bool levelIncreased = sessionExp + currentExp >= currentMaxExp;
                 bool isMaxLevel = MApi.Leveling.IsMaxLevel();
-                // On a level-up the score tweens down by one share of the total per gained level;
-                // with total 900 and two levels gained the first target is 600. The last pass goes
-                // to 0.
-                int endScoreValue = levelIncreased ? totalScore - totalScore / (gainedLevels + 1) : 0;
+                // On a level-up the score tweens down by one share of what is left per level still
+                // to gain; with total 900 and two levels gained the targets are 600, then 300. The
+                // last pass goes to 0.
+                int endScoreValue = levelIncreased ? scoreValue - scoreValue / (gainedLevels + 1) : 0;
 
                 // Score tween
                 var scoreTween = DOTween.To(() => scoreValue, x => scoreValue = x, endScoreValue, 2.5f);
