@@ -40,9 +40,6 @@ namespace Game.UI.Panels {
 
         private void Awake() {
             rewardsConfig = MApi.Utils.GetConfig<BonusAdRewardsConfig>();
-
-            // Built once in Awake, before InitReward has picked any reward list.
-            rewardedButton.SetRewardAction(ClaimReward, AnalyticsUtils.GeneratePrizeAnalyticsData(App.Economy, reward), Analytics.VideoType.RewardedBonus);
         }
 
         private void OnEnable() {
@@ -50,6 +47,8 @@ namespace Game.UI.Panels {
             // hasShown ensures the streak counters change only after a real showing.
             hasShown = true;
             InitReward();
+            // Built on every enable, after InitReward has picked the reward list.
+            rewardedButton.SetRewardAction(ClaimReward, AnalyticsUtils.GeneratePrizeAnalyticsData(App.Economy, reward), Analytics.VideoType.RewardedBonus);
             Analytics.OnBonusWindowShown(AnalyticsUtils.GeneratePrizeAnalyticsData(App.Economy, reward), scoreAnalyticsData);
         }
 
@@ -73,13 +72,15 @@ namespace Game.UI.Panels {
         }
 
         private void InitReward() {
-            // A fresh list on every enable. Views are matched to rewards by index for ClaimReward.
+            // A fresh list on every enable; the views of the enable before are reused. Views are
+            // matched to rewards by index for ClaimReward.
+            var views = rewardTransforms ?? new List<Transform>();
             rewardTransforms = new List<Transform>();
 
             reward = rewardsConfig.GetRewards();
 
             for (int i = 0; i < reward.Count; i++) {
-                var view = rewardTransforms.Any() && rewardTransforms.Count >= reward.Count ? rewardTransforms[i].GetComponent<BonusAdReward>() : Instantiate(rewardPrefab, rewardsContainer);
+                var view = views.Any() && views.Count >= reward.Count ? views[i].GetComponent<BonusAdReward>() : Instantiate(rewardPrefab, rewardsContainer);
                 var currency = reward[i];
                 view.SetText(currency.amount.ToString());
                 view.SetImage(currency.id);
@@ -87,6 +88,10 @@ namespace Game.UI.Panels {
                 view.gameObject.SetActive(true);
             }
 
+            // ClaimReward hid the choices; they are offered again.
+            rewardedButton.gameObject.SetActive(true);
+            skipButton.SetActive(true);
+            rewardsContainer.gameObject.SetActive(true);
             rewardClaimed = false;
         }
 
