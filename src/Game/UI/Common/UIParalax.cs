@@ -31,5 +31,10 @@ namespace Game.UI.Common
             var delta = (Vector2) (startOffset - offset);
             material.mainTextureOffset = delta * intensity;
         }
+
+        private void OnDestroy()
+        {
+            Destroy(material);
+        }
     }
 }
