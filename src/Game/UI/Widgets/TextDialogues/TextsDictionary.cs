@@ -51,10 +51,10 @@ namespace Game.UI.Widgets.TextDialogues
         private void SetTextValue(string value)
         {
             // Literal backslash-n sequences in config text become line breaks. OnChanged fires
-            // only when the raw value differs from the displayed text.
+            // only when the converted value differs from the displayed text.
+            value = value.Replace("\\n", "\n");
             if (Text.text != value)
             {
-                value = value.Replace("\\n", "\n");
                 Text.text = value;
                 OnChanged?.Invoke();
             }
