@@ -72,8 +72,8 @@ namespace Game.UI.Panels {
         }
 
         private void InitReward() {
-            // A fresh list on every enable; the views of the enable before are reused. Views are
-            // matched to rewards by index for ClaimReward.
+            // A fresh list on every enable; the views of the enable before are reused when there
+            // are enough of them. Views are matched to rewards by index for ClaimReward.
             var views = rewardTransforms ?? new List<Transform>();
             rewardTransforms = new List<Transform>();
 
