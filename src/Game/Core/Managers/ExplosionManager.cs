@@ -118,9 +118,9 @@ namespace Game.Core.Managers
 
             dinstanceDeterminer.Sort();
 
-            // The Lerp uses currTime - time.min, and currTime starts at 0 after the initial wait.
-            // The radius therefore stays at or below zero until time.min more seconds pass.
-            float currTime = 0;
+            // currTime starts at time.min, as that much has passed in the initial wait, so the
+            // radius grows from zero now and reaches range at time.max.
+            float currTime = time.min;
             
             while (dinstanceDeterminer.Any())
             {
