@@ -53,12 +53,14 @@ namespace Game.Effects
         }
 
         /// <summary>
-        /// Hides all timers and the category itself. The timers stay in the list for reuse.
+        /// Hides all timers and the category itself. The timers stay in the list for reuse, with
+        /// their time set to 0 so they no longer count as active.
         /// </summary>
         public void ClearTimers()
         {
             foreach (var timerUI in timersSpawned)
             {
+                timerUI.SetDuration(0);
                 timerUI.gameObject.SetActive(false);
             }
             gameObject.SetActive(false);
@@ -90,6 +92,9 @@ namespace Game.Effects
                 timersSpawned.Add(timer);
             }
 
+            // A reused timer may still be counting down; its countdown is stopped so that Show
+            // runs only one.
+            timer.StopAllCoroutines();
             timer.Prepare(data);
             return timer;
         }

@@ -122,10 +122,10 @@ namespace Game.Effects
             if (category == null) return null;
 
             // A category with fewer than two timer entries ignores the id and returns its first
-            // entry. With zero entries, First throws.
+            // entry, or null when it has none.
             if (category.timersData != null && category.timersData.Length < 2)
             {
-                return category.timersData.First();
+                return category.timersData.FirstOrDefault();
             }
             
             return category.timersData.FirstOrDefault(p => p.id.Equals(id.ToLower()));
