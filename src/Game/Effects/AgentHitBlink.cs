@@ -64,9 +64,10 @@ namespace Game.Effects
         {
             for (var i = 0; i < blinkSeq.Length; i++)
             {
-                // Kill(true) completes the tween before killing it. After death, Blink calls
-                // Restart on those killed tweens.
+                // Kill(true) completes the tween before killing it. The slot is cleared so the
+                // first hit after the agent is reused builds a new tween.
                 blinkSeq[i]?.Kill(true);
+                blinkSeq[i] = null;
             }
         }
 

@@ -34,8 +34,8 @@ namespace Game.Effects
         }
 
         /// <summary>
-        /// Puts _Alpha back at 1 so the shared material is not left faded. ObjectManager can be
-        /// null during teardown.
+        /// Kills the kept tween and puts _Alpha back at 1 so the shared material is not left faded.
+        /// ObjectManager can be null during teardown.
         /// </summary>
         private void OnDestroy()
         {
@@ -45,6 +45,7 @@ namespace Game.Effects
                 GameplayCore.ObjectManager.PlayerAgent.Health.OnDeath -= OnDeathHandler;
             }
 
+            tween?.Kill();
             material.SetFloat(ALPHA, tweenAlpha);
         }
 

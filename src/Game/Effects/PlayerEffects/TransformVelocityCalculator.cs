@@ -20,6 +20,7 @@ namespace Game.Effects.PlayerEffects
         protected virtual void Awake()
         {
             Delta = Vector3.zero;
+            previousPos = transform.position;
         }
 
         private void Update()
