@@ -183,6 +183,9 @@ namespace Game.Tutorial
 
                 EnablePopup(false);
                
+                // Stops the highlight coroutine: a click within its 0.5 s wait would otherwise let
+                // it start the shake and glow on this button afterwards.
+                StopAllCoroutines();
                 OnboardingHelper.ResetObject(highlightedButton.gameObject);
                 highlightedButton = null;
                 
@@ -232,6 +235,9 @@ namespace Game.Tutorial
         private static RectTransform glow;
         public static void HideHighlightAnimation()
         {
+            // Back to the start first, so a shake killed mid-motion does not leave the object
+            // displaced.
+            if (sequence != null) sequence.fullPosition = 0;
             sequence?.Kill();
             sequence = null;
             if(glow != null)
