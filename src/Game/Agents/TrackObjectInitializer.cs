@@ -12,7 +12,11 @@ namespace Game.Agents
     {
         public TrackObjectConfig agentConfig;
 
-        private void Awake()
+        /// <summary>
+        /// Runs in Start, after the agent's OnEnable has set IsAlive, which SetConfig's show sound
+        /// needs.
+        /// </summary>
+        private void Start()
         {
             var agent = GetComponent<TrackObject>();
             agent.SetConfig(agentConfig);

@@ -114,14 +114,14 @@ namespace Game.Environment.GunManagement
         private Vector3 GetProjectilePosition(int burstIdx)
         {
             // Even counts use offset 1 as: index 0 at -0.5, 1 at +0.5, 2 at -1.5, 3 at +1.5. Odd
-            // counts use offset 1 as: index 0 at centre, 1 at +1, 2 at -1.
+            // counts use offset 1 as: index 0 at centre, 1 at +1, 2 at -1, 3 at +2, 4 at -2.
             var offset =  BurstCount % 2 == 0 ?
                 burstIdx % 2 == 0 ? -transform.right * (BurstOffset / 2 + (burstIdx) * BurstOffset / 2) 
                     : transform.right * (BurstOffset / 2 + (burstIdx - 1) * BurstOffset / 2)
                 : 
                 burstIdx == 0? Vector3.zero 
-                    : burstIdx % 2 == 0 ? -transform.right * ((burstIdx - 1) * BurstOffset) 
-                        : transform.right * (burstIdx * BurstOffset);
+                    : burstIdx % 2 == 0 ? -transform.right * (burstIdx / 2 * BurstOffset) 
+                        : transform.right * ((burstIdx + 1) / 2 * BurstOffset);
             
             return transform.position + offset;
         }

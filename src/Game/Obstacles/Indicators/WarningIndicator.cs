@@ -104,8 +104,8 @@ namespace Game.Obstacles.Indicators
             // Stops the pending show wait so Show cannot run after a hide.
             StopAllCoroutines();
             
-            // The object is despawned as the shrink tween begins.
-            CachedTransform.DOScale(0, config.showTime).OnStart(() =>
+            // The object is despawned once the shrink tween ends.
+            CachedTransform.DOScale(0, config.showTime).OnComplete(() =>
             {
                 GameplayCore.Spawner.Despawn(gameObject);
             });

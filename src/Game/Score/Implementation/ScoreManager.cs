@@ -114,13 +114,14 @@ namespace Game.Score.Implementation
         {
             var highscore = global::Core.Application.App.PlayerProfile.Highscore;
             
-            // The first time the score passes the stored best, only the announcement is made; the
-            // stored high score is written from the next update onward.
+            // The first time the score passes the stored best, it is stored and announced; later
+            // updates keep storing it.
             if (TotalScore > highscore)
             {
                 if (!highScoreShowed)
                 {
                     highScoreShowed = true;
+                    global::Core.Application.App.PlayerProfile.Highscore = TotalScore;
                     // With no previous high score, the announcement is skipped but the flag is
                     // still set.
                     if (Math.Abs(highscore) < 0.01f) return;
