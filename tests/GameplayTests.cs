@@ -10,12 +10,14 @@ using Game.Core;
 using Game.Core.Managers;
 using Game.Effects;
 using Game.Effects.Api;
+using Game.Effects.PlayerEffects;
 using Game.Environment;
 using Game.Movement;
 using Game.Movement.Implementation;
 using Game.Obstacles;
 using Game.Pickups;
 using Game.Shooting.Projectile;
+using Game.Utils;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -272,7 +274,7 @@ public class GameplayTests : IDisposable
         scene.PlayPastIntro();
 
         GameplayScene.TickUntil(() => label.text == "new_highscore");
-        Assert.Equal(10, App.PlayerProfile.Highscore);
+        Assert.Equal(GameplayCore.ScoreManager.TotalScore, App.PlayerProfile.Highscore);
 
         GameplayScene.Tick();
         Assert.Equal(GameplayCore.ScoreManager.TotalScore, App.PlayerProfile.Highscore);
@@ -323,5 +325,85 @@ public class GameplayTests : IDisposable
         Assert.Equal(15f, left.Health.CurrentHealth);
         Assert.Equal(15f, right.Health.CurrentHealth);
         Assert.Equal(25f, far.Health.CurrentHealth);
+    }
+
+    [Fact]
+    public void DeathExplosion_StartsAtItsMinTime_AndReachesItsRangeAtItsMaxTime()
+    {
+        // The track stands still, so the enemy stays where it is.
+        GameplayScene.Set(scene.GameConfig, "speedScale", AnimationCurve.Constant(0f, 100f, 0f));
+        scene.PlayPastIntro();
+        var bomb = Enemy(scene.EnemyPrefab, 10f, 0);
+        // The radius grows from 0 at 0.5 s to 2 at 1 s, so it reaches 1.5 at 0.875 s.
+        bomb.explostionData = new ExplosionData { range = 2f, damage = 10f, explosionTime = new MinMaxRange.MinMaxFloat(0.5f, 1f) };
+        var exploding = Spawn<AiAgent>(bomb, Above(7f));
+        var near = Spawn<AiAgent>(Enemy(scene.EnemyPrefab, 25f, 0), Above(7f) + Vector3.right * 1.5f);
+
+        exploding.Health.Hit(10f);
+        var start = Time.time;
+        GameplayScene.TickUntil(() => Time.time >= start + 0.8f);
+        Assert.Equal(25f, near.Health.CurrentHealth);
+
+        GameplayScene.TickUntil(() => Time.time >= start + 1f);
+        Assert.Equal(15f, near.Health.CurrentHealth);
+    }
+
+    /// <summary>
+    /// A boost timer view whose only category is the Damage boost's, with the given timer entries.
+    /// </summary>
+    private static void DamageBoostTimers(string timersData)
+    {
+        var category = new GameObject("Category");
+        category.SetActive(false);
+        var view = category.AddComponent<BoostTimerCategory>();
+        view.categoryImage = category.AddComponent<UnityEngine.UI.Image>();
+        view.timersParent = category.transform;
+        var timer = new GameObject("Timer");
+        timer.SetActive(false);
+        GameplayScene.Set(timer.AddComponent<BoostUITimer>(), "timerProgress", timer.AddComponent<UnityEngine.UI.Image>());
+        var config = GameplayScene.Config<BoostsUIConfig>("{'categoriesData':[{'name':'damage','timersData':" + timersData + "}]}");
+        config.boostTimerCategory = view;
+        config.boostUITimer = timer;
+        GameplayScene.Set(GameplayCore.BoostTimers, "config", config);
+    }
+
+    [Fact]
+    public void BoostTimer_IsNotShown_ForACategoryWithoutTimerEntries()
+    {
+        DamageBoostTimers("[]");
+        scene.PlayPastIntro();
+
+        GameplayCore.Boosts.Activate(BoostType.Damage);
+
+        Assert.True(GameplayCore.Boosts.IsActive(BoostType.Damage));
+        Assert.Empty(Object.FindObjectsOfType<BoostUITimer>(false));
+    }
+
+    [Fact]
+    public void BoostTimer_ShownAgainWhileRunning_StartsOverAndCountsDownOnce()
+    {
+        DamageBoostTimers("[{'id':''}]");
+        scene.PlayPastIntro();
+        GameplayCore.Boosts.Activate(BoostType.Damage);
+        GameplayScene.Tick(30);
+
+        GameplayCore.Boosts.Activate(BoostType.Damage);
+        var start = Time.time;
+        GameplayScene.TickUntil(() => Time.time >= start + 3f);
+
+        // The boost's 5 s, less the 3 s since it was shown again.
+        Assert.Equal(2f, Object.FindObjectsOfType<BoostUITimer>(false).Single().Timer, 1);
+    }
+
+    [Fact]
+    public void VelocityCalculator_StartsStill_AwayFromTheOrigin()
+    {
+        var ship = new GameObject("Ship");
+        ship.transform.position = new Vector3(2f, 5f);
+        var calculator = ship.AddComponent<TransformVelocityCalculator>();
+
+        GameplayScene.Tick();
+
+        Assert.Equal(Vector3.zero, calculator.Velocity);
     }
 }

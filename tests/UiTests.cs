@@ -574,4 +574,20 @@ public class UiTests : IDisposable
         Assert.True(scroll.enabled);
         Assert.False(hint.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void Onboarding_StepsTappedBeforeTheirHighlightStarts_LeaveNoHighlightBehind()
+    {
+        StartMeta();
+        StartApp();
+        var (hint, scroll, first, second) = Onboarding();
+
+        // Both taps come within the half second before a step's shake and glow start.
+        Tap(first);
+        Tap(second);
+        EngineLoop.RunFrames(50, 0.02f);
+
+        Assert.True(scroll.enabled);
+        Assert.Equal(0, first.transform.childCount + second.transform.childCount);
+    }
 }
