@@ -28,9 +28,10 @@ namespace FenteRa.Leveling.Implementation
         public event Action<float> OnExperienceChanged;
         
         /// <summary>
-        /// Equality, not &gt;=, so a saved level above the configured maximum never counts as max.
+        /// A saved level above the configured maximum, e.g. after the level table was shortened,
+        /// also counts as max.
         /// </summary>
-        public bool IsMaxLevel() => levelData.level.Equals(config.GetMaxLevel());
+        public bool IsMaxLevel() => levelData.level >= config.GetMaxLevel();
 
         public LevelingModel(IDataService dataService, IConfigService configService)
         {
@@ -185,7 +186,7 @@ namespace FenteRa.Leveling.Implementation
         {
             // The level check stops the loop at the max level, where the next threshold (from
             // interpolation) could still be below the experience.
-            while (levelData.experience >= GetExperienceThresholdForNextLevel() && !levelData.level.Equals(GetMaxLevel()))
+            while (levelData.experience >= GetExperienceThresholdForNextLevel() && levelData.level < GetMaxLevel())
             {
                 TryAddLevel();
             }

@@ -63,13 +63,15 @@ namespace FenteRa.Leveling.Implementation.Configs
         
         private float GetExperienceLerped(int level)
         {
-            // Despite the OrderBy, this picks the lowest listed level, not the nearest one below.
-            float minExp = experienceLevels.Where(p => p.level <= level).OrderBy(p => p.level).FirstOrDefault()?.experience ?? 0f;
-            float maxExp = experienceLevels.Where(p => p.level >= level).OrderBy(p => p.level).FirstOrDefault()?.experience ?? 0f;
-            // The blend factor is level / max level, not the position between neighbours. With
-            // table levels 1..20, level 21 gives t = 1.05; Mathf.Lerp clamps that to 1, so the
-            // result is the level-21 experience.
-            return Mathf.Lerp(minExp, maxExp, (float)level / GetMaxLevel());
+            // The nearest listed levels below and above.
+            var below = experienceLevels.Where(p => p.level <= level).OrderBy(p => p.level).LastOrDefault();
+            var above = experienceLevels.Where(p => p.level >= level).OrderBy(p => p.level).FirstOrDefault();
+            float minExp = below?.experience ?? 0f;
+            float maxExp = above?.experience ?? minExp;
+            // The blend factor is the level's position between them: with levels 2 (100) and 4
+            // (400), level 3 gives 250. Below the first listed level the result is 0; past the
+            // last, that level's experience.
+            return below == null || above == null ? minExp : Mathf.Lerp(minExp, maxExp, (float)(level - below.level) / (above.level - below.level));
         }
 
         /// <summary>
@@ -106,7 +108,7 @@ namespace FenteRa.Leveling.Implementation.Configs
                     data.experience = previous + i * additiveFactor;
                     previous += i * additiveFactor;
 
-                    if (data.level == 10)
+                    if (data.level == levelToChangeAdditiveToMultiply)
                     {
                         previous *= multiplyFactor;
                     }
