@@ -96,13 +96,15 @@ namespace FenteRa.Upgrades.Implementation
         }
 
         /// <summary>
-        /// Checks requirements first, then affordability, then pays; the level rises only after the
-        /// currency is removed.
+        /// Checks the max level and requirements first, then affordability, then pays; the level
+        /// rises only after the currency is removed.
         /// </summary>
         public bool TryUpgrade(string upgradeID)
         {
             UpgradeData.Entry data = upgradeData.Get(upgradeID);
             var config = GetConfig(upgradeID);
+            if (data.level >= config.MaxLevel)
+                return false;
             // Reads the level after the current one, clamped to the last level, so at max level
             // this is the last item again.
             var nextLevel = config.GetNextUpgrade();
