@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using Core;
 using Core.Application;
 using FenteRa.Api;
@@ -9,7 +11,9 @@ using FenteRa.SaveSystem;
 using FenteRa.Shop.Signals;
 using Game.Shop.Config;
 using SELNOMEX.Analytics.API;
+using SELNOMEX.AnalyticsFirebase.Implementation;
 using SELNOMEX.AnalyticsHBI.Implementation;
+using SELNOMEX.InitFirebase.API;
 using SELNOMEX.Audio.API;
 using SELNOMEX.Purchases.API.Data;
 using SELNOMEX.Purchases.Implementation;
@@ -93,6 +97,23 @@ public class SdkTests : IDisposable
         var purchase = Assert.Single(services["apps_flyer"].Events);
         Assert.Equal("af_purchase", purchase.EventName);
         Assert.Equal(199, purchase.EventData["cents"]);
+    }
+
+    [Fact]
+    public void FirebaseEvent_WithANullValue_IsSentWithoutIt()
+    {
+        // A fresh process: no Firebase check left from an earlier test's engine loop.
+        typeof(HInitFirebase).GetField("initializer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        var firebase = new FirebaseAnalyticsService();
+        firebase.Init();
+        EngineLoop.Tick(0.1f);
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { firebase.LogEvent(AnalyticsEvent.Create("attempt").ST1("iap_purchase").Parameter("st2", null)); }
+        finally { Console.SetOut(console); }
+
+        Assert.Matches(@"\[firebase\] attempt collection=\w+ st1=iap_purchase\r?\n", output.ToString());
     }
 
     /// <summary>

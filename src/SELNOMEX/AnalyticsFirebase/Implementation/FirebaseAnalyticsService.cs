@@ -167,8 +167,8 @@ namespace SELNOMEX.AnalyticsFirebase.Implementation
                         finalParameters.Add(new Parameter(paramPair.Key, value));
                         break;
                     default:
-                        // Values of other types are logged and left out of the event.
-                        Debug.LogError($"[{logPrefix}] Incorrect type: {paramPair.Value.GetType()}.");
+                        // Values of other types, and null, are logged and left out of the event.
+                        Debug.LogError($"[{logPrefix}] Incorrect type: {paramPair.Value?.GetType()}.");
                         break;
                 }
             }
