@@ -67,6 +67,8 @@ namespace FenteRa.SaveSystem
             }
 
             HSave.Local.DeleteKey(GetPath(fileName));
+            PlayerPrefs.DeleteKey(GetPath(fileName));
+            PlayerPrefs.Save();
         }
         
         public string GetPath(string fileName)

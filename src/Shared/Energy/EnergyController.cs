@@ -98,7 +98,7 @@ namespace Shared.Energy
             // Seconds left until the next step, counted from the last renew time.
             TimeToRenew = LastRenewTime + cfg.TimeInSecondsToRenewEnergyPoint - CurrentTimestamp;
             if (TimeToRenew <= 0)
-                AddEnergy(cfg.EnergyPerRenew);
+                AddEnergy(Mathf.Min(cfg.EnergyPerRenew, EnergyLimit - CurrentEnergy));
         }
 
         public bool ConsumeEnergy()
