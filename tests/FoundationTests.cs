@@ -144,6 +144,15 @@ public class FoundationTests
 
         Assert.False(go.activeSelf);
         Assert.Equal(new[] { "hidden" }, events);
+
+        // Opened again while its hide still plays, it stays open.
+        popup.Activate();
+        Tick(0.5f);
+        popup.Deactivate();
+        Tick(0.1f);
+        popup.Activate();
+        Tick(0.5f);
+        Assert.True(go.activeSelf);
     }
 
     [Fact]

@@ -13,10 +13,12 @@ namespace Shared.WindowSystem.Views
         
         
         /// <summary>
-        /// Activates the object right away, then plays the animations from the start.
+        /// Activates the object right away, then plays the animations from the start. A hide still
+        /// running is stopped, so it cannot deactivate the object shown again.
         /// </summary>
         public override void Show()
         {
+            StopAllCoroutines();
             gameObject.SetActive(true);
             StartCoroutine(ShowCoroutine());
         }
