@@ -97,12 +97,8 @@ public class FoundationTests
         Assert.False(HConfigs.HasConfig<LocalSaveEncryptionConfig>());
         Assert.Throws<KeyNotFoundException>(() => HConfigs.GetConfig<LocalSaveEncryptionConfig>());
     }
-    // The window system's animated view and the UI anim sequence, built as a scene holds them.
 
-    private static void Tick(float seconds)
-    {
-        for (var i = 0; i < (int)(seconds * 60); i++) EngineLoop.Tick(1f / 60);
-    }
+    // The window system's animated view and the UI anim sequence, built as a scene holds them.
 
     /// <summary>
     /// An inactive GameObject with a UIAnimSequence started by its caller, whose first step waits a second.
@@ -135,23 +131,23 @@ public class FoundationTests
         view.OnHidden += () => events.Add("hidden");
 
         popup.Activate();
-        Tick(0.5f);
+        GameplayScene.Tick(30);
         Assert.Contains("shown", events);
         events.Clear();
         popup.Deactivate();
         Assert.True(go.activeSelf);
-        Tick(0.5f);
+        GameplayScene.Tick(30);
 
         Assert.False(go.activeSelf);
         Assert.Equal(new[] { "hidden" }, events);
 
         // Opened again while its hide still plays, it stays open.
         popup.Activate();
-        Tick(0.5f);
+        GameplayScene.Tick(30);
         popup.Deactivate();
-        Tick(0.1f);
+        GameplayScene.Tick(6);
         popup.Activate();
-        Tick(0.5f);
+        GameplayScene.Tick(30);
         Assert.True(go.activeSelf);
     }
 
@@ -163,10 +159,10 @@ public class FoundationTests
         sequence.Events.OnSequenceComplete.AddListener(() => completed++);
 
         sequence.StartSeq();
-        Tick(0.5f);
+        GameplayScene.Tick(30);
         sequence.Reset();
         sequence.StartSeq();
-        Tick(1.2f);
+        GameplayScene.Tick(72);
 
         Assert.Equal(1, completed);
     }
@@ -177,13 +173,13 @@ public class FoundationTests
         var sequence = WaitSequence();
         sequence.DisableOnComplete = true;
         sequence.StartSeq();
-        Tick(0.5f);
+        GameplayScene.Tick(30);
 
         sequence.StartSeq();
 
         Assert.True(sequence.gameObject.activeSelf);
         Assert.True(sequence.IsPlaying());
-        Tick(1.2f);
+        GameplayScene.Tick(72);
         Assert.False(sequence.gameObject.activeSelf);
     }
 
@@ -199,7 +195,7 @@ public class FoundationTests
         sequence.Events.OnSequenceComplete.AddListener(() => completed++);
 
         sequence.StartSeq();
-        Tick(1.2f);
+        GameplayScene.Tick(72);
 
         Assert.Equal(1, completed);
     }
