@@ -23,9 +23,9 @@ namespace Core
             Analytics.LevelUp();
         }
 
-        private void OnLevelUpReward(OnLevelingRewardClaimedSignal obj)
+        private void OnLevelUpReward(OnLevelingRewardClaimedSignal signal)
         {
-            var rewardData = obj.levelingReward;
+            var rewardData = signal.levelingReward;
 
             // ParseLevelingReward takes an array, so the single claimed reward is wrapped in a
             // one-element array.
