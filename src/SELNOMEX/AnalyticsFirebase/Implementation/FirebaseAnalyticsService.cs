@@ -176,11 +176,11 @@ namespace SELNOMEX.AnalyticsFirebase.Implementation
             return finalParameters.ToArray();
         }
 
-        private void LogParamCapReached(int eventCount)
+        private void LogParamCapReached(int parameterCount)
         {
             Debug.LogWarning($"[{logPrefix}]" +
                 $"Maximum event parameters capacity is reached. Max cap is set to: {FIREBASE_EVENT_PARAM_CAP}." +
-                $"Event count in currently sent event: {eventCount}");
+                $"Event count in currently sent event: {parameterCount}");
         }
 
         private static void StripEventData(ref Dictionary<string, object> eventData)
@@ -191,22 +191,22 @@ namespace SELNOMEX.AnalyticsFirebase.Implementation
             // are protected and the cap is 25.
             while (eventData.Count > FIREBASE_EVENT_PARAM_CAP)
             {
-                string randomKey = keys.Last();
-                if (CanBeRemoved(randomKey))
+                string lastKey = keys.Last();
+                if (CanBeRemoved(lastKey))
                 {
-                    eventData.Remove(randomKey);
+                    eventData.Remove(lastKey);
                 }
 
-                keys.Remove(randomKey);
+                keys.Remove(lastKey);
             }
         }
 
-        private static bool CanBeRemoved(string randomKey)
+        private static bool CanBeRemoved(string key)
         {
             // Keys kept when trimming. This list includes "name", which the Unity Analytics trim
             // does not keep.
-            return randomKey != "st1" && randomKey != "st2" && randomKey != "st3"
-                && randomKey != "value" && randomKey != "name" && randomKey != "cents";
+            return key != "st1" && key != "st2" && key != "st3"
+                && key != "value" && key != "name" && key != "cents";
         }
 
         public void LogMonetizationEvent(AnalyticsMonetizationEvent analyticsEvent)
