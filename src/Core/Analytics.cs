@@ -780,9 +780,9 @@ namespace Core
         /// None still maps to an event name, so a trade whose size was never set is logged as
         /// "cash_not_set" and not dropped.
         /// </summary>
-        private static string GetCashTradeEventGame(ShopCashTradeType upgradeType)
+        private static string GetCashTradeEventName(ShopCashTradeType tradeType)
         {
-            switch (upgradeType)
+            switch (tradeType)
             {
                 case ShopCashTradeType.None:
                 {
@@ -802,14 +802,14 @@ namespace Core
                 }
                 default:
                 {
-                    throw new ArgumentOutOfRangeException(nameof(upgradeType), upgradeType, null);
+                    throw new ArgumentOutOfRangeException(nameof(tradeType), tradeType, null);
                 }
             }
         }
 
         public static void ShopBuySoftCurrency(int hardCurrencyCost, ShopCashTradeType type)
         {
-            var model = AnalyticsEventExtension.Create(GetCashTradeEventGame(type))
+            var model = AnalyticsEventExtension.Create(GetCashTradeEventName(type))
                 .ST1("menu")
                 .ST2("shop")
                 .Value(hardCurrencyCost);
