@@ -38,16 +38,16 @@ namespace FenteRa.Gameplay.Implementation
 
         private bool IsEnoughCurrency()
         {
-            return currencyModel.IsEnough(continueData.continueCurrencyId, GetCurrentContinueCost);
+            return currencyModel.IsEnough(continueData.continueCurrencyId, CurrentContinueCost);
         }
 
-        private int GetCurrentContinueCost => GetContinueCost(continueCount);
+        private int CurrentContinueCost => GetContinueCost(continueCount);
 
-        private int GetContinueCost(int num)
+        private int GetContinueCost(int tierIndex)
         {
             // An empty cost list clamps to -1 and the indexing throws.
-            num = Mathf.Clamp(num, 0, continueData.ContinueTiers - 1);
-            return continueData.continueCostList[num];
+            tierIndex = Mathf.Clamp(tierIndex, 0, continueData.ContinueTiers - 1);
+            return continueData.continueCostList[tierIndex];
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace FenteRa.Gameplay.Implementation
             if (!IsEnoughCurrency())
                 return false;
 
-            var success = currencyModel.TryRemoveCurrency(continueData.continueCurrencyId, GetCurrentContinueCost);
+            var success = currencyModel.TryRemoveCurrency(continueData.continueCurrencyId, CurrentContinueCost);
 
             if (success) continueCount++;
 
@@ -71,7 +71,7 @@ namespace FenteRa.Gameplay.Implementation
         /// </summary>
         public Currencies.Currency GetContinueData()
         {
-            return new Currencies.Currency(continueData.continueCurrencyId, GetCurrentContinueCost);
+            return new Currencies.Currency(continueData.continueCurrencyId, CurrentContinueCost);
         }
     }
 }
