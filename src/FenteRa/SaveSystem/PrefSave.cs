@@ -104,13 +104,13 @@ namespace FenteRa.SaveSystem
             Load<int>("");
             Load<AOTFixClass>("");
             
-            var saveOld = new PrefSave();
+            var prefSave = new PrefSave();
             
-            saveOld.Save<int>(0, "");
-            saveOld.Save<AOTFixClass>(new AOTFixClass(), "");
+            prefSave.Save<int>(0, "");
+            prefSave.Save<AOTFixClass>(new AOTFixClass(), "");
 
-            saveOld.Load<int>("");
-            saveOld.Load<AOTFixClass>("");
+            prefSave.Load<int>("");
+            prefSave.Load<AOTFixClass>("");
             
             throw new System.InvalidOperationException(
                 "This method is used for AOT code generation only. Do not call it at runtime.");
