@@ -41,9 +41,9 @@ namespace Game.Environment.ShootingManagement
 
             foreach (var gunData in data)
             {
-                var obj = new GameObject("Weapon");
-                obj.transform.SetParent(transform);
-                var gun = obj.GetOrAddComponent<Gun>();
+                var gunObject = new GameObject("Weapon");
+                gunObject.transform.SetParent(transform);
+                var gun = gunObject.GetOrAddComponent<Gun>();
                 gun.Set(gunData);
                 weapons.Add(new Tuple<GunData, Gun>(gunData, gun));
             }
