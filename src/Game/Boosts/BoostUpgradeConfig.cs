@@ -59,7 +59,7 @@ namespace Game.Boosts
             var value = startValue;
             var duration = startDuration;
 
-            var qualityDelta = priceMultiplier;
+            var priceDelta = priceMultiplier;
             var valueDelta = valueMultiplier;
             var durationDelta = durationMultiplier;
 
@@ -84,7 +84,7 @@ namespace Game.Boosts
                 // Truncates to two decimals, so 3.456 becomes 3.45.
                 item.SetDuration(duration - duration % 0.01f);
                 item.SetValue(value - value % 0.01f);
-                price *= qualityDelta;
+                price *= priceDelta;
                 duration *= durationDelta;
                 value *= valueDelta;
             }
