@@ -14,10 +14,10 @@ namespace Game.Core.Commands
         const string STAGE_COMPLETED = "stage_completed";
         public void Execute()
         {
-            CoroutineManager.StartCoroutine(ShowContinuePanel());
+            CoroutineManager.StartCoroutine(PlayWorldEnding());
         }
         
-        private IEnumerator ShowContinuePanel()
+        private IEnumerator PlayWorldEnding()
         {
             GameplayCore.SpawnStrategy.SpawnEndingPortal();
             // Waits for the ending portal to be in place and for all pickups and enemy shots to be
