@@ -28,7 +28,7 @@ namespace Game.UI.Common
             Vector2 offset = followT.position - transform.position;
             // Texture offset follows how far followT has moved relative to this object since
             // Awake, scaled by intensity.
-            var delta = (Vector2) (startOffset - offset);
+            var delta = startOffset - offset;
             material.mainTextureOffset = delta * intensity;
         }
 
