@@ -13,7 +13,7 @@ namespace Game.UI.GameplayUI {
         private void Awake() {
             session = GameplayCore.Session;
             session.OnSoftCurrencyChanged += SetValue;
-            SetValue((float)session.SoftCurrency);
+            SetValue(session.SoftCurrency);
         }
     }
 }
