@@ -57,7 +57,7 @@ namespace Game.UI.GameplayUI {
                 return;
             }
 
-            analyticsContinueType = SetAnalyticsType(hasEnoughMoneyToContinue);
+            analyticsContinueType = GetAnalyticsType(hasEnoughMoneyToContinue);
             Analytics.ContinueShown(analyticsContinueType , AnalyticsUtils.GetAnalyticsScoreData(ScoreManager));
             costLabel.SetTextValue(MApi.Gameplay.GetContinueData().amount.ToString());
             timerLabel.SetValue(config.ContinueTime);
@@ -75,7 +75,7 @@ namespace Game.UI.GameplayUI {
                 (hasEnoughMoneyToContinue || (Session.PlayerDeathCount <= 1 && RewardedAds.IsAdReady));
         }
 
-        private static Analytics.ContinueType SetAnalyticsType(bool hasEnoughMoneyToContinue) {
+        private static Analytics.ContinueType GetAnalyticsType(bool hasEnoughMoneyToContinue) {
             return hasEnoughMoneyToContinue ? Analytics.ContinueType.Hc : Analytics.ContinueType.Ad;
         }
 
