@@ -31,9 +31,9 @@ namespace Game.UI.Widgets.SpecialEnemyWidget {
             }
         }
 
-        public void SetScoreLaber(int scoreText) {
+        public void SetScoreLaber(int score) {
             if (scoreLabel) {
-                scoreLabel.SetText(scoreText.ToString());
+                scoreLabel.SetText(score.ToString());
             }
         }
 
