@@ -64,7 +64,7 @@ namespace HUB.Scripts.Panels
 
                 // A world after the current one in the list is Completed and one before it is
                 // Locked, since the current index is only known from its own step on.
-                UIWorldSlot.State state = (UIWorldSlot.State)(i == currentItemIndex ? 1 : currentItemIndex > i ? 2 : 0);
+                UIWorldSlot.State state = i == currentItemIndex ? UIWorldSlot.State.Current : currentItemIndex > i ? UIWorldSlot.State.Completed : UIWorldSlot.State.Locked;
                 
                 slot.Set(config.GetItem(i), state);
                 slot.gameObject.SetActive(true);

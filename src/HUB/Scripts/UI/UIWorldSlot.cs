@@ -102,8 +102,7 @@ namespace HUB.Scripts.UI
         }
         
         /// <summary>
-        /// The values are also used as indexes into states and are built as integers in
-        /// WorldsPanel.
+        /// The values are also used as indexes into states.
         /// </summary>
         public enum State
         {
