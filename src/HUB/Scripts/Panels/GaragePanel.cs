@@ -43,7 +43,7 @@ namespace HUB.Scripts.Panels
         public void OnScrollSnapElementSelected()
         {
             Analytics.GunsShow();
-            LogGunSelectedEvent();
+            LogGunOpenedEvent();
         }
 
         protected override void OnDeactivate()
@@ -84,7 +84,7 @@ namespace HUB.Scripts.Panels
             // The swipe sound and open event play on every page change, locked or not.
             App.Sound.PlaySound(SoundType.Swipe);
 
-            LogGunSelectedEvent();
+            LogGunOpenedEvent();
             
             if (tierUpgrade.IsUnlocked)
             {
@@ -95,7 +95,7 @@ namespace HUB.Scripts.Panels
             RefreshUpgradeWidgets();
         }
 
-        private void LogGunSelectedEvent()
+        private void LogGunOpenedEvent()
         {
             int tierIndex = App.Tiers.GetTierIndex(tierUpgrade);
             Analytics.GunOpened(tierIndex);
