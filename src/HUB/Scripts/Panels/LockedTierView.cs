@@ -24,17 +24,17 @@ namespace HUB.Scripts.Panels
 
         private System.Action<FenteRa.Upgrades.Api.IUpgradeConfig> onUpgradeSuccess;
         
-        public void Set(TierUpgradeConfig tierItem, UnityAction onBoughtCallback = null)
+        public void Set(TierUpgradeConfig tierUpgrade, UnityAction onBoughtCallback = null)
         {
-            TierItem tier = tierItem.CurrentLevelItem;
+            TierItem tierItem = tierUpgrade.CurrentLevelItem;
             // Either the buy button or the info label is shown, never both.
-            bool canBuy = tier.CanUpgrade();
+            bool canBuy = tierItem.CanUpgrade();
             buyTierButton.gameObject.SetActive(canBuy);
             lockedItemInfoLabel.gameObject.SetActive(!canBuy);
 
             if (canBuy)
             {
-                buyTierButton.SetUp(tierItem);
+                buyTierButton.SetUp(tierUpgrade);
                 // The handler of the previous Set call is removed first, so only the latest
                 // callback runs.
                 buyTierButton.OnUpgradeSuccess -= onUpgradeSuccess;
@@ -46,12 +46,12 @@ namespace HUB.Scripts.Panels
                 
                 // The currency icon comes from the upgrade price's currency id, and the amount
                 // comes from the same price.
-                priceLabel.SetCurrencySpriteType(App.Economy.GetCurrencyTypeById(tierItem.GetUpgradePrice().id));
-                priceLabel.SetTextValue(tierItem.GetUpgradePrice().amount);
+                priceLabel.SetCurrencySpriteType(App.Economy.GetCurrencyTypeById(tierUpgrade.GetUpgradePrice().id));
+                priceLabel.SetTextValue(tierUpgrade.GetUpgradePrice().amount);
             }
-            else if (tier.levelToUpgrade > MApi.Leveling.GetCurrentLevel())
+            else if (tierItem.levelToUpgrade > MApi.Leveling.GetCurrentLevel())
             {
-                lockedItemInfoLabel.text = string.Format("Reach Level <color=yellow> {0} </color> to Unlock", tier.levelToUpgrade);
+                lockedItemInfoLabel.text = string.Format("Reach Level <color=yellow> {0} </color> to Unlock", tierItem.levelToUpgrade);
             }
             else
             {
