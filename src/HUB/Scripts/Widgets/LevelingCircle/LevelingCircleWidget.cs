@@ -103,8 +103,8 @@ namespace HUB.Scripts.Widgets.LevelingCircle
         {   
             for (int i = 1; i <= LevelsRange; i++)
             {
-                var infoIndex = startingLevelIndex + i;
-                SetWidgetValues(infoIndex, spawnedRewards[i -1], spawnedLevelLabels[i -1]);
+                var level = startingLevelIndex + i;
+                SetWidgetValues(level, spawnedRewards[i -1], spawnedLevelLabels[i -1]);
             }
         }
         
@@ -120,29 +120,29 @@ namespace HUB.Scripts.Widgets.LevelingCircle
             
             // Integer division, e.g. 7 levels give 51-degree steps, so the last item sits at 357
             // degrees, not 360.
-            var segmentIndex = 360 / LevelsRange;
+            var segmentAngle = 360 / LevelsRange;
 
             // Starts at 1, so the first item is one step from the top and a full page ends at the
             // top.
             for (int i = 1; i <= LevelsRange; i++)
             {
-                float angle = segmentIndex * i;
+                float angle = segmentAngle * i;
                 
-                var infoIndex = startingLevelIndex + i;
+                var level = startingLevelIndex + i;
                 var spawnedReward = SpawnObjectOnCircle(rewardImageTemplate, config.rewardsRadius, angle);
                 var levelText = SpawnObjectOnCircle(rewardLevel, config.rewardLevelRadius, angle);
                 
-                SetWidgetValues(infoIndex, spawnedReward, levelText);
+                SetWidgetValues(level, spawnedReward, levelText);
                 
                 spawnedRewards.Add(spawnedReward);
                 spawnedLevelLabels.Add(levelText);
             }
         }
 
-        private void SetWidgetValues(int levelInfo, RewardInfoWidget rewardWidget, TextMeshProUGUI levelText)
+        private void SetWidgetValues(int level, RewardInfoWidget rewardWidget, TextMeshProUGUI levelText)
         {   
-            SetRewardInfo(levelInfo, rewardWidget);
-            levelText.text = levelInfo.ToString();
+            SetRewardInfo(level, rewardWidget);
+            levelText.text = level.ToString();
             levelText.gameObject.SetActive(true);
         }
         
@@ -156,9 +156,9 @@ namespace HUB.Scripts.Widgets.LevelingCircle
             return spawned;
         }
         
-        private void SetRewardInfo(int levelInfo, RewardInfoWidget rewardWidget)
+        private void SetRewardInfo(int level, RewardInfoWidget rewardWidget)
         {
-            var isLevelDataExists = MApi.Leveling.TryGetLevelingRewardData(levelInfo, out LevelingRewardData rewardInfo);
+            var isLevelDataExists = MApi.Leveling.TryGetLevelingRewardData(level, out LevelingRewardData rewardInfo);
             
             if (isLevelDataExists)
             {
