@@ -33,18 +33,18 @@ namespace HUB.Scripts.UIEffects
             }
 
             // Adds or removes clones at the end, e.g. 3 toggles and max 5 add 2.
-            var buff = max - toggles.Count;
-            if (buff > 0)
+            var countDifference = max - toggles.Count;
+            if (countDifference > 0)
             {
-                for (int i = 0; i < buff; i++)
+                for (int i = 0; i < countDifference; i++)
                 {
                     toggles.Add(Instantiate(toggleTemplate, transform));    
                 }
             }
 
-            if (buff < 0)
+            if (countDifference < 0)
             {
-                for (int i = 0; i < Mathf.Abs(buff); i++)
+                for (int i = 0; i < Mathf.Abs(countDifference); i++)
                 {
                     var toggle = toggles[toggles.Count - 1];
                     toggles.Remove(toggle);
