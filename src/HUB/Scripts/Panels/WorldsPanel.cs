@@ -50,7 +50,7 @@ namespace HUB.Scripts.Panels
             List<WorldItem> items = config.GetAllItems();
             WorldItem currentItem = config.CurrentLevelItem;
             // Starts at the maximum so every world before the current one is found reads as
-            // locked.
+            // completed.
             int currentItemIndex = int.MaxValue;
             
             for (int i = 0; i < items.Count; i++)
@@ -62,7 +62,7 @@ namespace HUB.Scripts.Panels
                     currentItemIndex = i;
                 }
 
-                // A world after the current one in the list is Completed and one before it is
+                // A world before the current one in the list is Completed and one after it is
                 // Locked, since the current index is only known from its own step on.
                 UIWorldSlot.State state = i == currentItemIndex ? UIWorldSlot.State.Current : currentItemIndex > i ? UIWorldSlot.State.Completed : UIWorldSlot.State.Locked;
                 
