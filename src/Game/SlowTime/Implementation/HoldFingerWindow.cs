@@ -42,9 +42,9 @@ namespace Game.SlowTime.Implementation
         /// </summary>
         private void OnStateChanged(GameState gameState)
         {
-            bool isVisible = gameState == GameState.Continue;
+            bool instant = gameState == GameState.Continue;
 
-            Fade(isVisible);
+            Fade(instant);
         }
 
         /// <summary>
