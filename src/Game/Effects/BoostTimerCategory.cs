@@ -101,14 +101,8 @@ namespace Game.Effects
 
         private BoostUITimer GetTimerAvailable(string id)
         {
-            // Reuses the existing timer with this id that has the lowest Timer value. Where never
-            // null, so the null check never fails.
-            var list =  timersSpawned.Where(p => p.Id.Equals(id))?.OrderBy(p => p.Timer);
-            if (list != null)
-            {
-                return list.FirstOrDefault();
-            }
-            return null;
+            // Reuses the existing timer with this id that has the lowest Timer value.
+            return timersSpawned.Where(p => p.Id.Equals(id)).OrderBy(p => p.Timer).FirstOrDefault();
         }
     }
 }
