@@ -62,10 +62,10 @@ namespace Game.Score.Implementation
             AddEnemiesScore(points, out _);
         }
 
-        public void SetDistanceScore(float distanceDelta)
+        public void SetDistanceScore(float distance)
         {
             // Distance score is replaced, not added, and truncated toward zero.
-            DistanceScore = (int)(distanceDelta * DistanceScoreMultipler * config.distanceToPointsFactor);
+            DistanceScore = (int)(distance * DistanceScoreMultipler * config.distanceToPointsFactor);
             Update();
         }
 
