@@ -337,9 +337,9 @@ public class UIAnimSequenceStep
         });
     }
 
-    private void DoReset(Sequence sequence, float currentPosition, ControlTypes position)
+    private void DoReset(Sequence sequence, float currentPosition, ControlTypes controlType)
     {
-        switch (position)
+        switch (controlType)
         {
             case ControlTypes.Position:
                 sequence.InsertCallback(currentPosition + Delay, () =>
