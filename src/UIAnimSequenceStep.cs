@@ -754,34 +754,34 @@ public class UIAnimSequenceStep
     }
 
     /// <summary>
-    /// Returns true when any of the given flags is already marked for obj. An unseen obj gets a
-    /// None entry, so the callers' |= on the map never hits a missing key.
+    /// Returns true when any of the given flags is already marked for target. An unseen target
+    /// gets a None entry, so the callers' |= on the map never hits a missing key.
     /// </summary>
-    private bool CheckFlags(object obj, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, UIAnimSequence.PreparedFlags flags)
+    private bool CheckFlags(object target, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, UIAnimSequence.PreparedFlags flags)
     {
-        if (preparedMap.ContainsKey(obj))
+        if (preparedMap.ContainsKey(target))
         {
-            if ((preparedMap[obj] & flags) != 0)
+            if ((preparedMap[target] & flags) != 0)
             {
                 return true;
             }
         }
         else
         {
-            preparedMap[obj] = UIAnimSequence.PreparedFlags.None;
+            preparedMap[target] = UIAnimSequence.PreparedFlags.None;
         }
 
         return false;
     }
 
-    private void PrepareFade(GameObject obj, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareFade(GameObject target, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null)
+        if (target == null)
         {
             return;
         }
 
-        var canvasGroup = obj.GetComponent<CanvasGroup>();
+        var canvasGroup = target.GetComponent<CanvasGroup>();
         if (canvasGroup != null)
         {
             if (CheckFlags(canvasGroup, preparedMap, UIAnimSequence.PreparedFlags.Alpha))
@@ -804,7 +804,7 @@ public class UIAnimSequenceStep
         }
         else
         {
-            var graphics = IncludeChildren ? obj.GetComponentsInChildren<Graphic>(true) : obj.GetComponents<Graphic>();
+            var graphics = IncludeChildren ? target.GetComponentsInChildren<Graphic>(true) : target.GetComponents<Graphic>();
             foreach (var graphic in graphics)
             {
                 if (!CheckFlags(graphic, preparedMap, UIAnimSequence.PreparedFlags.Alpha))
@@ -827,9 +827,9 @@ public class UIAnimSequenceStep
         }
     }
 
-    private void PreparePosition(GameObject obj, Vector3 position, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PreparePosition(GameObject target, Vector3 position, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Position))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Position))
         {
             return;
         }
@@ -839,12 +839,12 @@ public class UIAnimSequenceStep
             TargetTransform.LocalPosition = position;
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Position;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Position;
     }
 
-    private void PrepareRotation(GameObject obj, Vector3 rotation, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareRotation(GameObject target, Vector3 rotation, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Rotation))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Rotation))
         {
             return;
         }
@@ -854,12 +854,12 @@ public class UIAnimSequenceStep
             TargetTransform.LocalRotation = rotation;
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Rotation;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Rotation;
     }
 
-    private void PrepareScale(GameObject obj, Vector3 scale, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareScale(GameObject target, Vector3 scale, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Scale))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Scale))
         {
             return;
         }
@@ -869,22 +869,22 @@ public class UIAnimSequenceStep
             TargetTransform.LocalScale = scale;
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Scale;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Scale;
     }
 
-    private void PrepareActive(GameObject obj, bool active, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareActive(GameObject target, bool active, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Active))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Active))
         {
             return;
         }
 
         sequence.PrependCallback(() =>
         {
-            obj.SetActive(active);
+            target.SetActive(active);
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Active;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Active;
     }
 
     /// <summary>
