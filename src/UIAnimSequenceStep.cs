@@ -397,10 +397,8 @@ public class UIAnimSequenceStep
     private void DoParticle(Sequence sequence, float currentPosition)
     {
         var particles = IncludeChildren ? TargetObject.GetComponentsInChildren<ParticleSystem>() : TargetObject.GetComponents<ParticleSystem>();
-        foreach (var particleSystem in particles)
+        foreach (var particle in particles)
         {
-            // Copy into a local so each callback captures its own system.
-            var particle = particleSystem;
             sequence.InsertCallback(currentPosition + Delay, () =>
             {
                 particle.Play();
@@ -463,10 +461,8 @@ public class UIAnimSequenceStep
     private void DoTriggerSequence(Sequence sequence, float currentPosition)
     {
         var sequences = TargetObject.GetComponents<UIAnimSequence>();
-        foreach (var s in sequences)
+        foreach (var otherSeq in sequences)
         {
-            // Copy into a local so each callback triggers its own sequence.
-            var otherSeq = s;
             sequence.InsertCallback(currentPosition + Delay, () =>
             {
                 otherSeq.OnTriggerSequence(SequenceTag);
