@@ -965,7 +965,7 @@ public class UIAnimSequenceStep
     /// </summary>
     public bool UsesDuration()
     {
-        return ((int)SequenceType & (int)DurationSequenceTypes) != 0;
+        return (SequenceType & DurationSequenceTypes) != 0;
     }
 
     /// <summary>
