@@ -30,8 +30,8 @@ public class UIAnimSequence : MonoBehaviour, IPointerClickHandler {
     private Dictionary<System.Object, PreparedFlags> preparedMap = new Dictionary<System.Object, PreparedFlags>();
     private bool isCached;
 
-    public static void OnTriggerSequence(GameObject obj, string tag) {
-        var seqs = obj.GetComponents<UIAnimSequence>();
+    public static void OnTriggerSequence(GameObject gameObject, string tag) {
+        var seqs = gameObject.GetComponents<UIAnimSequence>();
         foreach (var seq in seqs) {
             seq.OnTriggerSequence(tag);
         }
