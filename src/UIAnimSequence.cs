@@ -173,7 +173,7 @@ public class UIAnimSequence : MonoBehaviour, IPointerClickHandler {
             // Steps run in groups: each step whose Flow is End closes the group before it and
             // opens a new one. maxEnd is the summed length of all closed groups, so callbacks of a
             // step are placed after every earlier group has finished.
-            int currInterval = 0;
+            int groupStart = 0;
             var maxEnd = 0f;
 
             for (int i = 0; i < Steps.Count; i++) {
@@ -181,9 +181,9 @@ public class UIAnimSequence : MonoBehaviour, IPointerClickHandler {
 
                 if (i > 0 && step.Flow == FlowTypes.End)
                 {
-                    var taggedStepEnd = 0f;
+                    var groupLength = 0f;
 
-                    for (int j = currInterval; j < i; j++) {
+                    for (int j = groupStart; j < i; j++) {
                         var checkStep = Steps[j];
 
                         // A step's end is its Delay plus Duration times its loop count, e.g. Delay
@@ -200,15 +200,15 @@ public class UIAnimSequence : MonoBehaviour, IPointerClickHandler {
                             stepEnd += stepOffset;
                         }
 
-                        if (stepEnd > taggedStepEnd) {
-                            taggedStepEnd = stepEnd;
+                        if (stepEnd > groupLength) {
+                            groupLength = stepEnd;
                         }
                     }
 
                     // Only the longest step of the closed group adds to maxEnd, because steps
                     // inside a group overlap.
-                    maxEnd += taggedStepEnd;
-                    currInterval = i;
+                    maxEnd += groupLength;
+                    groupStart = i;
                 }
 
                 step.DoCallbacks(Sequence, maxEnd);
