@@ -151,12 +151,10 @@ namespace Shared.Energy
 
         public PrizeAnalyticsData GetEnergyPerGameAnalytics()
         {
-            var result = new PrizeAnalyticsData()
+            return new PrizeAnalyticsData()
             {
                 energyPrize = cfg.EnergyPerGame
             };
-
-            return result;
         }
     }
 }
