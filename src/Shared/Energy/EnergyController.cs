@@ -112,10 +112,10 @@ namespace Shared.Energy
             
             // Fullness is read before spending. Starting from full, the refill clock begins now,
             // since no timer ran while full.
-            var lastEnergyStatus = IsEnergyFull;
+            var wasEnergyFull = IsEnergyFull;
             if (App.Economy.TryRemoveCurrency(energyType, cfg.EnergyPerGame))
             {
-                if (lastEnergyStatus)
+                if (wasEnergyFull)
                     LastRenewTime = CurrentTimestamp;
                 return true;
             }
