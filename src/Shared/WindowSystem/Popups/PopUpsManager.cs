@@ -72,17 +72,17 @@ namespace Shared.WindowSystem.Popups
         }
 
         /// <summary>
-        /// This parameter hides the OnPopupDeactivated method, so the caller's action is passed on,
-        /// not the flag reset.
+        /// Only the caller's onDeactivated is passed on as the close callback; OnPopupDeactivated
+        /// is not called, so the flag is not reset.
         /// </summary>
-        private void EnqueueSimpleImageTextPopup(Sprite sprite, string headerTest, string bodyText, Action OnPopupDeactivated = null)
+        private void EnqueueSimpleImageTextPopup(Sprite sprite, string headerTest, string bodyText, Action onDeactivated = null)
         {
             simplePopupQueue.Enqueue(() =>
             {
                 simpleImageTextPopup.SetSprite(sprite);
                 simpleImageTextPopup.SetHeaderText(headerTest);
                 simpleImageTextPopup.SetText(bodyText);
-                simpleImageTextPopup.Activate(OnPopupDeactivated);
+                simpleImageTextPopup.Activate(onDeactivated);
                 isPopupActive = true;
             });
         }
