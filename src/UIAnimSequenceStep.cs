@@ -337,9 +337,9 @@ public class UIAnimSequenceStep
         });
     }
 
-    private void DoReset(Sequence sequence, float currentPosition, ControlTypes position)
+    private void DoReset(Sequence sequence, float currentPosition, ControlTypes controlType)
     {
-        switch (position)
+        switch (controlType)
         {
             case ControlTypes.Position:
                 sequence.InsertCallback(currentPosition + Delay, () =>
@@ -397,10 +397,8 @@ public class UIAnimSequenceStep
     private void DoParticle(Sequence sequence, float currentPosition)
     {
         var particles = IncludeChildren ? TargetObject.GetComponentsInChildren<ParticleSystem>() : TargetObject.GetComponents<ParticleSystem>();
-        foreach (var particleSystem in particles)
+        foreach (var particle in particles)
         {
-            // Copy into a local so each callback captures its own system.
-            var particle = particleSystem;
             sequence.InsertCallback(currentPosition + Delay, () =>
             {
                 particle.Play();
@@ -463,10 +461,8 @@ public class UIAnimSequenceStep
     private void DoTriggerSequence(Sequence sequence, float currentPosition)
     {
         var sequences = TargetObject.GetComponents<UIAnimSequence>();
-        foreach (var s in sequences)
+        foreach (var otherSeq in sequences)
         {
-            // Copy into a local so each callback triggers its own sequence.
-            var otherSeq = s;
             sequence.InsertCallback(currentPosition + Delay, () =>
             {
                 otherSeq.OnTriggerSequence(SequenceTag);
@@ -754,34 +750,34 @@ public class UIAnimSequenceStep
     }
 
     /// <summary>
-    /// Returns true when any of the given flags is already marked for obj. An unseen obj gets a
-    /// None entry, so the callers' |= on the map never hits a missing key.
+    /// Returns true when any of the given flags is already marked for target. An unseen target
+    /// gets a None entry, so the callers' |= on the map never hits a missing key.
     /// </summary>
-    private bool CheckFlags(object obj, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, UIAnimSequence.PreparedFlags flags)
+    private bool CheckFlags(object target, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, UIAnimSequence.PreparedFlags flags)
     {
-        if (preparedMap.ContainsKey(obj))
+        if (preparedMap.ContainsKey(target))
         {
-            if ((preparedMap[obj] & flags) != 0)
+            if ((preparedMap[target] & flags) != 0)
             {
                 return true;
             }
         }
         else
         {
-            preparedMap[obj] = UIAnimSequence.PreparedFlags.None;
+            preparedMap[target] = UIAnimSequence.PreparedFlags.None;
         }
 
         return false;
     }
 
-    private void PrepareFade(GameObject obj, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareFade(GameObject target, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null)
+        if (target == null)
         {
             return;
         }
 
-        var canvasGroup = obj.GetComponent<CanvasGroup>();
+        var canvasGroup = target.GetComponent<CanvasGroup>();
         if (canvasGroup != null)
         {
             if (CheckFlags(canvasGroup, preparedMap, UIAnimSequence.PreparedFlags.Alpha))
@@ -804,7 +800,7 @@ public class UIAnimSequenceStep
         }
         else
         {
-            var graphics = IncludeChildren ? obj.GetComponentsInChildren<Graphic>(true) : obj.GetComponents<Graphic>();
+            var graphics = IncludeChildren ? target.GetComponentsInChildren<Graphic>(true) : target.GetComponents<Graphic>();
             foreach (var graphic in graphics)
             {
                 if (!CheckFlags(graphic, preparedMap, UIAnimSequence.PreparedFlags.Alpha))
@@ -827,9 +823,9 @@ public class UIAnimSequenceStep
         }
     }
 
-    private void PreparePosition(GameObject obj, Vector3 position, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PreparePosition(GameObject target, Vector3 position, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Position))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Position))
         {
             return;
         }
@@ -839,12 +835,12 @@ public class UIAnimSequenceStep
             TargetTransform.LocalPosition = position;
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Position;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Position;
     }
 
-    private void PrepareRotation(GameObject obj, Vector3 rotation, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareRotation(GameObject target, Vector3 rotation, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Rotation))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Rotation))
         {
             return;
         }
@@ -854,12 +850,12 @@ public class UIAnimSequenceStep
             TargetTransform.LocalRotation = rotation;
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Rotation;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Rotation;
     }
 
-    private void PrepareScale(GameObject obj, Vector3 scale, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareScale(GameObject target, Vector3 scale, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Scale))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Scale))
         {
             return;
         }
@@ -869,22 +865,22 @@ public class UIAnimSequenceStep
             TargetTransform.LocalScale = scale;
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Scale;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Scale;
     }
 
-    private void PrepareActive(GameObject obj, bool active, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
+    private void PrepareActive(GameObject target, bool active, Sequence sequence, Dictionary<object, UIAnimSequence.PreparedFlags> preparedMap, HashSet<UIAnimSequenceStep> resetsTime)
     {
-        if (obj == null || CheckFlags(obj, preparedMap, UIAnimSequence.PreparedFlags.Active))
+        if (target == null || CheckFlags(target, preparedMap, UIAnimSequence.PreparedFlags.Active))
         {
             return;
         }
 
         sequence.PrependCallback(() =>
         {
-            obj.SetActive(active);
+            target.SetActive(active);
         });
         resetsTime?.Add(this);
-        preparedMap[obj] |= UIAnimSequence.PreparedFlags.Active;
+        preparedMap[target] |= UIAnimSequence.PreparedFlags.Active;
     }
 
     /// <summary>
@@ -969,7 +965,7 @@ public class UIAnimSequenceStep
     /// </summary>
     public bool UsesDuration()
     {
-        return ((int)SequenceType & (int)DurationSequenceTypes) != 0;
+        return (SequenceType & DurationSequenceTypes) != 0;
     }
 
     /// <summary>
